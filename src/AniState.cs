@@ -1,0 +1,15 @@
+using UnityEngine;
+using Common;
+
+public class AniState : MonoBehaviour {
+
+	void Start () {
+		
+	}
+
+	/// <summary>
+	/// 状态更新
+	/// </summary>
+	public void UpdateState() {
+	}
+}

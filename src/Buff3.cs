@@ -1,0 +1,62 @@
+using UnityEngine;
+
+public class Buff3 : BuffState
+{
+    public override void OnClear()
+    {
+        m_TimerList.Clear();
+        timer = 0f;
+    }
+
+    public override void OnEnter(E_AniState state)
+    {
+
+    }
+
+    public override void OnExit()
+    {
+    }
+
+    #region 以下手动添加, 改动、更新时可以取消注释添加的方法
+    private float timer;
+    private System.Collections.Generic.List<Timer> m_TimerList =
+        new System.Collections.Generic.List<Timer>();
+    public override void OnInit(Data_BuffConfig config)
+    {
+        if (m_Config == null)
+        {
+            m_Config = config;
+            timer = config.Timer;
+        }
+        else
+        {
+            timer += GetConfigAddValue();
+        }
+        Timer _timer = new Timer(timer, true);
+        _timer.Start();
+        TimerUitl.OnComplete(_timer, new System.Action(() =>
+        {
+            var eff = Singleton<CreatObjManager>.Instance.CreatEff("Prefabs/Effects/BigfartEff");
+            float dir = PlayerRole.Instance.GetDir();
+            eff.position = PlayerRole.Instance.transform.position + new Vector3(-0.6f * dir, -0.16f, -0.68f);
+            eff.rotation = Quaternion.Euler(0, dir == 1 ? 0 : 180, 0);
+            int ran = Random.Range(1, 5);
+            //音效播放
+            SoundManager.instance.PlaySoundAsPath("Sound/hero/fart0" + ran);
+        }));
+        m_TimerList.Add(_timer);
+    }
+
+    public override void OnUpdate()
+    {
+        for (int i = 0; i < m_TimerList.Count; i++)
+        {
+            m_TimerList[i].Update();
+        }
+    }
+
+    public override void Upgrade()
+    {
+    }
+    #endregion
+}

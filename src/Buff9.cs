@@ -1,0 +1,68 @@
+using UnityEngine;
+
+public class Buff9 : BuffState
+{
+    public override void OnClear()
+    {
+        Clear();
+        m_isTriger.Clear();
+        m_Last.Clear();
+        m_LastKillEnemyNum = 0;
+        TriggerConditionsNum = 0;
+    }
+
+    public override void OnEnter(E_AniState state)
+    {
+        for (int i = 0; i < m_isTriger.Count; i++)
+        {
+            int t = i;
+            m_isTriger[t]++;
+            var curValue = m_isTriger[t] / TriggerConditionsNum;
+            if (curValue >= 1 && curValue != m_Last[i])
+            {
+                m_Last[t] = curValue;
+                float dir = PlayerRole.Instance.GetDir();
+                var eff = Singleton<CreatObjManager>.Instance.CreatEff("Prefabs/Effects/PlayerOla");
+                eff.position = PlayerRole.Instance.transform.position + new Vector3(2 * -dir, 0.1f, 0f);
+                eff.rotation = Quaternion.Euler(0, dir == -1 ? 90 : 270, 0);
+                m_isTriger[t] = 0;
+            }
+        }
+    }
+
+    public override void OnExit()
+    {
+    }
+
+    private System.Collections.Generic.Dictionary<int, int> m_isTriger = new System.Collections.Generic.Dictionary<int, int>();
+    private System.Collections.Generic.Dictionary<int, int> m_Last = new System.Collections.Generic.Dictionary<int, int>();
+    private int TriggerConditionsNum;
+
+    #region 以下手动添加, 改动、更新时可以取消注释添加的方法
+    public override void OnInit(Data_BuffConfig config)
+    {
+        if (m_Config == null)
+        {
+            m_Config = config;
+            m_isTriger.Add(m_isTriger.Count, 0);
+            m_Last.Add(m_Last.Count, 0);
+            TriggerConditionsNum = config.TriggerConditionsNum;
+        }
+        else
+        {
+            m_isTriger.Add(m_isTriger.Count, 0);
+            m_Last.Add(m_Last.Count, 0);
+            TriggerConditionsNum += (int)GetConfigAddValue();
+        }
+    }
+    public override void OnUpdate()
+    {
+
+    }
+
+    public override void Upgrade()
+    {
+
+    }
+    #endregion
+}

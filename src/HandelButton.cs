@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// 摇杆
+/// </summary>
+public class HandelButton : MonoBehaviour
+{  
+   
+
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class PlayerManager : MonoBehaviour
+{
+    Role m_Role;
+    public void Update()
+    {
+    }
+
+}

@@ -1,0 +1,10 @@
+using Common;
+using UnityEngine;
+
+/// <summary>
+/// AI 气功角色
+/// </summary>
+public class Qigong : Role
+{
+
+}

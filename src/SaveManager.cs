@@ -1,0 +1,387 @@
+using System;
+using System.Numerics;
+using UnityEngine;
+public class SaveManager : Singleton<SaveManager>
+{
+
+    /// <summary>
+    /// 修改游戏模式
+    /// </summary>
+    public void SaveGameType(GameType type)
+    {
+        PlayerPrefs.SetInt("HandMaster_GameType", (int)type);
+    }
+    /// <summary>
+    /// 获取游戏模式
+    /// </summary>
+    /// <returns></returns>
+    public int GetGameType()
+    {
+        return PlayerPrefs.GetInt("HandMaster_GameType", 0);
+    }
+
+
+
+    /// <summary>
+    /// 更改游戏的玩家类型
+    /// </summary>
+    /// <param name="isNoob">true为新手，false为高手</param>
+    public void SavePlayerType( bool isNoob)
+    {
+        PlayerPrefs.SetInt("HandMaster_PlayerType", isNoob ? 0 : 1);
+    }
+
+    public int GetPlayerType()
+    {
+        return PlayerPrefs.GetInt("HandMaster_PlayerType", 0);
+
+    }
+
+    /// <summary>
+    /// 修改最高分数
+    /// </summary>
+    public void SaveBestScore(BigInteger value)
+    {
+        PlayerPrefs.SetString("HandMaster_BestScore", value.ToString());
+    }
+    public BigInteger LoadBsetScore()
+    {
+        if (!PlayerPrefs.HasKey("HandMaster_BestScore"))
+            return 0;
+        string s = PlayerPrefs.GetString("HandMaster_BestScore");
+        return BigInteger.Parse(string.IsNullOrEmpty(s) ? "0" : s);
+    }
+
+    public void SaveBestScoreTicks(long value)
+    {
+        PlayerPrefs.SetString("HandMaster_BestScoreTicks", value.ToString());
+    }
+    public long LoadBsetScoreTicks()
+    {
+        if (!PlayerPrefs.HasKey("HandMaster_BestScoreTicks"))
+            return 0;
+        string s = PlayerPrefs.GetString("HandMaster_BestScoreTicks");
+        return long.Parse(string.IsNullOrEmpty(s) ? "0" : s);
+    }
+
+    /// <summary>
+    /// 修改最大击杀数
+    /// </summary>
+    public void SaveBestKill(BigInteger value)
+    {
+        PlayerPrefs.SetString("HandMaster_BestKill", value.ToString());
+    }
+
+    public BigInteger LoadBestKill()
+    {
+        if (!PlayerPrefs.HasKey("HandMaster_BestKill"))
+            return (BigInteger)0;
+        var s = PlayerPrefs.GetString("HandMaster_BestKill");
+        return BigInteger.Parse(string.IsNullOrEmpty(s) ? "0" : s);
+    }
+
+
+    /// <summary>
+    /// 玩家累计击杀数
+    /// </summary>
+    public void SaveAddKill(BigInteger value)
+    {
+        PlayerPrefs.SetString("HandMaster_AddKill", value.ToString());
+    }
+
+    public BigInteger LoadAddKill()
+    {
+        if (!PlayerPrefs.HasKey("HandMaster_AddKill"))
+            return 0;
+        string s = PlayerPrefs.GetString("HandMaster_AddKill");
+        return BigInteger.Parse(string.IsNullOrEmpty(s) ? "0" : s);
+    }
+
+    /// <summary>
+    /// 保存奥布的个数
+    /// </summary>
+    /// <param name="value"></param>
+    public void SaveKilotonNum(int value)
+    {
+        PlayerPrefs.SetInt("HandMaster_KilotonNum", value);
+    }
+    /// <summary>
+    /// 加载奥布的个数
+    /// </summary>
+    /// <returns></returns>
+    public int LoadKilotonNum()
+    {
+        return PlayerPrefs.GetInt("HandMaster_KilotonNum");
+    }
+
+    /// <summary>
+    /// 保存总防反的次数
+    /// </summary>
+    /// <param name="value"></param>
+    public void SaveDefHitNum(int value)
+    {
+        PlayerPrefs.SetInt("HandMaster_DefHitNum", value);
+    }
+
+    /// <summary>
+    /// 获取总防反的次数
+    /// </summary>
+    /// <returns></returns>
+    public int LoadDefHitNum()
+    {
+        return PlayerPrefs.GetInt("HandMaster_DefHitNum");
+    }
+
+    /// <summary>
+    /// muis是否开启
+    /// </summary>
+    /// <param name="isOpen"></param>
+    public void SaveMusicBg(bool isOpen)
+    {
+        PlayerPrefs.SetInt("HandMaster_MusicBg", isOpen ? 1 : 0);
+    }
+    /// <summary>
+    /// muis是否开启
+    /// </summary>
+    public bool LoadMusicBg()
+    {
+        if (PlayerPrefs.HasKey("HandMaster_MusicBg"))
+        {
+            return PlayerPrefs.GetInt("HandMaster_MusicBg") == 1 ? true : false;
+        }
+        else
+        {
+            return true;
+        }
+    }
+    /// <summary>
+    /// muis是否开启
+    /// </summary>
+    /// <param name="isOpen"></param>
+    public void SaveMusicEff(bool isOpen)
+    {
+        PlayerPrefs.SetInt("HandMaster_MusicEff", isOpen ? 1 : 0);
+    }
+    /// <summary>
+    /// muis是否开启
+    /// </summary>
+    public bool LoadMusicEff()
+    {
+        if (PlayerPrefs.HasKey("HandMaster_MusicEff"))
+        {
+            return PlayerPrefs.GetInt("HandMaster_MusicEff") == 1 ? true : false;
+        }
+        else
+        {
+            return true;
+        }
+    }
+
+    /// <summary>
+    /// 玩了几天了
+    /// </summary>
+    /// <returns></returns>
+    public int GetPlayDay()
+    {
+        return PlayerPrefs.GetInt("HandMaster_PlayDay");
+    }
+    public void SetPlayDay()
+    {
+        DateTime d = DateTime.Now;
+
+        string month = DateTime.Now.Month.ToString();
+        string day = DateTime.Now.Day.ToString();
+        int curDay = PlayerPrefs.GetInt("HandMaster_PlayDay");
+        if (PlayerPrefs.GetString("HandMaster_Day") != month + day)
+        {
+            PlayerPrefs.SetString("HandMaster_Day", month + day);
+            PlayerPrefs.SetInt("HandMaster_PlayDay", curDay + 1);
+        }
+
+
+    }
+
+    /// <summary>
+    /// 总完美落地的数量
+    /// </summary>
+    public void SavePerfectLanding()
+    {
+        int curNum = GetPerfectLanding();
+        PlayerPrefs.SetInt("HandMaster_PerfectLanding", curNum + 1);
+    }
+    public void SavePerfectLanding(int num)
+    {
+        int curNum = GetPerfectLanding();
+        PlayerPrefs.SetInt("HandMaster_PerfectLanding", curNum + num);
+    }
+    public int GetPerfectLanding()
+    {
+        return PlayerPrefs.GetInt("HandMaster_PerfectLanding");
+    }
+
+    /// <summary>
+    /// 众防多少的次数，这里把1个防作为1次
+    /// </summary>
+    /// <param name="newNum"></param>
+    public void SaveAddDefEnemyAs2(int newNum)
+    {
+        int num = LoadAddDefEnemyAs2();
+        PlayerPrefs.SetInt("HandMaster_AddDefEnemyAs2", num + newNum);
+    }
+
+    public int LoadAddDefEnemyAs2()
+    {
+        return PlayerPrefs.GetInt("HandMaster_AddDefEnemyAs2");
+    }
+
+    /// <summary>
+    /// 累计使用飞镖击杀敌人
+    /// </summary>
+    /// <param name="newNum"></param>
+    public void SaveAddFartToKillEnemy(int newNum)
+    {
+        int num = LoadAddFartToKillEnemy();
+        PlayerPrefs.SetInt("HandMaster_AddFartToKillEnemy", num + newNum);
+    }
+
+    public int LoadAddFartToKillEnemy()
+    {
+        return PlayerPrefs.GetInt("HandMaster_AddFartToKillEnemy");
+    }
+
+    /// <summary>
+    /// 保存单局飞镖击杀敌人
+    /// </summary>
+    /// <param name="newNum"></param>
+    public void SaveBsetFartToKillEnemy(int newNum)
+    {
+        int num = LoadBsetFartToKillEnemy();
+        if (newNum > num)
+        {
+            PlayerPrefs.SetInt("HandMaster_BsetFartToKillEnemy", newNum);
+        }
+    }
+
+    public int LoadBsetFartToKillEnemy()
+    {
+        return PlayerPrefs.GetInt("HandMaster_BsetFartToKillEnemy");
+    }
+    /// <summary>
+    /// 防弹反次数
+    /// </summary>
+    /// <param name="newNum"></param>
+    public void SaveAddCDefCount(int newNum)
+    {
+        int num = LoadAddCDefCount();
+        PlayerPrefs.SetInt("HandMaster_AddCDefCount", num + newNum);
+    }
+
+    public int LoadAddCDefCount()
+    {
+        return PlayerPrefs.GetInt("HandMaster_AddCDefCount");
+    }
+    /// <summary>
+    /// 最大使用技能数量
+    /// </summary>
+    /// <param name="newNum"></param>
+    public void SaveBestUseSkillCount(int newNum)
+    {
+        int num = LoadBestUseSkillCount();
+        if (newNum > num)
+        {
+            PlayerPrefs.SetInt("HandMaster_BestUseSkillCount", newNum);
+        }
+    }
+
+    public int LoadBestUseSkillCount()
+    {
+        return PlayerPrefs.GetInt("HandMaster_BestUseSkillCount");
+    }
+
+
+
+    /// <summary>
+    /// 累计使用技能击杀敌人
+    /// </summary>
+    /// <param name="newNum"></param>
+    public void SaveAddSkillKillEnemy(int newNum)
+    {
+        int num = LoadAddSkillKillEnemy();
+        PlayerPrefs.SetInt("HandMaster_AddSkillKillEnemy", num + newNum);
+    }
+
+    public int LoadAddSkillKillEnemy()
+    {
+        return PlayerPrefs.GetInt("HandMaster_AddSkillKillEnemy");
+    }
+    /// <summary>
+    /// 累计收集飞镖数量
+    /// </summary>
+    /// <param name="newNum"></param>
+    public void SaveAddKnifeCount(int newNum)
+    {
+        int num = LoadAddKnifeCount();
+        PlayerPrefs.SetInt("HandMaster_AddKnifeCount", num + newNum);
+    }
+
+    public int LoadAddKnifeCount()
+    {
+        return PlayerPrefs.GetInt("HandMaster_AddKnifeCount");
+    }
+
+    /// <summary>
+    /// 累计使用飞镖击杀敌人数量
+    /// </summary>
+    /// <param name="newNum"></param>
+    public void SaveAddKniefKillEnemyCount(int newNum)
+    {
+        int num = LoadAddKniefKillEnemyCount();
+        PlayerPrefs.SetInt("HandMaster_AddKniefKillEnemyCount", num + newNum);
+    }
+
+    public int LoadAddKniefKillEnemyCount()
+    {
+        return PlayerPrefs.GetInt("HandMaster_AddKniefKillEnemyCount");
+    }
+
+
+
+    /// <summary>
+    /// 单局最落血量击杀敌人的最大数量
+    /// </summary>
+    /// <param name="newNum"></param>
+    public void SaveBsetLostHpAsKillEnemy(int newNum)
+    {
+        int num = LoadBsetLostHpAsKillEnemy();
+        if (newNum > num)
+        {
+            PlayerPrefs.SetInt("HandMaster_BsetLostHpAsKillEnemy", newNum);
+        }
+    }
+
+    public int LoadBsetLostHpAsKillEnemy()
+    {
+        return PlayerPrefs.GetInt("HandMaster_BsetLostHpAsKillEnemy");
+    }
+
+
+    public bool IsNoobComplete()
+    {
+
+        if (PlayerPrefs.GetInt("HandMaster_IsNoob", 0) == 0)
+        {
+            return false;
+        }
+        else
+        {
+            return true;
+        }
+    }
+
+    public void SetNoobComplete()
+    {
+        PlayerPrefs.SetInt("HandMaster_IsNoob", 1);
+    }
+
+    public SaveManager() { }
+}
