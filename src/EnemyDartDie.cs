@@ -5,7 +5,6 @@
  */
 using System;
 using UnityEngine;
-using UnityEngine.AI;
 
 /// <summary>
 /// 敌人基类下的敌人死亡状态 和基础死亡不同 用于接到飞镖后的死亡状态

@@ -1,4 +1,4 @@
-using Excel;
+using ExcelDataReader;
 using OfficeOpenXml;
 using OfficeOpenXml.Style;
 using System;

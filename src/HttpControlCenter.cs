@@ -8,6 +8,7 @@ using UnityEngine;
     {
         private static HttpControlCenter instance;
         private bool isSend;
+        private string serverUrl;
         public static HttpControlCenter Instance()
         {
             return instance;
@@ -15,6 +16,7 @@ using UnityEngine;
         public void Init()
         {
             instance = this;
+            serverUrl = Environment.GetEnvironmentVariable("RANK_SERVER_URL") ?? Resources.Load<TextAsset>("ServerConfig").text.Trim();
         }
 
         public void RequestUUID()
@@ -49,7 +51,7 @@ using UnityEngine;
         {
             WWWForm form = new WWWForm();
             form.AddField(code, Convert.ToBase64String(Encoder(System.Text.Encoding.UTF8.GetBytes(value))));
-            WWW www = new WWW("http://203.0.113.10:83", form);
+            WWW www = new WWW(serverUrl, form);
             yield return www;
             if (www.isDone)
             {

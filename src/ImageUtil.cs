@@ -11,7 +11,7 @@ public static class ImageUtil
     {
         image.color = new UnityEngine.Color(image.color.r, image.color.g, image.color.b, value);
     }
-    public static void SetColor(this UnityEngine.UI.Image image, byte r, byte g, byte b, byte a)
+    public static void SetColor(this UnityEngine.UI.Image image, byte r, byte g, byte b, byte a = 255)
     {
         image.color = new UnityEngine.Color32(r, g, b, a);
     }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using FormulaBase;
 using EnhancedUI.EnhancedScroller;
 
 public class RankItem : EnhancedScrollerCellView {

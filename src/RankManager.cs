@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Numerics;
 using System.Text;
 using UnityEngine;
-using UnityEngine.UIElements;
 /// <summary>
 /// 排行榜管理器
 /// </summary>

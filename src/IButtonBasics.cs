@@ -1,0 +1,6 @@
+/// <summary>
+/// 按钮基础接口
+/// </summary>
+public interface IButtonBasics
+{
+}

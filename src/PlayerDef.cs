@@ -1,0 +1,64 @@
+using UnityEngine;
+
+/// <summary>
+/// 玩家架招成功状态(拳) 几秒后重击反击
+/// </summary>
+public class PlayerDef : RoleState
+{
+    [InspectorShow("架招时间几秒过后进行反击")]
+    public float DefToAtk_Time;
+
+    private Timer m_DefTimer;
+
+    public override void OnEnter()
+    {
+        m_DefTimer = TimerUitl.OnComplete(new Timer(DefToAtk_Time), OnDefTimerComplete);
+        m_DefTimer.Start();
+
+        Role.PlaySound(E_AniState.Def);
+
+        if ((Role.GetRoleState(E_AniState.DefReady) as PlayerDefReady).IsCdef())
+        {
+            ScoreManager.Instance.AddCDefCount();
+        }
+
+        GameManager.Instance.SetGameTimeScale(GameManager.Instance.TimeScale[0]);
+        GameManager.Instance.StartTimeScalePlay();
+
+        CamerManager.Instance.PlayZoom();
+
+        UIManager.Instance.GetFightPanel().ShowDefLogo(false);
+    }
+
+    private void OnDefTimerComplete()
+    {
+        Role.ChangeState(E_AniState.AtkHeavy);
+    }
+
+    public override void OnExit()
+    {
+        m_DefTimer.Stop();
+        UIManager.Instance.GetFightPanel().ShowDefLogo(true);
+    }
+
+    public override void OnUpdate()
+    {
+        m_DefTimer.Update();
+        PlayAni(E_AniState.Def);
+
+        if (Input.GetKeyDown(KeyCode.A) && Role.GetDir() == 1 || Input.GetKeyDown(KeyCode.D) && Role.GetDir() == -1)
+        {
+            if (Role.GetCurState() != E_AniState.AtkFast)
+            {
+                Role.ChangeState(E_AniState.AtkFast);
+            }
+        }
+        if (UIManager.Instance.GetFightPanel().m_LastKey == KeyCode.A && Role.GetDir() == 1 || UIManager.Instance.GetFightPanel().m_LastKey == KeyCode.D && Role.GetDir() == -1)
+        {
+            if (Role.GetCurState() != E_AniState.AtkFast)
+            {
+                Role.ChangeState(E_AniState.AtkFast);
+            }
+        }
+    }
+}
