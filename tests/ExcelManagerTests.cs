@@ -81,7 +81,7 @@ public class ExcelManagerTests : IDisposable
         string path = MakeSmall();
         ExcelManager.WriteExcel(path, new[,] { { "3", "c" } });
         string copy = Path.Combine(m_Dir, "Copy.xlsx");
-        ExcelManager.WriteExcelAsCopy(path, copy, new[] { "9", "z" }, 3);
+        ExcelManager.WriteExcelAsCopy(path, copy, new[] { "9", "z" }, 3, 0);
 
         List<Data_Test> rows = ExcelManager.GetExcelAsFullPath<Data_Test>(path);
         Assert.Equal(new[] { "1a", "2b", "3c" }, rows.ConvertAll(r => r.m_I + r.m_Str));

@@ -92,6 +92,7 @@ namespace UnityEngine
                 if (data["layer"] != null) go.layer = LayerMask.NameToLayer((string)data["layer"]);
                 if (data["tag"] != null) go.tag = (string)data["tag"];
                 if (data["position"] != null) go.transform.localPosition = SceneData.ToVector3(data["position"]);
+                if (data["scale"] != null) go.transform.localScale = SceneData.ToVector3(data["scale"]);
                 go.m_Building = true;
                 foreach (var typeName in data["components"] ?? new JArray())
                 {
