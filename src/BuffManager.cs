@@ -440,6 +440,10 @@ public class BuffManager : MonoBehaviour
     public void AddBuff(int id)
     {
         int level = GetCurBuffLevel(id);
+        if (level > 0)
+        {
+            level--;
+        }
         if (level >= GetBuffMaxLevel(id))
         {
             level = GetBuffMaxLevel(id) - 1;

@@ -2,8 +2,8 @@
  * The card panel between rounds. ShowCard() deals one random buff the player owns to each card
  * (BuffManager.GetRandomBuff); tapping a card adds that buff and starts the next round, and a long
  * press on any icon shows the buff's description (BuffIcon). Show(true, true) only looks at the
- * buffs taken in this run, and Close hides the panel again over the panel named in LastPanelName;
- * Show(true, false) shows them beside the revive panel. Every way the row Buffs lists the buffs
+ * buffs taken in this run, and Close hides the panel again (LastPanelName names the panel that
+ * opened it); Show(true, false) shows them beside the revive panel. Every way the row Buffs lists the buffs
  * taken so far.
  */
 using UnityEngine;

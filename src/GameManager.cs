@@ -39,6 +39,12 @@ public class GameManager : MonoBehaviour
             GameObject.Find(path);
         }
         UIManager.Instance.Init();
+        //补看复活广告后再重新开局
+        Singleton<MyAdManager>.Instance.AddListener(MyAdManager.E_AdType.ResurrectionToRest, () =>
+        {
+            SetPlayerType(false);
+            UIManager.Instance.GetMainPanel().OnResetBtnClick();
+        });
         FindObjectOfType<HttpControlCenter>().Init();
         Singleton<RankManager>.Instance.Initialize();
 

@@ -171,7 +171,6 @@ public class MainPanel : MonoBehaviour
         });
         m_HomeButton.onClick.AddListener(() =>
         {
-            GameManager.Instance.SetPlayerType(false);
             if (GameManager.Instance.GetPlayAdOnGameEnd())
             {
                 UIManager.Instance.GetCommonPanel().ShowBtnTipsPanle(true, "【返回主界面】前将播放先前“复活”功能所调用的广告，是否继续？", () =>
@@ -185,6 +184,7 @@ public class MainPanel : MonoBehaviour
                         GameManager.Instance.SetPlayerType();
                         Singleton<SaveManager>.Instance.SetNoobComplete();
                     }
+                    GameManager.Instance.SetPlayerType(false);
 
                     SoundManager.instance.PlayBtnClick();
                     GameManager.Instance.SavePlayAsset();
@@ -202,6 +202,7 @@ public class MainPanel : MonoBehaviour
                     GameManager.Instance.SetPlayerType();
                     Singleton<SaveManager>.Instance.SetNoobComplete();
                 }
+                GameManager.Instance.SetPlayerType(false);
 
                 SoundManager.instance.PlayBtnClick();
                 GameManager.Instance.SavePlayAsset();

@@ -1,8 +1,10 @@
 /*
  * Unlocks entries of the novice book (NovicePanel) as the player meets them in play. An unlock is
  * the PlayerPrefs key NoviceUnlock<id> that NovicePanel reads; a new unlock is listed as new until
- * the book is opened, and sets ShowTips so the main screen points at the book.
+ * the book is opened, and sets ShowTips so the main screen points at the book. The new list is kept
+ * in NoviceNew ("3,7"), so an unlock not yet viewed is still new after a restart.
  */
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -15,6 +17,15 @@ public class NoviceManager : Singleton<NoviceManager>
     /// </summary>
     public bool ShowTips { get; set; }
 
+    public NoviceManager()
+    {
+        foreach (var id in PlayerPrefs.GetString("NoviceNew", "").Split(',', StringSplitOptions.RemoveEmptyEntries))
+        {
+            m_New.Add(int.Parse(id));
+        }
+        ShowTips = m_New.Count > 0;
+    }
+
     /// <summary>
     /// 解锁新手引导
     /// </summary>
@@ -24,6 +35,7 @@ public class NoviceManager : Singleton<NoviceManager>
             return;
         PlayerPrefs.SetInt("NoviceUnlock" + id, 1);
         m_New.Add(id);
+        PlayerPrefs.SetString("NoviceNew", string.Join(",", m_New));
         ShowTips = true;
     }
 
@@ -38,5 +50,6 @@ public class NoviceManager : Singleton<NoviceManager>
     public void RemoveNew()
     {
         m_New.Clear();
+        PlayerPrefs.DeleteKey("NoviceNew");
     }
 }

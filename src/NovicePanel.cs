@@ -78,7 +78,7 @@ public class NovicePanel : MonoBehaviour {
                 }
                 m_ShowPanel.gameObject.SetActive(true);
                 SetBtnColor();
-                ShowImg(m_NoviceDic[m_CurShowIndex]);
+                ShowImg(m_NoviceDic[m_UnLockID[m_CurShowIndex]]);
                 m_Root.gameObject.SetActive(false);
             }
             else {

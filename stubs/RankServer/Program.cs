@@ -13,7 +13,8 @@ using Newtonsoft.Json.Linq;
 
 string url = "http://127.0.0.1:" + int.Parse(args[0]) + "/";
 var records = new Dictionary<long, Record>();
-long lastUid = 0;
+// UIDs count up from the start time, so that a restarted server does not hand out a UID it gave before.
+long lastUid = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
 var listener = new HttpListener();
 listener.Prefixes.Add(url);
 listener.Start();
@@ -48,14 +49,22 @@ while (true)
     {
         Console.Error.WriteLine(e.Message);
     }
-    ctx.Response.StatusCode = reply == null ? 400 : 200;
-    if (reply != null)
+    try
     {
-        byte[] bytes = Encoding.UTF8.GetBytes(reply);
-        ctx.Response.ContentType = "application/json; charset=utf-8";
-        ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
+        ctx.Response.StatusCode = reply == null ? 400 : 200;
+        if (reply != null)
+        {
+            byte[] bytes = Encoding.UTF8.GetBytes(reply);
+            ctx.Response.ContentType = "application/json; charset=utf-8";
+            ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
+        }
+        ctx.Response.Close();
     }
-    ctx.Response.Close();
+    catch (HttpListenerException e)
+    {
+        // the game went away before the answer
+        Console.Error.WriteLine(e.Message);
+    }
 }
 
 string Answer(string code, string message)
@@ -63,13 +72,14 @@ string Answer(string code, string message)
     return JsonConvert.SerializeObject(new { code, message });
 }
 
-// RankingInfo: top 100 by score (desc), then time of the score (asc), then UID; MyInfo is the caller's entry.
+// RankingInfo: top 100 by score (desc), then time of the score (asc), then UID; MyInfo is the caller's entry;
+// WinRate is the share of the players ranked below the caller, in percent.
 string Ranking(long uid)
 {
     List<Record> sorted = records.Values.OrderByDescending(r => r.Score).ThenBy(r => r.Time).ThenBy(r => r.UID).ToList();
     var info = sorted.Select((r, i) => new { r.UID, r.Name, r.Score, Rank = i + 1 }).ToList();
     var my = info.FirstOrDefault(s => s.UID == uid);
-    int winRate = my == null ? 0 : (int)Math.Round(100.0 * sorted.Count(r => r.Score < my.Score) / sorted.Count, MidpointRounding.AwayFromZero);
+    int winRate = my == null ? 0 : (int)Math.Round(100.0 * (info.Count - my.Rank) / info.Count, MidpointRounding.AwayFromZero);
     return JsonConvert.SerializeObject(new { Info = info.Take(100), MyInfo = my, WinRate = winRate });
 }
 

@@ -240,6 +240,7 @@ namespace UnityEngine
             Animation.TickAll();
             AfterUpdate?.Invoke();
             foreach (var mb in Live()) if (mb.m_Started && mb.m_OnEnabled && !mb.m_Destroyed) Call(mb, "LateUpdate");
+            foreach (var mb in Live()) if (mb.m_Started && !mb.m_Destroyed) RenderImage(mb);
             EndOfFrame();
         }
 
@@ -248,6 +249,16 @@ namespace UnityEngine
         {
             int frames = Math.Max(1, (int)Math.Round(seconds / FrameStep));
             for (int i = 0; i < frames; i++) Step();
+        }
+
+        /// <summary>A behaviour beside an enabled camera gets OnRenderImage with what the camera drew (nothing is drawn) and its target.</summary>
+        static void RenderImage(MonoBehaviour mb)
+        {
+            var cam = mb.gameObject.m_Components.OfType<Camera>().FirstOrDefault(c => c.enabled);
+            var m = cam == null ? null : mb.GetType().GetMethod("OnRenderImage", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            if (m == null) return;
+            try { m.Invoke(mb, new object[] { null, cam.targetTexture }); }
+            catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
         }
 
         static MonoBehaviour[] Live() => s_Behaviours.Where(b => !b.m_Destroyed && b.m_OnEnabled).ToArray();
@@ -278,7 +289,8 @@ namespace UnityEngine
                 if (r.m_Done) continue;
                 if (r.m_WaitUntil >= 0 && Time.time < r.m_WaitUntil) continue;
                 if (r.m_WaitUntilReal >= 0 && Time.unscaledTime < r.m_WaitUntilReal) continue;
-                if (r.m_WaitWww != null && !r.m_WaitWww.isDone) continue;
+                // the answer comes within the frame after the request (bounded by the request's timeout)
+                if (r.m_WaitWww != null && !r.m_WaitWww.WaitDone()) continue;
                 Advance(mb, r);
             }
             mb.m_Routines.RemoveAll(r => r.m_Done);

@@ -32,18 +32,20 @@ namespace UnityEngine
         {
             var parts = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
             string arg = parts.Length > 1 ? parts[1] : null;
+            string path = parts.Length > 1 ? string.Join(" ", parts.Skip(1)) : null; // a scene path may hold spaces ("Scroll View")
             try
             {
                 switch (parts[0])
                 {
-                    case "tap": Tap(arg); return;
-                    case "down": Down(arg); return;
-                    case "up": Up(arg); return;
+                    case "tap": Tap(path); return;
+                    case "down": Down(path); return;
+                    case "up": Up(path); return;
                     case "drag": Drag(arg, Float(parts[2]), Float(parts[3])); return;
                     case "key": Key(KeyOf(arg)); return;
                     case "hold": Input.Press(KeyOf(arg)); Engine.Step(); return;
                     case "release": Input.Release(KeyOf(arg)); Engine.Step(); return;
                     case "wait": Wait(Float(arg)); return;
+                    case "type": Type(arg, string.Join(" ", parts.Skip(2))); return;
                     case "screen": output.Write(Screen()); output.Flush(); return;
                 }
                 Console.Error.WriteLine("unknown command: " + line);
@@ -58,7 +60,8 @@ namespace UnityEngine
         /// <summary>Presses and releases a key on the next frames.</summary>
         public static void Key(KeyCode k) { Input.Press(k); Input.Release(k); Engine.Step(); Engine.Step(); }
 
-        /// <summary>The object at a scene path, or an error for a path that does not exist.</summary>
+        /// <summary>The object at a scene path, or an error for a path that does not exist.
+        /// A name ending in #N is the N-th child of that name (rows made from one prefab share a name).</summary>
         static GameObject Target(string path)
         {
             var parts = (path ?? "").Trim('/').Split('/');
@@ -66,7 +69,9 @@ namespace UnityEngine
             foreach (var p in parts.Skip(1))
             {
                 if (t == null) break;
-                t = t.m_Children.FirstOrDefault(c => c.name == p && !c.m_Destroyed);
+                int hash = p.LastIndexOf('#'), n = 1;
+                string name = hash > 0 && int.TryParse(p.Substring(hash + 1), out n) ? p.Substring(0, hash) : p;
+                t = t.m_Children.Where(c => c.name == name && !c.m_Destroyed).Skip(Math.Max(n, 1) - 1).FirstOrDefault();
             }
             if (t == null || !t.gameObject.activeInHierarchy) throw new ArgumentException("no such path: " + path);
             for (var x = t; x != null; x = x.m_Parent)
@@ -105,6 +110,14 @@ namespace UnityEngine
 
         public static void Tap(string path) { Down(path); Up(path); }
 
+        /// <summary>Types text into the input field at that path, replacing what it holds.</summary>
+        public static void Type(string path, string text)
+        {
+            var field = Target(path).m_Components.OfType<InputField>().FirstOrDefault() ?? throw new ArgumentException("no input field: " + path);
+            field.text = text;
+            Engine.Step();
+        }
+
         /// <summary>Presses the object, moves the pointer (and touch) by (dx, dy) screen units over a few frames, releases.</summary>
         public static void Drag(string path, float dx, float dy)
         {
@@ -131,7 +144,8 @@ namespace UnityEngine
             Engine.Step();
         }
 
-        /// <summary>Every active object under the canvas that shows something: its path and its text, or its sprites' names.
+        /// <summary>Every active object under the canvas that shows something: its path and its text, or its sprites' names
+        /// (a filled image with how full it is).
         /// A row of digit images (sprites named 0-9) reads as its number.</summary>
         public static string Screen()
         {
@@ -149,7 +163,8 @@ namespace UnityEngine
             foreach (var c in go.m_Components)
             {
                 if (c is Text text && text.enabled && text.text.Length > 0 && text.color.a > 0) shows.Add(text.text.Replace("\n", "\\n"));
-                if (c is Image img && img.enabled && img.sprite != null && img.color.a > 0) shows.Add(img.sprite.name);
+                if (c is Image img && img.enabled && img.sprite != null && img.color.a > 0)
+                    shows.Add(img.type == Image.Type.Filled ? img.sprite.name + " " + Mathf.RoundToInt(img.fillAmount * 100) + "%" : img.sprite.name);
             }
             string digits = Digits(t);
             if (digits != null) shows.Add(digits);

@@ -39,6 +39,7 @@ namespace UnityEngine
             });
         }
         public bool isDone => m_Task.IsCompleted;
+        internal bool WaitDone() { m_Task.Wait(TimeSpan.FromSeconds(11)); return isDone; }
         public string text => m_Task.Result.text;
         public byte[] bytes => Encoding.UTF8.GetBytes(text);
         public string error => m_Task.Result.error;

@@ -172,7 +172,7 @@ namespace UnityEngine.UI
         public class SubmitEvent : UnityEvent<string> { }
         public class OnChangeEvent : UnityEvent<string> { }
         string m_Text = "";
-        public string text { get => m_Text; set { m_Text = value ?? ""; onValueChanged.Invoke(m_Text); } }
+        public string text { get => m_Text; set { m_Text = value ?? ""; if (textComponent != null) textComponent.text = m_Text; onValueChanged.Invoke(m_Text); } }
         public int characterLimit;
         public Graphic placeholder;
         public Text textComponent;
