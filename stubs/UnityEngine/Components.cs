@@ -282,6 +282,9 @@ namespace UnityEngine
         }
         public void Stop() => m_Playing = null;
         public void Stop(string name) { if (m_Playing == name) m_Playing = null; }
+        /// <summary>When it comes alive or its object is activated, an enabled Animation plays its default clip, if it has one
+        /// (clip set, or clip data listed under the object's path).</summary>
+        internal void PlayAutomatically() { if (playAutomatically && m_Enabled && (clip != null || Clips.Get(DefaultClip) != null)) Play(); }
         public void Rewind() => m_Time = 0;
         public void Sample() { }
         public AnimationState this[string name] => new AnimationState { name = name, length = Clips.Length(Clips.Get(name)), normalizedTime = m_Playing == name ? m_Time : 0 };

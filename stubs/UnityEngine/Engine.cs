@@ -159,6 +159,7 @@ namespace UnityEngine
 
         static void Awaken(Component c)
         {
+            if (c is Animation anim) anim.PlayAutomatically();
             if (c is MonoBehaviour mb && !mb.m_Awoken && !mb.m_Destroyed)
             {
                 mb.m_Awoken = true;
@@ -173,6 +174,7 @@ namespace UnityEngine
             foreach (var g in Subtree(go)) if (g.activeInHierarchy == active) comps.AddRange(g.m_Components);
             foreach (var c in comps)
             {
+                if (active && c is Animation anim) anim.PlayAutomatically();
                 if (!(c is MonoBehaviour mb) || mb.m_Destroyed) continue;
                 if (active)
                 {
