@@ -10,7 +10,6 @@ using Newtonsoft.Json.Linq;
 namespace UnityEngine
 {
     public class Texture : Object { public int width = 256, height = 256; }
-    public class Texture2D : Texture { public Texture2D() { } public Texture2D(int w, int h) { width = w; height = h; } }
     public class RenderTexture : Texture
     {
         public RenderTexture() { }
@@ -20,8 +19,6 @@ namespace UnityEngine
     }
     public class Sprite : Object
     {
-        public Texture2D texture;
-        public static Sprite Create(string name) => new Sprite { name = name };
     }
     public class Material : Object
     {
@@ -29,10 +26,8 @@ namespace UnityEngine
         public Color color = Color.white;
         public Material() { }
         public Material(Material m) { mainTexture = m?.mainTexture; color = m?.color ?? Color.white; }
-        public void SetTexture(string prop, Texture t) => mainTexture = t;
     }
     public class AnimationClip : Object { public float length => Clips.Length(name); }
-    public class Mesh : Object { }
 
     public static class Graphics
     {
@@ -45,8 +40,6 @@ namespace UnityEngine
         public bool enabled = true;
         Material m_Material;
         public Material material { get => m_Material ??= new Material(); set => m_Material = value; }
-        public Material sharedMaterial { get => material; set => material = value; }
-        public Material[] materials { get => new[] { material }; set => material = value.FirstOrDefault(); }
         public int sortingOrder;
     }
     public class MeshRenderer : Renderer { }
@@ -55,21 +48,15 @@ namespace UnityEngine
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX, flipY;
     }
 
-    public enum CameraClearFlags { Skybox = 1, Color = 2, Depth = 3, Nothing = 4 }
     /// <summary>Projects with a fixed scale: orthographicSize gives the pixels per unit (a UI camera uses height/2).</summary>
     public class Camera : Behaviour
     {
         public bool orthographic;
         public float orthographicSize = 5;
-        public float fieldOfView = 60;
-        public int cullingMask = -1;
         public float depth;
         public RenderTexture targetTexture;
-        public CameraClearFlags clearFlags;
-        public Color backgroundColor;
         public static Camera main => GameObject.FindGameObjectsWithTag("MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault();
         float PixelsPerUnit => Screen.height / (2f * (orthographic ? orthographicSize : 5.4f));
         public Vector3 WorldToScreenPoint(Vector3 p)
@@ -79,16 +66,13 @@ namespace UnityEngine
         }
         public Vector3 ScreenToWorldPoint(Vector3 s) => transform.position + new Vector3((s.x - Screen.width / 2f) / PixelsPerUnit, (s.y - Screen.height / 2f) / PixelsPerUnit, s.z);
         public Vector3 ViewportToScreenPoint(Vector3 v) => new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
-        public Vector3 WorldToViewportPoint(Vector3 p) { var s = WorldToScreenPoint(p); return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z); }
     }
 
-    public class Light : Behaviour { public float intensity = 1; public Color color = Color.white; }
 
     public class AudioClip : Object
     {
         public float length => Clips.Length(name);
     }
-    public enum AudioRolloffMode { Logarithmic, Linear, Custom }
     /// <summary>Plays nothing: isPlaying stays true until the clip's length has passed (unless it loops).</summary>
     public class AudioSource : Behaviour
     {
@@ -99,14 +83,11 @@ namespace UnityEngine
         public bool isPlaying => m_Start >= 0 && m_PausedAt < 0 && (loop || Time.unscaledTime - m_Start < (clip != null ? clip.length : 0));
         public float time => m_Start < 0 ? 0 : (m_PausedAt >= 0 ? m_PausedAt : Time.unscaledTime) - m_Start;
         public void Play() { m_Start = Time.unscaledTime; m_PausedAt = -1; }
-        public void PlayDelayed(float d) { m_Start = Time.unscaledTime + d; m_PausedAt = -1; }
         public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1); }
         public void PlayOneShot(AudioClip c, float scale) { }
         public void Stop() { m_Start = -1; m_PausedAt = -1; }
         public void Pause() { if (m_Start >= 0 && m_PausedAt < 0) m_PausedAt = Time.unscaledTime; }
-        public void UnPause() { if (m_PausedAt >= 0) { m_Start += Time.unscaledTime - m_PausedAt; m_PausedAt = -1; } }
     }
-    public class AudioListener : Behaviour { public static float volume = 1; }
 
     /// <summary>Emits nothing: isStopped becomes true once its duration has passed after Play.</summary>
     public class ParticleSystem : Component
@@ -116,7 +97,6 @@ namespace UnityEngine
             internal ParticleSystem m_System;
             public float duration { get => m_System.m_Duration; set => m_System.m_Duration = value; }
             public bool loop { get => m_System.m_Loop; set => m_System.m_Loop = value; }
-            public Color startColor { get => m_System.m_Color; set => m_System.m_Color = value; }
         }
         public float m_Duration = 1;
         public bool m_Loop;
@@ -127,14 +107,12 @@ namespace UnityEngine
         public float duration => m_Duration;
         public bool isPlaying => m_Start >= 0 && (m_Loop || Time.time - m_Start < m_Duration);
         public bool isStopped => !isPlaying;
-        public bool isEmitting => isPlaying;
         public void Play() => Play(true);
         public void Play(bool withChildren) { m_Start = Time.time; if (withChildren) foreach (var c in GetComponentsInChildren<ParticleSystem>()) if (c != this) c.m_Start = Time.time; }
         public void Stop() => Stop(true);
         public void Stop(bool withChildren) { m_Start = -1; if (withChildren) foreach (var c in GetComponentsInChildren<ParticleSystem>()) c.m_Start = -1; }
         public void Pause() { }
         public void Clear() { }
-        public void Simulate(float t) { }
     }
 
     // ------------------------------------------------------------------ animation
@@ -199,7 +177,6 @@ namespace UnityEngine
     public struct AnimatorClipInfo
     {
         public AnimationClip clip { get; internal set; }
-        public float weight => 1;
     }
 
     /// <summary>Play(state) starts the clip of that name; normalizedTime grows at 1 / clip length; events fire after Update.</summary>
@@ -210,12 +187,10 @@ namespace UnityEngine
         public string m_Controller;
         public float speed = 1;
         public AnimatorUpdateMode updateMode;
-        public bool applyRootMotion;
         string m_State;
         float m_Time;
         JObject m_Clip;
         readonly Dictionary<string, float> m_Floats = new Dictionary<string, float>();
-        readonly Dictionary<string, bool> m_Bools = new Dictionary<string, bool>();
         public Animator() { s_All.Add(this); }
 
         public void Play(string state) => Play(state, -1, float.NegativeInfinity);
@@ -227,17 +202,12 @@ namespace UnityEngine
             m_Clip = Clips.Get(m_Controller, state);
             m_Time = float.IsNegativeInfinity(normalizedTime) ? 0 : normalizedTime;
         }
-        public void CrossFade(string state, float t) => Play(state);
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => new AnimatorStateInfo { m_Name = m_State, normalizedTime = m_Time, length = Clips.Length(m_Clip), speed = speed };
         public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layer) =>
             new[] { new AnimatorClipInfo { clip = new AnimationClip { name = (string)m_Clip?["clip"] ?? m_State } } };
         public void SetFloat(string n, float v) => m_Floats[n] = v;
         public float GetFloat(string n) => m_Floats.TryGetValue(n, out var v) ? v : 0;
-        public void SetBool(string n, bool v) => m_Bools[n] = v;
-        public bool GetBool(string n) => m_Bools.TryGetValue(n, out var v) && v;
         public void SetTrigger(string n) { }
-        public void SetInteger(string n, int v) => m_Floats[n] = v;
-        public void Rebind() { m_State = null; m_Time = 0; }
 
         internal void Tick()
         {
@@ -285,8 +255,6 @@ namespace UnityEngine
         /// <summary>When it comes alive or its object is activated, an enabled Animation plays its default clip, if it has one
         /// (clip set, or clip data listed under the object's path).</summary>
         internal void PlayAutomatically() { if (playAutomatically && m_Enabled && (clip != null || Clips.Get(DefaultClip) != null)) Play(); }
-        public void Rewind() => m_Time = 0;
-        public void Sample() { }
         public AnimationState this[string name] => new AnimationState { name = name, length = Clips.Length(Clips.Get(name)), normalizedTime = m_Playing == name ? m_Time : 0 };
         public System.Collections.IEnumerator GetEnumerator() { if (m_Playing != null) yield return this[m_Playing]; }
         internal void Tick()
@@ -312,10 +280,8 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled = true;
-        public bool isTrigger;
         /// <summary>How far the collider reaches from its object's position.</summary>
         internal virtual float Extent => 0.5f;
-        public Bounds bounds => new Bounds(transform.position, Vector3.one * Extent * 2);
     }
     public class BoxCollider : Collider
     {
@@ -329,22 +295,9 @@ namespace UnityEngine
         public Vector3 center;
         internal override float Extent => radius * transform.lossyScale.x;
     }
-    public class CapsuleCollider : Collider
-    {
-        public float radius = 0.5f, height = 2;
-        internal override float Extent => radius;
-    }
-    public struct Bounds
-    {
-        public Vector3 center, size;
-        public Bounds(Vector3 c, Vector3 s) { center = c; size = s; }
-        public Vector3 extents => size / 2;
-    }
     public class Rigidbody : Component
     {
         public Vector3 velocity;
-        public bool isKinematic, useGravity = true;
-        public void AddForce(Vector3 f) => velocity += f;
     }
     public class Collision
     {
@@ -356,7 +309,6 @@ namespace UnityEngine
     {
         public Vector3 origin, direction;
         public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-        public Vector3 GetPoint(float d) => origin + direction * d;
     }
     public struct RaycastHit
     {

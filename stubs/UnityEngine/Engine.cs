@@ -28,7 +28,7 @@ namespace UnityEngine
             internal Coroutine m_Handle;
             internal IEnumerator m_Root;
             internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
-            internal float m_WaitUntil = -1, m_WaitUntilReal = -1;
+            internal float m_WaitUntil = -1;
             internal WWW m_WaitWww;
             internal bool m_Done;
         }
@@ -224,10 +224,6 @@ namespace UnityEngine
             try { return m.Invoke(target, null); }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); return null; }
         }
-        internal static void Send(GameObject go, string name, object arg)
-        {
-            foreach (var c in go.m_Components.ToArray()) if (c is MonoBehaviour mb && !mb.m_Destroyed) Call(mb, name);
-        }
 
         // ---------------------------------------------------------------- loop
         /// <summary>Runs one frame.</summary>
@@ -290,7 +286,6 @@ namespace UnityEngine
             {
                 if (r.m_Done) continue;
                 if (r.m_WaitUntil >= 0 && Time.time < r.m_WaitUntil) continue;
-                if (r.m_WaitUntilReal >= 0 && Time.unscaledTime < r.m_WaitUntilReal) continue;
                 // the answer comes within the frame after the request (bounded by the request's timeout)
                 if (r.m_WaitWww != null && !r.m_WaitWww.WaitDone()) continue;
                 Advance(mb, r);
@@ -300,7 +295,7 @@ namespace UnityEngine
 
         static void Advance(MonoBehaviour mb, Routine r)
         {
-            r.m_WaitUntil = r.m_WaitUntilReal = -1; r.m_WaitWww = null;
+            r.m_WaitUntil = -1; r.m_WaitWww = null;
             while (r.m_Stack.Count > 0)
             {
                 var e = r.m_Stack.Peek();
@@ -312,7 +307,6 @@ namespace UnityEngine
                 {
                     case IEnumerator nested: r.m_Stack.Push(nested); continue;
                     case WaitForSeconds w: r.m_WaitUntil = Time.time + w.m_Seconds; return;
-                    case WaitForSecondsRealtime w: r.m_WaitUntilReal = Time.unscaledTime + w.m_Seconds; return;
                     case WWW www: r.m_WaitWww = www; return;
                     default: return;
                 }

@@ -15,7 +15,6 @@ namespace UnityEngine
         public void AddField(string name, string value) => m_Fields.Add(new KeyValuePair<string, string>(name, value));
         public void AddField(string name, int value) => AddField(name, value.ToString());
         public byte[] data => Encoding.UTF8.GetBytes(string.Join("&", m_Fields.Select(f => Uri.EscapeDataString(f.Key) + "=" + Uri.EscapeDataString(f.Value))));
-        public Dictionary<string, string> headers => new Dictionary<string, string> { ["Content-Type"] = "application/x-www-form-urlencoded" };
     }
 
     public class WWW : IDisposable
@@ -69,7 +68,6 @@ namespace UnityEngine.Advertisements
         public static void Initialize(string gameId, bool testMode = false) => isInitialized = true;
         public static void AddListener(IUnityAdsListener l) { if (!s_Listeners.Contains(l)) s_Listeners.Add(l); }
         public static void RemoveListener(IUnityAdsListener l) => s_Listeners.Remove(l);
-        public static bool IsReady(string placementId = null) => true;
         public static void Show(string placementId = "video")
         {
             if (s_Shows.Count == 0) Engine.AfterUpdate += Report;

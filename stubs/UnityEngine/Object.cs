@@ -30,7 +30,6 @@ namespace UnityEngine
         public static Object Instantiate(Object original) => Engine.Clone(original, null, null, null);
         public static void Destroy(Object obj) => Engine.Destroy(obj, 0);
         public static void Destroy(Object obj, float t) => Engine.Destroy(obj, t);
-        public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
         public static void DontDestroyOnLoad(Object obj) => Engine.DontDestroy(obj);
         public static T FindObjectOfType<T>() where T : Object => Engine.AllObjects().SelectMany(g => g.m_Components).OfType<T>().FirstOrDefault();
         public static T[] FindObjectsOfType<T>() where T : Object => Engine.AllObjects().SelectMany(g => g.m_Components).OfType<T>().ToArray();
@@ -86,7 +85,6 @@ namespace UnityEngine
             if (c == null && Engine.CanAdd(t)) c = AddComponent(t);
             return c;
         }
-        public Component GetComponent(string type) => m_Components.FirstOrDefault(x => x.GetType().Name == type);
         public T[] GetComponents<T>() => m_Components.Where(x => !x.m_Destroyed).OfType<T>().ToArray();
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
         public T GetComponentInChildren<T>(bool includeInactive)
@@ -109,17 +107,6 @@ namespace UnityEngine
             list.AddRange(go.m_Components.Where(x => !x.m_Destroyed).OfType<T>());
             foreach (var child in go.transform.m_Children.ToArray()) Collect(child.gameObject, inactive, list);
         }
-        public T GetComponentInParent<T>()
-        {
-            for (var t = transform; t != null; t = t.parent)
-            {
-                var c = t.gameObject.m_Components.OfType<T>().FirstOrDefault();
-                if (c != null) return c;
-            }
-            return default;
-        }
-
-        public void SendMessage(string method) => Engine.Send(this, method, null);
 
         public static GameObject Find(string path) => Engine.FindPath(path, true)?.gameObject;
         public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
@@ -146,9 +133,7 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive) => m_GameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>() => m_GameObject.GetComponentsInChildren<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive) => m_GameObject.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>() => m_GameObject.GetComponentInParent<T>();
         public bool CompareTag(string t) => m_GameObject.tag == t;
-        public void SendMessage(string method) => m_GameObject.SendMessage(method);
     }
 
     public class Behaviour : Component
@@ -175,20 +160,12 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartRoutine(this, routine);
         public Coroutine StartCoroutine(string method) => StartCoroutine((IEnumerator)Engine.Call(this, method));
-        public void StopCoroutine(Coroutine c) { foreach (var r in m_Routines) if (r.m_Handle == c) r.m_Done = true; }
-        public void StopCoroutine(IEnumerator e) { foreach (var r in m_Routines) if (r.m_Root == e) r.m_Done = true; }
         public void StopAllCoroutines() { foreach (var r in m_Routines) r.m_Done = true; }
         public void Invoke(string method, float time) => m_Invokes.Add(new Engine.Invocation { m_Method = method, m_Time = Time.time + time, m_Repeat = -1 });
-        public void InvokeRepeating(string method, float time, float repeat) => m_Invokes.Add(new Engine.Invocation { m_Method = method, m_Time = Time.time + time, m_Repeat = repeat });
-        public void CancelInvoke() => m_Invokes.Clear();
-        public void CancelInvoke(string method) => m_Invokes.RemoveAll(i => i.m_Method == method);
-        public bool IsInvoking(string method) => m_Invokes.Any(i => i.m_Method == method);
-        public static void print(object o) => Debug.Log(o);
     }
 
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject, new() => new T();
     }
 
     public sealed class Coroutine { }
@@ -198,21 +175,9 @@ namespace UnityEngine
         internal float m_Seconds;
         public WaitForSeconds(float seconds) { m_Seconds = seconds; }
     }
-    public sealed class WaitForSecondsRealtime : YieldInstruction
-    {
-        internal float m_Seconds;
-        public WaitForSecondsRealtime(float seconds) { m_Seconds = seconds; }
-    }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
 
     [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public class PropertyAttribute : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public class TooltipAttribute : PropertyAttribute { public TooltipAttribute(string tooltip) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class HeaderAttribute : PropertyAttribute { public HeaderAttribute(string header) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : PropertyAttribute { public RangeAttribute(float min, float max) { } }
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public class RequireComponent : Attribute { public RequireComponent(Type t) { } }
-    [AttributeUsage(AttributeTargets.Class)] public class DisallowMultipleComponent : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public class CreateAssetMenuAttribute : Attribute { public string fileName, menuName; }
 }

@@ -16,8 +16,6 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
-        public static float realtimeSinceStartup => unscaledTime;
-        public static float fixedDeltaTime = 0.02f;
         public static int frameCount { get; private set; }
         internal static void Advance(float dt)
         {
@@ -52,7 +50,6 @@ namespace UnityEngine
         public static bool GetKeyUp(KeyCode k) => s_Up.Contains(k);
         public static int touchCount => s_Touches.Count;
         public static Touch[] touches => s_Touches.ToArray();
-        public static Touch GetTouch(int i) => s_Touches[i];
 
         /// <summary>Queues a key going down (it goes down on the next frame).</summary>
         public static void Press(KeyCode k) => s_Pending.Enqueue((k, true));
@@ -60,7 +57,6 @@ namespace UnityEngine
         public static void Release(KeyCode k) => s_Pending.Enqueue((k, false));
         /// <summary>Sets the touches the next frames see (the key-layout editor reads them).</summary>
         public static void SetTouches(params Touch[] touches) { s_Touches.Clear(); s_Touches.AddRange(touches); }
-        public static bool Pending => s_Pending.Count > 0;
 
         internal static void BeginFrame()
         {
@@ -99,7 +95,6 @@ namespace UnityEngine
         public static void SetString(string key, string value) => Prefs[key] = value;
         public static bool HasKey(string key) => Prefs.ContainsKey(key);
         public static void DeleteKey(string key) => Prefs.Remove(key);
-        public static void DeleteAll() => Prefs.Clear();
         public static void Save() { if (s_Prefs != null) File.WriteAllText(FilePath, JsonConvert.SerializeObject(s_Prefs, Formatting.Indented)); }
         /// <summary>Forgets what is in memory, so the next read comes from the file (a new start of the game).</summary>
         public static void Reload() => s_Prefs = null;
@@ -179,8 +174,6 @@ namespace UnityEngine
             if (result != null) s_Cache[(path, type)] = result;
             return result;
         }
-        public static T[] LoadAll<T>(string path) where T : Object => new T[0];
-        public static void UnloadUnusedAssets() { }
     }
 
     public interface ILogger { bool logEnabled { get; set; } }
@@ -193,11 +186,8 @@ namespace UnityEngine
         public static TextWriter Out = Console.Error;
         static void Write(string kind, object msg) { if (unityLogger.logEnabled) Out.WriteLine(kind + msg); }
         public static void Log(object msg) => Write("", msg);
-        public static void LogWarning(object msg) => Write("warning: ", msg);
         public static void LogError(object msg) => Write("error: ", msg);
         public static void LogException(Exception e) => Write("exception: ", e);
-        public static void DrawLine(Vector3 a, Vector3 b) { }
-        public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
     }
 
     public static class Gizmos
@@ -215,11 +205,6 @@ namespace UnityEngine
         public static string dataPath => Directory.GetCurrentDirectory();
         public static string streamingAssetsPath => Path.Combine(Directory.GetCurrentDirectory(), "StreamingAssets");
         public static string persistentDataPath => Directory.GetCurrentDirectory();
-        public static int targetFrameRate = -1;
-        public static bool isPlaying => true;
-        public static bool isEditor => false;
-        public static bool isQuitting { get; private set; }
-        public static void Quit() { isQuitting = true; PlayerPrefs.Save(); }
     }
 
     public static class Screen
@@ -232,7 +217,6 @@ namespace UnityEngine
         static readonly string[] s_Names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Enemy", "Soul", "Dart" };
         public int value;
         public static int NameToLayer(string name) => Array.IndexOf(s_Names, name);
-        public static string LayerToName(int layer) => layer >= 0 && layer < s_Names.Length ? s_Names[layer] : "";
         public static int GetMask(params string[] names) => names.Select(NameToLayer).Where(l => l >= 0).Aggregate(0, (m, l) => m | 1 << l);
         public static implicit operator int(LayerMask m) => m.value;
         public static implicit operator LayerMask(int v) => new LayerMask { value = v };
@@ -251,7 +235,6 @@ namespace UnityEngine.SceneManagement
     {
         public static event UnityEngine.Events.UnityAction<Scene, LoadSceneMode> sceneLoaded;
         public static void LoadScene(string name) => Engine.LoadScene(name);
-        public static Scene GetActiveScene() => new Scene { name = Engine.SceneName };
         internal static void RaiseLoaded(string name) => sceneLoaded?.Invoke(new Scene { name = name }, LoadSceneMode.Single);
         internal static void ClearHandlers() => sceneLoaded = null;
     }

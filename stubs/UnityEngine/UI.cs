@@ -42,7 +42,6 @@ namespace UnityEngine.EventSystems
     {
         public enum InputButton { Left, Right, Middle }
         public Vector2 position, pressPosition, delta;
-        public int pointerId;
         public InputButton button;
         public GameObject pointerPress, pointerEnter;
         public bool dragging;
@@ -59,9 +58,6 @@ namespace UnityEngine.EventSystems
     public class EventSystem : UIBehaviour
     {
         public static EventSystem current => FindObjectOfType<EventSystem>();
-        public GameObject currentSelectedGameObject;
-        public bool IsPointerOverGameObject() => false;
-        public void SetSelectedGameObject(GameObject go) => currentSelectedGameObject = go;
     }
 }
 
@@ -77,11 +73,8 @@ namespace UnityEngine.U2D
 
 namespace UnityEngine
 {
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
     public class Canvas : Behaviour
     {
-        public RenderMode renderMode;
-        public Camera worldCamera;
         public int sortingOrder;
     }
     public class CanvasGroup : Behaviour
@@ -113,53 +106,34 @@ namespace UnityEngine.UI
         public bool raycastTarget = true;
         public Material material;
         public RectTransform rectTransform => (RectTransform)transform;
-        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) => color.a = alpha;
-        public void SetAllDirty() { }
     }
-    public class MaskableGraphic : Graphic { public bool maskable = true; }
+    public class MaskableGraphic : Graphic { }
     public class Image : MaskableGraphic
     {
         public enum Type { Simple, Sliced, Tiled, Filled }
-        public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
         public Sprite sprite;
-        public Sprite overrideSprite { get => sprite; set => sprite = value; }
         public Type type;
-        public FillMethod fillMethod;
         public float fillAmount = 1;
-        public bool preserveAspect;
         public void SetNativeSize() { }
     }
-    public class RawImage : MaskableGraphic { public Texture texture; }
-    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
-    public class Font : Object { }
     public class Text : MaskableGraphic
     {
         public string text = "";
         public int fontSize = 14;
-        public Font font;
-        public FontStyle fontStyle;
         public TextAnchor alignment;
-        public bool supportRichText = true;
-        public float preferredWidth => text.Length * fontSize;
     }
-    public class Mask : UIBehaviour { public bool showMaskGraphic = true; }
 
     public struct SpriteState
     {
-        public Sprite highlightedSprite, pressedSprite, selectedSprite, disabledSprite;
+        public Sprite pressedSprite;
     }
-    public struct ColorBlock { public Color normalColor, highlightedColor, pressedColor, disabledColor; }
 
     public class Selectable : UIBehaviour
     {
-        public enum Transition { None, ColorTint, SpriteSwap, Animation }
         public bool interactable = true;
-        public Transition transition = Transition.ColorTint;
         public SpriteState spriteState;
-        public ColorBlock colors;
         public Graphic targetGraphic;
         public Image image { get => targetGraphic as Image ?? (Image)(targetGraphic = GetComponent<Image>()); set => targetGraphic = value; }
-        public bool IsInteractable() => interactable;
     }
     public class Button : Selectable, IPointerClickHandler
     {
@@ -169,46 +143,27 @@ namespace UnityEngine.UI
     }
     public class InputField : Selectable
     {
-        public class SubmitEvent : UnityEvent<string> { }
         public class OnChangeEvent : UnityEvent<string> { }
         string m_Text = "";
         public string text { get => m_Text; set { m_Text = value ?? ""; if (textComponent != null) textComponent.text = m_Text; onValueChanged.Invoke(m_Text); } }
-        public int characterLimit;
-        public Graphic placeholder;
         public Text textComponent;
-        public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
         public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
-        public void ActivateInputField() { }
-    }
-    public class Slider : Selectable
-    {
-        public float minValue, maxValue = 1, value;
-        public bool wholeNumbers;
     }
     public class ScrollRect : UIBehaviour
     {
         public class ScrollRectEvent : UnityEvent<Vector2> { }
-        public RectTransform content, viewport;
-        public bool horizontal = true, vertical = true;
+        public RectTransform content;
+        public bool vertical = true;
         public Vector2 velocity;
         public Vector2 normalizedPosition;
-        public float horizontalNormalizedPosition { get => normalizedPosition.x; set => normalizedPosition.x = value; }
         public float verticalNormalizedPosition { get => normalizedPosition.y; set => normalizedPosition.y = value; }
         public ScrollRectEvent onValueChanged { get; set; } = new ScrollRectEvent();
-        public void StopMovement() => velocity = Vector2.zero;
     }
-    public class RectOffset { public int left, right, top, bottom; }
     public abstract class LayoutGroup : UIBehaviour
     {
-        public RectOffset padding = new RectOffset();
-        public TextAnchor childAlignment;
     }
-    public class HorizontalOrVerticalLayoutGroup : LayoutGroup { public float spacing; public bool childForceExpandWidth, childForceExpandHeight; }
+    public class HorizontalOrVerticalLayoutGroup : LayoutGroup { public float spacing; }
     public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-    public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-    public class GridLayoutGroup : LayoutGroup { public Vector2 cellSize, spacing; public int constraintCount; }
-    public class ContentSizeFitter : UIBehaviour { }
-    public static class LayoutRebuilder { public static void ForceRebuildLayoutImmediate(RectTransform r) { } }
 }
 
 namespace UnityEngine
