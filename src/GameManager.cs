@@ -26,6 +26,9 @@ public class GameManager : MonoBehaviour
 
     private bool m_IsRecordValue;
 
+    //结算界面的广告已付了本局的魂
+    private bool m_IsSoulPaid;
+
     private Timer m_TimeScaleTimer;
 
     private float m_TimeScaleFrom;
@@ -45,6 +48,7 @@ public class GameManager : MonoBehaviour
             SetPlayerType(false);
             UIManager.Instance.GetMainPanel().OnResetBtnClick();
         });
+        Singleton<MyAdManager>.Instance.AddListener(MyAdManager.E_AdType.Card_GameStart, () => m_IsSoulPaid = true);
         FindObjectOfType<HttpControlCenter>().Init();
         Singleton<RankManager>.Instance.Initialize();
 
@@ -61,8 +65,12 @@ public class GameManager : MonoBehaviour
 
     private void Update()
     {
+        if (m_IsGamePause)
+        {
+            return;
+        }
         m_TimeScaleTimer.Update();
-        if (m_TimeScaleTimer.IsStart() && !m_IsGamePause)
+        if (m_TimeScaleTimer.IsStart())
         {
             Time.timeScale = Mathf.Lerp(m_TimeScaleFrom, 1, m_TimeScaleTimer.GetCurNor());
         }
@@ -105,6 +113,7 @@ public class GameManager : MonoBehaviour
     {
         m_IsGameStart = false;
         m_IsGamePause = false;
+        m_IsSoulPaid = false;
         m_TimeScaleTimer.Stop();
         Time.timeScale = 1;
         ScoreManager.Instance.ResetAll();
@@ -280,7 +289,10 @@ public class GameManager : MonoBehaviour
         save.SaveAddKniefKillEnemyCount(score.GetKniefKillEnemyCount());
         save.SaveBsetLostHpAsKillEnemy(score.GetLostHpAsKillEnemy());
 
-        BuffManager.Instance.AddSoul(score.GetSoul());
+        if (!m_IsSoulPaid)
+        {
+            BuffManager.Instance.AddSoul(score.GetSoul());
+        }
         BuffManager.Instance.SaveBuffSaveData();
         PlayerPrefs.Save();
     }

@@ -94,10 +94,11 @@ public class MyButton : Selectable, IPointerDownHandler, IPointerUpHandler, IDra
             OnEnter?.Invoke();
     }
 
-    // A hidden button gets no release, so its press ends here.
+    // A hidden button gets no release, so its press ends here, and its press timing starts afresh.
     void OnDisable()
     {
         m_IsDown = false;
         m_IsDrag = false;
+        m_LastDownTime = float.MaxValue;
     }
 }

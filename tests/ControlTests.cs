@@ -29,6 +29,9 @@ public class ControlTests
     {
         GameHost.Start(GameHost.Prefs());
         GameHost.StartRound();
+        // a press before ChangeBtn hid the button does not pair with the first press after it shows again
+        GameHost.Run("tap Canvas/FightPanel/Down/Right", "tap Canvas/FightPanel/ChangeBtn", "wait 2", "tap Canvas/FightPanel/ChangeBtn", "tap Canvas/FightPanel/Down/Right");
+        Assert.NotEqual(E_AniState.Dash, PlayerRole.Instance.GetCurState());
         GameHost.Run("tap Canvas/FightPanel/Down/Left", "wait 0.5", "tap Canvas/FightPanel/Down/Left");
         Assert.NotEqual(E_AniState.Dash, PlayerRole.Instance.GetCurState());
         GameHost.Run("tap Canvas/FightPanel/Down/Left");

@@ -73,7 +73,8 @@ public class DeathTests
     {
         GameHost.Start(GameHost.Prefs());
         GameHost.StartRound();
-        GameHost.Run("wait 2", "tap Canvas/FightPanel/Top/Pause");
+        // paused during a parry's slow motion, which must not run out while paused
+        GameHost.Run("wait 3", "hold Space", "wait 2.1", "release Space", "tap Canvas/FightPanel/Top/Pause");
         var enemies = UnityEngine.Object.FindObjectsOfType<EnemyRoleN>().Where(e => e.gameObject.activeInHierarchy).ToArray();
         var at = enemies.Select(e => e.transform.position).ToArray();
         float time = Time.time;
@@ -127,6 +128,8 @@ public class DeathTests
         Assert.True(added >= 2 * souls);
         Assert.Equal(added.ToString(), Shown("Canvas/MainPanel/LocalScore/AddScoreBG/Text/AddScore"));
         Assert.Null(GameHost.Line("Canvas/MainPanel/Btns/Ad"));
+        GameHost.Run("tap Canvas/MainPanel/Btns/Home", "wait 0.5");
+        Assert.Equal(before + added, BuffManager.Instance.GetPlayerHaveSoul());
     }
 
     [Fact]
