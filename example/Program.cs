@@ -24,6 +24,8 @@ public static class Program
                 new GameObject("GameManager").AddComponent<GameManager>();
         };
         new GameObject("LogoCanvas").AddComponent<LogoCanvas>().ChangScene();
+        // the first frame loads Main, the second runs GameManager.Start, which shows the main panel
+        Engine.Step();
         Engine.Step();
     }
 }

@@ -83,7 +83,13 @@ namespace UnityEngine
         static readonly Dictionary<GameObject, PointerEventData> s_Pressed = new Dictionary<GameObject, PointerEventData>();
         static Vector2 ScreenPos(GameObject go) => RectTransformUtility.WorldToScreenPoint(null, go.transform.position);
 
-        static void Each<T>(GameObject go, Action<T> a) { foreach (var h in go.m_Components.OfType<T>().ToArray()) if (((Behaviour)(object)h).isActiveAndEnabled) a(h); }
+        /// <summary>Sends an event to the object's handlers; as Unity's event system does, a handler's exception is logged and play goes on.</summary>
+        static void Each<T>(GameObject go, Action<T> a)
+        {
+            foreach (var h in go.m_Components.OfType<T>().ToArray())
+                if (((Behaviour)(object)h).isActiveAndEnabled)
+                    try { a(h); } catch (Exception e) { Debug.LogException(e); }
+        }
 
         public static void Down(string path)
         {
