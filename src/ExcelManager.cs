@@ -14,6 +14,12 @@ using UnityEngine;
 /// </summary>
 public static class ExcelManager
 {
+    static ExcelManager()
+    {
+        //.NET上ExcelDataReader首次读取前需注册代码页编码
+        Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+    }
+
     public static DataSet ReadExcel(string path)
     {
         using (FileStream stream = File.Open(path, FileMode.Open, FileAccess.Read, FileShare.Read))
