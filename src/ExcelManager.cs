@@ -23,8 +23,8 @@ public static class ExcelManager
     public static DataSet ReadExcel(string path)
     {
         using (FileStream stream = File.Open(path, FileMode.Open, FileAccess.Read, FileShare.Read))
+        using (IExcelDataReader reader = ExcelReaderFactory.CreateOpenXmlReader(stream))
         {
-            IExcelDataReader reader = ExcelReaderFactory.CreateOpenXmlReader(stream);
             DataSet dataSet = reader.AsDataSet();
             return dataSet;
         }
@@ -479,7 +479,7 @@ public static class ExcelManager
                     {
                         vec2.x = t_x_vec2;
                     }
-                    if (float.TryParse(arr[1], out t_y_vec2))
+                    if (arr.Length > 1 && float.TryParse(arr[1], out t_y_vec2))
                     {
                         vec2.y = t_y_vec2;
                     }
@@ -502,11 +502,11 @@ public static class ExcelManager
                     {
                         vect3.x = t_x_vect3;
                     }
-                    if (float.TryParse(arr[1], out t_y_vect3))
+                    if (arr.Length > 1 && float.TryParse(arr[1], out t_y_vect3))
                     {
                         vect3.y = t_y_vect3;
                     }
-                    if (float.TryParse(arr[2], out t_z_vect3))
+                    if (arr.Length > 2 && float.TryParse(arr[2], out t_z_vect3))
                     {
                         vect3.z = t_z_vect3;
                     }
@@ -667,21 +667,21 @@ public static class ExcelManager
                 break;
 
             default:
-                if(type[0] == 'e' && type[1] == '_') {
+                if(type.StartsWith("e_")) {
                     Type enumType;
                     enumType = Type.GetType(type, true, true);
                     f.SetValue(t, Enum.Parse(enumType, value, true));
                 }
                 else
                 {
-                    Debug.LogError(type + "不存在这个字段的解析"+type[0]+"  "+type[1]);
+                    Debug.LogError(type + "不存在这个字段的解析");
                 }
                 break;
         }
     }
     public static void CreatExcle(string writePath, Dictionary<string, string[,]> Cell)
     {
-        using (var package = new ExcelPackage(new FileInfo($"{writePath}.csv")))
+        using (var package = new ExcelPackage(new FileInfo($"{writePath}.xlsx")))
         {
             foreach (var sheet in Cell)
             {
@@ -878,7 +878,7 @@ public static class ExcelManager
                 //判断该目标表单与需要在哪个表单写入数据的表单一致
                 if (e_sheet == sheet)
                 {
-                    for (int c_X = 0; c_X < excel_ColumnsLength; c_X++)
+                    for (int c_X = 0; c_X < excel_ColumnsLength && c_X < Cell.Length; c_X++)
                     {
                         excelWorksheet.Cells[1 + excel_RowsLength, c_X + 1].Value = Cell[c_X];
                     }
@@ -932,7 +932,7 @@ public static class ExcelManager
                     {
                         for (int excel_column = 0; excel_column < excel_ColumnsLength; excel_column++)
                         {
-                            if (excel_Rows == writeRow)
+                            if (excel_Rows == writeRow && excel_column < Cell.Length)
                             {
                                 excelWorksheet.Cells[excel_Rows + 1, excel_column + 1].Value = Cell[excel_column];
                             }
@@ -1161,7 +1161,7 @@ public static class ExcelManager
                 }
                 else
                 {
-                    return name.ToLower();
+                    return name.ToLower().Replace("list<", "List<");
                 }
         }
 

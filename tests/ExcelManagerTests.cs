@@ -90,6 +90,16 @@ public class ExcelManagerTests : IDisposable
     }
 
     [Fact]
+    public void CreatedWorkbookReadsBack()
+    {
+        string path = Path.Combine(m_Dir, "New");
+        ExcelManager.CreatExcle(path, new Dictionary<string, string[,]> { { "Sheet1", new[,] { { "int", "string" }, { "编号", "名字" }, { "m_I", "m_Str" }, { "5", "e" } } } });
+
+        Data_Test d = Assert.Single(ExcelManager.GetExcelAsFullPath<Data_Test>(path + ".xlsx"));
+        Assert.Equal("5e", d.m_I + d.m_Str);
+    }
+
+    [Fact]
     public void DeletedRowIsGone()
     {
         string path = MakeSmall();
@@ -103,12 +113,15 @@ public class ExcelManagerTests : IDisposable
     public void DataConfigHasTheSheetsFields()
     {
         string save = Path.Combine(m_Dir, "Data_Small.cs");
-        ExcelManager.CreatDataConfig(MakeSmall(), save);
+        ExcelManager.CreatDataConfig(Make(new object[] { "int", "string", "List<int>", "list<string[]>" }, new object[] { "编号" },
+            new object[] { "m_I", "m_Str", "m_IList", "m_StrArrList" }), save);
 
         string code = File.ReadAllText(save);
         Assert.Contains("public class Data_Small", code);
         Assert.Contains("///编号", code);
         Assert.Contains("public int m_I;", code);
         Assert.Contains("public string m_Str;", code);
+        Assert.Contains("public List<int> m_IList;", code);
+        Assert.Contains("public List<string[]> m_StrArrList;", code);
     }
 }
