@@ -212,10 +212,10 @@ public class MasterPanel : MonoBehaviour
 
                     m_CurSkinBg = m_SkinBgList[0];
                     m_CurSkinBg.ShowSelect(true);
-                    SetDesTitle(m_CurSkinBg.m_SkinData);
-                    m_ShowModel.ChangeSkin(m_CurSkinBg.m_SkinData.NameEN);
-                    m_ShowModel.SetColor(Singleton<SkinManager>.Instance.IsUnLock(m_CurSkinBg.m_SkinData.NameEN));
                 }
+                SetDesTitle(m_CurSkinBg.m_SkinData);
+                m_ShowModel.ChangeSkin(m_CurSkinBg.m_SkinData.NameEN);
+                m_ShowModel.SetColor(Singleton<SkinManager>.Instance.IsUnLock(m_CurSkinBg.m_SkinData.NameEN));
 
                 int skinIndex = 0;
                 foreach (var item in m_SkinDic)

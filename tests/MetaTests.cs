@@ -131,6 +131,16 @@ public class MetaTests
     }
 
     [Fact]
+    public void TheSkinListOpenedAgainAfterARewardsViewShowsTheSelectedSkin()
+    {
+        GameHost.Start(GameHost.Prefs("{\"HandMaster_PerfectLanding\":3}"));
+        GameHost.Run("tap Canvas/MainPanel/LeftBtn/Master", "tap Canvas/MasterPanel/Close", "tap Canvas/MainPanel/LeftBtn/Achievement",
+            "tap " + Achievements + "#2/Reward", "tap Canvas/MasterPanel/Close", "tap Canvas/AchievementPanel/Close", "tap Canvas/MainPanel/LeftBtn/Master");
+        Assert.EndsWith(": 气功大师", GameHost.Line("Canvas/MasterPanel/BottomPanel/Title/Text"));
+        Assert.EndsWith("Qigong_Judo", GameObject.Find("Canvas/MasterPanel/SkinShow/Model").GetComponentInChildren<SkinnedMeshRenderer>().material.mainTexture.name);
+    }
+
+    [Fact]
     public void ACompletionShowsTheBannerOnce_AndTheNewMarkUntilItIsClaimed()
     {
         GameHost.Start(GameHost.Prefs());
