@@ -77,7 +77,7 @@ public class LevelUpPanel : MonoBehaviour
             m_BuffIcon.color = BuffManager.Instance.GetRareColorAsBuffID(buffId);
 
             m_NextDes.transform.parent.gameObject.SetActive(true);
-            m_NextDes.text = BuffManager.Instance.GetBuffDesAsBuffId(buffId, level + 1);
+            m_NextDes.text = BuffManager.Instance.GetBuffDesAsBuffId(buffId, level == 0 ? 1 : level);//已解锁时level即下一级的效果
 
             
 
