@@ -34,6 +34,7 @@ public class RankPanelUpdate : MonoBehaviour
 
     private void UpdateClick()
     {
+        m_PlayerName.text = m_PlayerName.text.Trim();
         if (IsCanUpdate())
         {
             Singleton<RankManager>.Instance.SendUpdateRank(Singleton<RankManager>.Instance.GetUID(), m_PlayerName.text, (long)Singleton<SaveManager>.Instance.LoadBsetScore(), Singleton<SaveManager>.Instance.LoadBsetScoreTicks());
