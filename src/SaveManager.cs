@@ -189,8 +189,8 @@ public class SaveManager : Singleton<SaveManager>
     {
         DateTime d = DateTime.Now;
 
-        string month = DateTime.Now.Month.ToString();
-        string day = DateTime.Now.Day.ToString();
+        string month = DateTime.Now.ToString("yyyyMM");
+        string day = DateTime.Now.ToString("dd");
         int curDay = PlayerPrefs.GetInt("HandMaster_PlayDay");
         if (PlayerPrefs.GetString("HandMaster_Day") != month + day)
         {
