@@ -166,6 +166,7 @@ public class SoundManager : MonoBehaviour
 
 
     List<AudioClip> m_OnPause = new List<AudioClip>();
+    List<bool> m_OnPauseLoop = new List<bool>();
     public void PauseAudio()
     {
         for (int i = 0; i < VfxSound.Count; i++)
@@ -173,6 +174,7 @@ public class SoundManager : MonoBehaviour
             if (VfxSound[i].isPlaying)
             {
                 m_OnPause.Add(VfxSound[i].clip);
+                m_OnPauseLoop.Add(VfxSound[i].loop);
                 VfxSound[i].Pause();
             }
         }
@@ -183,9 +185,10 @@ public class SoundManager : MonoBehaviour
         for (int i = 0; i < m_OnPause.Count; i++)
         {
             if (m_OnPause[i].name != "skillKick")
-                PlaySoundAsPath(m_OnPause[i]);
+                PlaySoundAsPath(m_OnPause[i], m_OnPauseLoop[i]);
         }
         m_OnPause.Clear();
+        m_OnPauseLoop.Clear();
     }
 
     public void RemoveAudio(string name)
