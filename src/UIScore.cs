@@ -33,8 +33,8 @@ public class UIScore : MonoBehaviour {
     private void Update() {
         if (m_Show) {
             if (m_CurNum < m_TargetNum) {
-                // A new StartPlay starts every frame the count lags behind, and each one adds 1
-                // after 0.05 s; once m_CurNum reaches the target, all pending ones are stopped.
+                // A new StartPlay starts every frame the count lags behind, and each one adds 1, up to
+                // the target, after 0.05 s; once m_CurNum reaches the target, all pending ones are stopped.
                 StartCoroutine("StartPlay");
             }
             else {
@@ -44,7 +44,7 @@ public class UIScore : MonoBehaviour {
     }
     IEnumerator StartPlay() {
         yield return new WaitForSeconds(0.05f);
-        m_CurNum++;
+        m_CurNum = Mathf.Min(m_CurNum + 1, m_TargetNum);
         ShowNumBer(m_CurNum);
     }
     public void Show(int num, int addNum) {
