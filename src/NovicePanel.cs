@@ -9,6 +9,7 @@ public class NovicePanel : MonoBehaviour {
     private Image m_ShowImg;
     private Button m_ShowBtn;
     private Text m_Tips;
+    private Vector2 m_TipsSize;
     private Text m_Title;
     private Button m_Close;
     private Button m_Up;
@@ -30,6 +31,7 @@ public class NovicePanel : MonoBehaviour {
             UIManager.Instance.GetMainPanel().m_GameTips.gameObject.SetActive(true);
         });
         m_Tips = transform.Find("Img/Tips").GetComponent<Text>();
+        m_TipsSize = m_Tips.rectTransform.sizeDelta;
         m_Up = transform.Find("Img/Up").GetComponent<Button>();
         m_Down = transform.Find("Img/Down").GetComponent<Button>();
         m_Root = transform.Find("Scroll View").GetComponent<ScrollRect>();
@@ -173,6 +175,7 @@ public class NovicePanel : MonoBehaviour {
             else {
                 m_Tips.rectTransform.anchoredPosition = new Vector2(0, -170);
             }
+            m_Tips.rectTransform.sizeDelta = m_TipsSize;
             m_Tips.alignment = TextAnchor.MiddleCenter;
             m_Tips.fontSize = 28;
         }
@@ -184,6 +187,7 @@ public class NovicePanel : MonoBehaviour {
         }
         else if (config.Type == 2) {
             m_Tips.rectTransform.anchoredPosition = new Vector2(0, -344);
+            m_Tips.rectTransform.sizeDelta = m_TipsSize;
             m_Tips.alignment = TextAnchor.MiddleCenter;
             m_Tips.fontSize = 50;
         }
