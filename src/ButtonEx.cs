@@ -102,12 +102,15 @@ public class ButtonEx : MonoBehaviour, IButtonBasics, IPointerDownHandler, IEven
         if (onDown != null)
             onDown.Invoke();
         IsPointDown = true;
+        bool wasUp = IsPointUp;
         IsPointUp = false;
         onPassTime = 0;
         if (BtnImage != null)
         {
-            // Saves the current colour so the release restores it rather than a fixed value.
-            NormalColor = BtnImage.color;
+            // Saves the current colour so the release restores it rather than a fixed value; a second
+            // pointer pressing before the first is released keeps the colour saved by the first.
+            if (wasUp)
+                NormalColor = BtnImage.color;
             BtnImage.color = ClickColor;
         }
         isOnPassIng = false;
