@@ -20,7 +20,7 @@ public class Buff9 : BuffState
             var curValue = m_isTriger[t] / TriggerConditionsNum;
             if (curValue >= 1 && curValue != m_Last[i])
             {
-                m_Last[t] = curValue;
+                m_Last[t] = 0;
                 float dir = PlayerRole.Instance.GetDir();
                 var eff = Singleton<CreatObjManager>.Instance.CreatEff("Prefabs/Effects/PlayerOla");
                 eff.position = PlayerRole.Instance.transform.position + new Vector3(2 * -dir, 0.1f, 0f);

@@ -33,7 +33,10 @@ public class FightPanelBuff : MonoBehaviour
             }
         }
 
-        m_Dic[buffId].Show(show);
+        if (m_Dic.ContainsKey(buffId))
+        {
+            m_Dic[buffId].Show(show);
+        }
     }
 
     /// <summary>
@@ -46,5 +49,6 @@ public class FightPanelBuff : MonoBehaviour
             m_IconArr[i].Show(false);
             m_IconArr[i].ResetId();
         }
+        m_Dic.Clear();
     }
 }

@@ -96,12 +96,41 @@ public class BuffTests
         Assert.DoesNotContain(Object.FindObjectsOfType<PlayerOla>(), o => o.gameObject.activeInHierarchy);
         score.AddKillEnemy();
         Assert.Contains(Object.FindObjectsOfType<PlayerOla>(), o => o.gameObject.activeInHierarchy);
+        for (int i = 0; i < 10; i++) score.AddKillEnemy();
+        Assert.Equal(2, Object.FindObjectsOfType<PlayerOla>().Count(o => o.gameObject.activeInHierarchy));
+
+        // ImplementBuff acts for the buff it is given: 雷霆之怒 strikes lightning at its chance
+        buffs.AddBuff(17);
+        for (int i = 0; i < 50 && !Object.FindObjectsOfType<LightShakeEff>().Any(o => o.gameObject.activeInHierarchy); i++)
+            buffs.ImplementBuff(17);
+        Assert.Contains(Object.FindObjectsOfType<LightShakeEff>(), o => o.gameObject.activeInHierarchy);
+        GameHost.Run("wait 1.5");
+        Assert.DoesNotContain(Object.FindObjectsOfType<LightShakeEff>(), o => o.gameObject.activeInHierarchy);
 
         // hero hit (10): 雷霆护体 strikes lightning at its doubled chance
         buffs.AddBuff(35);
         for (int i = 0; i < 50 && !Object.FindObjectsOfType<LightShakeEff>().Any(o => o.gameObject.activeInHierarchy); i++)
             buffs.OnPlayerHit();
         Assert.Contains(Object.FindObjectsOfType<LightShakeEff>(), o => o.gameObject.activeInHierarchy);
+    }
+
+    [Fact]
+    public void TheBuffBarGivesEachBuffItsOwnIcon_InANewRoundAndWhenAllIconsAreTaken()
+    {
+        const string Icon = "Canvas/FightPanel/Top/Buff/Icon";
+        GameHost.Start(GameHost.Prefs());
+        GameHost.StartRound();
+        var bar = UIManager.Instance.GetFightPanel();
+        bar.ShowBuffIcon(4, true);
+        GameManager.Instance.GameStart();
+        bar.ShowBuffIcon(5, true);
+        bar.ShowBuffIcon(4, true);
+        Assert.Equal(Icon + "0: Buff5", GameHost.Line(Icon + "0"));
+        Assert.Equal(Icon + "1: Buff4", GameHost.Line(Icon + "1"));
+
+        // a fifth buff finds no free icon and shows nothing
+        for (int id = 0; id < 3; id++) bar.ShowBuffIcon(id, true);
+        Assert.Equal(Icon + "3: Buff1", GameHost.Line(Icon + "3"));
     }
 
     [Fact]
