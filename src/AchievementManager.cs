@@ -125,7 +125,7 @@ public class AchievementManager : Singleton<AchievementManager>
                 curComplete.Id.Add(index);
             }
         }
-        if (curComplete.Id.Count > 0)
+        if (curComplete.Id.Count > 0 || oldComlete.Id.Count > 0)
         {
             PlayerPrefs.SetString("OnAchievementCompleteShowId", Json.GetJson(curComplete, true));
         }

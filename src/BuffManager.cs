@@ -878,7 +878,7 @@ public class BuffManager : MonoBehaviour
 
     public void ImplementBuff(int buffid)
     {
-        m_PlayerBuffState[35].OnEnter(E_AniState.AtkHit);
+        m_PlayerBuffState[buffid].OnEnter(E_AniState.AtkHit);
     }
     
 }

@@ -309,7 +309,7 @@ public class ScoreManager : MonoBehaviour
     }
     public void AddLostHpCount()
     {
-        if (m_LostHpAsKillEnemy == 0)
+        if (m_LostHpAsKillEnemy == -1)
         {
             m_LostHpAsKillEnemy = GetKillEnemy();
         }
@@ -359,7 +359,7 @@ public class ScoreManager : MonoBehaviour
         m_KnifeCount = 0;
         m_KniefKillEnemyCount = 0;
         m_CDefCount = 0;
-        m_LostHpAsKillEnemy = 0;
+        m_LostHpAsKillEnemy = -1;
         m_WeakCount = 0;
         m_KillEnemyScoreStart = false;
         m_BestKillEnemyScoreOnSkillState = 0;

@@ -159,5 +159,22 @@ public class MetaTests
         Assert.NotNull(GameHost.Line("Canvas/MainPanel/LeftBtn/Achievement/New"));
         GameHost.Run("tap Canvas/MainPanel/LeftBtn/Achievement", "tap " + Achievements + "/RewardBtn", "tap Canvas/AchievementPanel/Close");
         Assert.Null(GameHost.Line("Canvas/MainPanel/LeftBtn/Achievement/New"));
+
+        // the claimed type's next level shows the banner when it completes
+        GameHost.Start(prefs);
+        PlayerPrefs.SetString("HandMaster_AddKill", "1000");
+        GameHost.Start(prefs);
+        Assert.NotNull(GameHost.Line("Canvas/OtherPanel/Achievement"));
+    }
+
+    [Fact]
+    public void AHitBeforeAnyKillKeepsTheKillsBeforeTheFirstHitAtZero()
+    {
+        GameHost.Start(GameHost.Prefs());
+        GameHost.StartRound();
+        BuffManager.Instance.OnPlayerLostHp();
+        for (int i = 0; i < 3; i++) ScoreManager.Instance.AddKillEnemy();
+        BuffManager.Instance.OnPlayerLostHp();
+        Assert.Equal(0, ScoreManager.Instance.GetLostHpAsKillEnemy());
     }
 }
