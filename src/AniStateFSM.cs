@@ -25,6 +25,7 @@ public class AniStateFSM :MonoBehaviour{
     }
 
     public void Update() {
-        m_CurAniState.UpdateState();
+        if (m_CurAniState != null)
+            m_CurAniState.UpdateState();
     }
 }

@@ -106,6 +106,7 @@ public class Darts : MonoBehaviour
         // this frame lets the dart move at once.
         m_StopMoveOnHitTimer?.Update();
         m_HitTimer?.Update();
+        m_DestoryEff.Update();
         if (m_IsStart)
         {
             // With m_isLeft true the dart travels toward +x and is mirrored by a negative x scale;
@@ -297,7 +298,8 @@ public class Darts : MonoBehaviour
         trans.transform.localScale = new Vector3(!m_isLeft ? -1 : 1, 1, 1);
         trans.GetComponentInChildren<Animation>().Play();
 
-        var efa = CreatObjManager.Instance.CreatEff("Prefabs/Effects/bling1").GetComponentInChildren<Animation>();
+        var flash = CreatObjManager.Instance.CreatEff("Prefabs/Effects/bling1");
+        var efa = flash.GetComponentInChildren<Animation>();
         // The flash takes its x offset from FlashEffPosOffest but its y from EffPosOffest, and
         // sits one unit further along -z than the hand effect.
         efa.transform.position = PlayerRole.Instance.transform.position+new Vector3(!m_isLeft ? -FlashEffPosOffest.x : FlashEffPosOffest.x, EffPosOffest.y,-11);
@@ -308,7 +310,7 @@ public class Darts : MonoBehaviour
         m_DestoryEff.OnComplete(() =>
         {
             CreatObjManager.Instance.DestoryEff(trans);
-            CreatObjManager.Instance.DestoryEff(efa.transform);
+            CreatObjManager.Instance.DestoryEff(flash);
         });
         m_StopMoveOnHitTimer.Start();
         // Integer Random.Range excludes the maximum, so a is 0 or 1 and picks hero_atk0 or

@@ -1,6 +1,7 @@
 /*
- * Shield-block state: plays the block sound and a bling1 flash, advances both timers in OnUpdate,
- * and returns the role to Idle after PlayDefTime seconds.
+ * Shield-block state: plays the block sound and a bling1 flash, advances the state timer in OnUpdate,
+ * and returns the role to Idle after PlayDefTime seconds. Update advances the flash's timer, which
+ * outlasts the state.
  */
 using UnityEngine;
 
@@ -24,7 +25,8 @@ public class EnemyDefHit : RoleState
             Role.ChangeState(E_AniState.Idle);
         });
         SoundManager.instance.PlaySoundAsPath("Sound/ninjia/ninjiaDef",false);
-        var ani = CreatObjManager.Instance.CreatEff("Prefabs/Effects/bling1").GetComponentInChildren<Animation>();
+        var flash = CreatObjManager.Instance.CreatEff("Prefabs/Effects/bling1");
+        var ani = flash.GetComponentInChildren<Animation>();
         ani.Play();
         // PosOffest.x is multiplied by the role's direction: offset (0.5, 1) with direction -1
         // puts the flash 0.5 left and 1 up, at z minus 2.
@@ -33,7 +35,7 @@ public class EnemyDefHit : RoleState
         m_EffDesTimer = new Timer(3);
         m_EffDesTimer.OnComplete(() =>
         {
-            CreatObjManager.Instance.DestoryEff(ani.transform);
+            CreatObjManager.Instance.DestoryEff(flash);
         });
         m_EffDesTimer.Start();
         
@@ -47,7 +49,11 @@ public class EnemyDefHit : RoleState
     public override void OnUpdate()
     {
         m_Timer.Update();
-        m_EffDesTimer.Update();
         PlayAni(E_AniState.DefHit);
+    }
+
+    private void Update()
+    {
+        m_EffDesTimer?.Update();
     }
 }

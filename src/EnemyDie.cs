@@ -204,14 +204,13 @@ public class EnemyDie : RoleState
     {
         bool needDef = false;
         Collider tragte = null;
-        tragte = cols[0];
         for (int i = 0; i < cols.Length; i++)
         {
             EnemyRoleN enemyRole = cols[i].GetComponent<EnemyRoleN>();
             if (enemyRole.EnemyID == 3  && !PlayerRole.Instance.IsEnemy(enemyRole))
             {
                 needDef = true;
-                if (Vector3.Distance(cols[i].transform.position,PlayerRole.Instance.transform.position) < 
+                if (tragte == null || Vector3.Distance(cols[i].transform.position,PlayerRole.Instance.transform.position) < 
                     Vector3.Distance(tragte.transform.position, PlayerRole.Instance.transform.position))
                 {
                     tragte = cols[i];

@@ -143,7 +143,7 @@ public class EnemyManager: MonoBehaviour
     /// </summary>
     public void OnPlayerResurrection()
     {
-        if(GameManager.Instance.GetGameType() == GameType.Nor && m_CurKillEnemyCount == 1000)
+        if(GameManager.Instance.GetGameType() == GameType.Nor && m_AllKillCount >= m_NorMaxCount)
         {
             GameManager.Instance.GameStop(true);
         }
@@ -214,8 +214,8 @@ public class EnemyManager: MonoBehaviour
         //设置敌人位置，按玩家左右侧产生，50%左右
         float direction = UnityEngine.Random.Range(0, 10);
         float value = UnityEngine.Random.Range(m_CreatPos[0], m_CreatPos[1]);
-        enemy.transform.position = new Vector3(direction <= 5 ? PlayerRole.Instance.transform.position.x - value : PlayerRole.Instance.transform.position.x + value, 0, 0);
-        enemy.transform.localScale = new Vector3(1, 1, direction <= 5 ? 1 : -1);
+        enemy.transform.position = new Vector3(direction < 5 ? PlayerRole.Instance.transform.position.x - value : PlayerRole.Instance.transform.position.x + value, 0, 0);
+        enemy.transform.localScale = new Vector3(1, 1, direction < 5 ? 1 : -1);
         enemy.transform.localRotation = Quaternion.Euler(0, 90, 0);
         enemy.ShowCreatEff();
         m_CurLevelCreatCount++;

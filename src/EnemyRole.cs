@@ -125,6 +125,7 @@ public class EnemyRole : MonoBehaviour
             PlayerCtrManager.Instance.m_Role.m_EnemyRole = null;
             PlayAni(E_AniState.Die);
             SoundManager.instance.PlayRoundClip(m_Die);
+            m_RunSource.Stop();
             m_IsDie = true;
         });
     }
@@ -218,7 +219,7 @@ public class EnemyRole : MonoBehaviour
 
         }
 
-        if (m_Animator.GetCurrentAnimatorStateInfo(0).IsName("Atk"))
+        if (m_Animator.GetCurrentAnimatorStateInfo(0).IsName("AtkHeavy"))
         {
             if (m_Animator.GetCurrentAnimatorStateInfo(0).normalizedTime > 0.95f)
             {
@@ -280,9 +281,9 @@ public class EnemyRole : MonoBehaviour
         {
             return;
         }
+        m_LastState = m_CurState;
         m_CurState = state;
         m_Animator.Play(state.ToString());
-        m_LastState = m_CurState;
 
     }
 
@@ -302,11 +303,11 @@ public class EnemyRole : MonoBehaviour
             if (this.transform.position.x < PlayerCtrManager.Instance.transform.position.x)
             {
                 FlyHit(MathfUtil.Normalized(this.transform.position.x, PlayerCtrManager.Instance.transform.position.x,
-                    PlayerCtrManager.Instance.transform.position.x - m_DieDis[PlayerCtrManager.Instance.m_HitNum]));
+                    PlayerCtrManager.Instance.transform.position.x - m_DieDis[PlayerCtrManager.Instance.m_HitNum - 1]));
             }
             else
             {
-                FlyHit(MathfUtil.Normalized(this.transform.position.x, PlayerCtrManager.Instance.transform.position.x + m_DieDis[PlayerCtrManager.Instance.m_HitNum],
+                FlyHit(MathfUtil.Normalized(this.transform.position.x, PlayerCtrManager.Instance.transform.position.x + m_DieDis[PlayerCtrManager.Instance.m_HitNum - 1],
                     PlayerCtrManager.Instance.transform.position.x));
             }
             m_BoxCollider.enabled = false;
@@ -494,6 +495,7 @@ public class EnemyRole : MonoBehaviour
     {
         PlayAni(E_AniState.HitFly);
         m_TargetPos = this.transform.position + this.transform.localScale.z * -this.transform.forward * m_DashHitDis;
+        HitFlyPos(this.transform.position, m_TargetPos, m_DashHitHightDis, 30, m_DashHitOffest);
         m_IsDashHit = true;
         tr = this.transform.DOPath(m_Path, m_DashHitSpeed, PathType.Linear).SetEase(AnimationCurve[0]).OnComplete(delegate
         {

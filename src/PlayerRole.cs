@@ -1257,7 +1257,7 @@ public class PlayerRole : RoleBase
 
     public bool IsShowHitEff()
     {
-        return m_HitEffDic[0].gameObject.activeSelf;
+        return m_HitEffDic.ContainsKey(0) && m_HitEffDic[0].gameObject.activeSelf;
     }
 
     public void ShowHitEff(int num)

@@ -72,7 +72,7 @@ public class PropManager : MonoBehaviour
         
         int cur = ScoreManager.Instance.GetCurShowScore();
         int ss = keys.First(x => System.Convert.ToInt64( x.Value.Split('-')[0])<=cur && !(System.Convert.ToInt64(x.Value.Split('-')[1]) < cur )).Key;
-        if (Random.Range(0, 100) <= m_Config[ss].CreatProbability)
+        if (Random.Range(0, 100) < m_Config[ss].CreatProbability)
         {
             return true;
         }

@@ -14,7 +14,7 @@ public class ShockWave : MonoBehaviour
     public void Update()
     {
         transform.Translate(new Vector3(m_dir * moveSpeed * Time.deltaTime, 0, 0), Space.World);
-        var cols1 = Physics.OverlapSphere(transform.position, 100, LayerMask.GetMask("Dart"));
+        var cols1 = Physics.OverlapSphere(transform.position, radius, LayerMask.GetMask("Dart"));
         for (int i = 0; i < cols1.Length; i++)
         {
             Debug.LogError("销毁！！");

@@ -113,6 +113,8 @@ public class Timer
     public void Stop()
     {
         m_Start = false;
+        if (m_OnStop != null)
+            m_OnStop();
     }
 
     /// <summary>

@@ -53,6 +53,9 @@ public class CombatTests
         }
     }
 
+    /// <summary>Whether a pooled effect of that name is on show.</summary>
+    static bool Showing(string effect) => Object.FindObjectsOfType<Transform>().Any(t => t.name == effect + "(Clone)" && t.gameObject.activeInHierarchy);
+
     static string KnifeBar => GameHost.Line("Canvas/FightPanel/knifeBar/Bar");
 
     [Fact]
@@ -100,6 +103,40 @@ public class CombatTests
         Parry();
         Assert.True(ScoreManager.Instance.GetSoul() >= 1);
         Assert.DoesNotContain(": 0", GameHost.Line("Canvas/FightPanel/Top/AddSoulBg/Text/AddScore"));
+    }
+
+    [Fact]
+    public void AKnockedBackBodyIsBlockedByTheShieldEnemyItHits_NotByAnotherEnemyBeforeIt()
+    {
+        GameHost.Start(GameHost.Prefs());
+        var shield = Singleton<DataManager>.Instance.GetEnemyConfig().Values.Select(level => level[3]).ToList();
+        shield.ForEach(row => row.CreatProbability = 0);
+        GameHost.StartRound();
+        Until(() => EnemyManager.Instance.GetSurvivingEnemy() == 2);
+        shield.ForEach(row => row.CreatProbability = 100);
+        EnemyRoleN[] line = null;
+        Until(() => (line = Object.FindObjectsOfType<EnemyRoleN>().Where(e => e.gameObject.activeInHierarchy).ToArray()).Any(e => e.EnemyID == 3));
+        // in line as they came, so the body knocked back from the front meets the other one before the shield enemy
+        line = line.Take(2).Append(line.First(e => e.EnemyID == 3)).ToArray();
+        float side = Mathf.Sign(line[0].transform.position.x - Hero.transform.position.x);
+        for (int i = 0; i < 3; i++) line[i].transform.position = Hero.transform.position + new Vector3(side * (1 + 0.6f * i), 0, 0);
+        Until(() => Swinging(line[0]) && Hero.GetCurState() == E_AniState.Idle);
+        Face(line[0]);
+        GameHost.Run("hold Space");
+        bool otherBlocks = false, shieldBlocks = false;
+        for (int i = 0; i < 40; i++)
+        {
+            GameHost.Run("wait 0.05");
+            otherBlocks |= line[1].GetCurState() == E_AniState.DefHit;
+            shieldBlocks |= line[2].GetCurState() == E_AniState.DefHit;
+        }
+        GameHost.Run("release Space");
+        Assert.True(line[0].IsDie());
+        Assert.True(shieldBlocks);
+        Assert.False(otherBlocks);
+        Assert.True(Showing("bling1"));
+        GameHost.Run("wait 3");
+        Assert.False(Showing("bling1"));
     }
 
     [Fact]
@@ -151,6 +188,19 @@ public class CombatTests
     static float Gap(Darts dart) => Mathf.Abs(dart.transform.position.x - Hero.transform.position.x);
 
     [Fact]
+    public void AShockwaveGoesOnPastADartFarBehindTheHero()
+    {
+        GameHost.Start(GameHost.Prefs());
+        var dart = ADart();
+        float Side(Component c) => Mathf.Sign(c.transform.position.x - Hero.transform.position.x);
+        Until(() => Near(3, e => Side(e) != Side(dart)) != null && Gap(dart) > 5);
+        Face(Near(3, e => Side(e) != Side(dart)));
+        BuffManager.Instance.SetIsCanShockWave(true);
+        GameHost.Run("key Space", "wait 1");
+        Assert.Equal(1, ScoreManager.Instance.GetKillEnemy());
+    }
+
+    [Fact]
     public void ADartHitsAnUnguardedHero_AfterTheEdgeWarning()
     {
         GameHost.Start(GameHost.Prefs());
@@ -179,5 +229,8 @@ public class CombatTests
         Assert.Equal(hp, Hero.GetCurHp());
         Assert.True(UIManager.Instance.GetAngerKill() >= dart.Anger);
         Assert.Equal(1, ScoreManager.Instance.GetCurDefHit());
+        Assert.True(Showing("Eff_Dart") && Showing("bling1"));
+        GameHost.Run("wait 2");
+        Assert.False(Showing("Eff_Dart") || Showing("bling1"));
     }
 }

@@ -116,6 +116,17 @@ public class DeathTests
     }
 
     [Fact]
+    public void AReviveWhenTheKillsHaveReachedTheMaximumEndsTheRound()
+    {
+        GameHost.Start(GameHost.Prefs());
+        PlayUntilDead();
+        EnemyManager.Instance.m_NorMaxCount = EnemyManager.Instance.GetKillNum();
+        GameHost.Run("tap Canvas/AdPanel/Btns/ADBtn", "tap Canvas/AdPanel/AdPlayTips", "wait 0.5");
+        Assert.False(GameManager.Instance.IsGameStart());
+        Assert.NotNull(GameHost.Line("Canvas/MainPanel/LocalScore/Kill/Score"));
+    }
+
+    [Fact]
     public void TheEndScreenAdAddsAtLeastTheRoundsSouls()
     {
         GameHost.Start(GameHost.Prefs());
