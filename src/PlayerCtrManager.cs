@@ -95,9 +95,9 @@ public class PlayerCtrManager : MonoBehaviour
     {
         Instance = this;
         m_Role.Init();
-        m_DefReadyTimer = TimerUitl.OnComplete(new Timer(DefReady_DetermineTime, false), OnDefFail);
-        m_WeakTimer= TimerUitl.OnComplete(new Timer(Weak_DetermineTime, false), () => { m_Role.PlayAni(E_AniState.Idle); });
-        m_AtkTimer = TimerUitl.OnComplete(new Timer(DefToAtk_Time, false),()=>Atk());
+        m_DefReadyTimer = new Timer(DefReady_DetermineTime, false).OnComplete(OnDefFail);
+        m_WeakTimer= new Timer(Weak_DetermineTime, false).OnComplete(() => { m_Role.PlayAni(E_AniState.Idle); });
+        m_AtkTimer = new Timer(DefToAtk_Time, false).OnComplete(()=>Atk());
     }
     private int IsChangeDir;
     EnemyRole enemy;

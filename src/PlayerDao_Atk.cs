@@ -50,7 +50,7 @@ public class PlayerDao_Atk : RoleState
 		trans.position = PlayerRole.Instance.transform.position + new Vector3(EffOffset.x, EffOffset.y,-2);
 		trans.localScale = new Vector3(PlayerRole.Instance.GetDir(), 1, 1);
 
-		m_EffShowTimer = TimerUitl.OnComplete(new Timer(AtkEffShowTime), () =>
+		m_EffShowTimer = new Timer(AtkEffShowTime).OnComplete(() =>
 		{
 			UIManager.Instance.GetFightPanel().ShowPowerImg(0);
 			trans.gameObject.SetActive(true);

@@ -9,7 +9,7 @@ public class PlayerDao_Def : RoleState
 
 	public override void OnEnter()
 	{
-		m_DefTimer = TimerUitl.OnComplete(new Timer(DefToAtk_Time), OnDefTimerComplete);
+		m_DefTimer = new Timer(DefToAtk_Time).OnComplete(OnDefTimerComplete);
 		m_DefTimer.Start();
 
 		int rand = Random.Range(1, 4);

@@ -15,17 +15,17 @@ public class PlayerDao_DefReady : RoleState
 	public override void OnEnter()
 	{
 		CostSnatchknifeTimer =
-			TimerUitl.OnComplete(new Timer(0.1f, true), () => ScoreManager.Instance.RemoveSnatchknife(ScoreManager.Instance.DefCostSnatchknifeValule));
+			new Timer(0.1f, true).OnComplete(() => ScoreManager.Instance.RemoveSnatchknife(ScoreManager.Instance.DefCostSnatchknifeValule));
 		ScoreManager.Instance.RemoveSnatchknife(ScoreManager.Instance.DefCostSnatchknifeValule);
 		if (ScoreManager.Instance.GetKnifeState())
 		{
 			CostSnatchknifeTimer.Start();
 		}
 		
-		m_DefReadyTimer = TimerUitl.OnComplete(new Timer(DefReady_DetermineTime), OnDefReadyComplete);
+		m_DefReadyTimer = new Timer(DefReady_DetermineTime).OnComplete(OnDefReadyComplete);
 		m_DefReadyTimer.Start();
 
-		TimerUitl.OnComplete(m_DefReadyTimer, () =>
+		m_DefReadyTimer.OnComplete(() =>
 		{
 			UIManager.Instance.GetFightPanel().ShowPowerImg(0);
 		});

@@ -9,7 +9,7 @@ public class PlayerDao_Idle : PlayerIdle
     {
         base.OnEnter();
 		m_Timer = new Timer(0);
-		TimerUitl.OnComplete(m_Timer, () => {
+		m_Timer.OnComplete(() => {
 			PlayerRole.Instance.SetRoleDir(- (int)PlayerRole.Instance.GetDir());
 			PlayerRole.Instance.ChangeState(E_AniState.Player_Dao_Atk);
 			PlayerRole.Instance.SetPlayerCanCtrl(true);

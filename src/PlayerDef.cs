@@ -12,7 +12,7 @@ public class PlayerDef : RoleState
 
     public override void OnEnter()
     {
-        m_DefTimer = TimerUitl.OnComplete(new Timer(DefToAtk_Time), OnDefTimerComplete);
+        m_DefTimer = new Timer(DefToAtk_Time).OnComplete(OnDefTimerComplete);
         m_DefTimer.Start();
 
         Role.PlaySound(E_AniState.Def);

@@ -23,8 +23,8 @@ public class PlayerDefReady : RoleState
     protected void Awake()
     {
         base.Awake();
-        m_DefReadyTimer = TimerUitl.OnComplete(new Timer(DefReady_DetermineTime), OnDefReadyComplete);
-        TimerUitl.OnComplete(m_DefReadyTimer, () =>
+        m_DefReadyTimer = new Timer(DefReady_DetermineTime).OnComplete(OnDefReadyComplete);
+        m_DefReadyTimer.OnComplete(() =>
         {
             UIManager.Instance.GetFightPanel().ShowPowerImg(0);
         });

@@ -24,7 +24,7 @@ public class PlayerHeavyAtk : RoleState
     public override void OnEnter()
     {
         int hitnum = PlayerRole.Instance.GetCurPower();
-        m_EffShowTimer = TimerUitl.OnComplete(new Timer(AtkEffShowTime) , ()=> {
+        m_EffShowTimer = new Timer(AtkEffShowTime).OnComplete(()=> {
             (Role as PlayerRole).ShowAtkEff(hitnum);
             UIManager.Instance.GetFightPanel().ShowPowerImg(0);
             if (BuffManager.Instance.IsChangToFire())

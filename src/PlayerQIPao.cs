@@ -18,7 +18,7 @@ public class PlayerQIPao : MonoBehaviour {
 
     public void Awake() {
         m_ShowTimer = new Timer(2, false);
-        TimerUitl.OnComplete(m_ShowTimer, () => {
+        m_ShowTimer.OnComplete(() => {
             gameObject.SetActive(false);
         });
         gameObject.SetActive(false);

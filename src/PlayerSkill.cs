@@ -36,7 +36,7 @@ public class PlayerSkill : RoleState
 	{
 		BuffManager.Instance.OnPlayerSkillStart();
 		m_SkillTimer = new Timer(SkillTimer);
-		TimerUitl.OnComplete(m_SkillTimer, OnSkillEnd);
+		m_SkillTimer.OnComplete(OnSkillEnd);
 		m_SkillTimer.Start();
 		transform.position += new Vector3(0, Hight);
 
@@ -60,7 +60,7 @@ public class PlayerSkill : RoleState
 			SkillAs.Play();
 		}
 		m_FartRandTimer = new Timer(Random.Range(0.1f, 0.5f), true);
-		TimerUitl.OnComplete(m_FartRandTimer, () =>
+		m_FartRandTimer.OnComplete(() =>
 		{
 			m_FartRandTimer.SetTimer(Random.Range(0.1f, 0.5f));
 			m_FartRandTimer.Start();

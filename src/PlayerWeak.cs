@@ -9,7 +9,7 @@ public class PlayerWeak : RoleState
 
 	public override void OnEnter()
 	{
-        m_WeakTimer = TimerUitl.OnComplete(new Timer(Weak_DetermineTime), OnWeakComplete);
+        m_WeakTimer = new Timer(Weak_DetermineTime).OnComplete(OnWeakComplete);
         m_WeakTimer.Start();
 
         (Role as PlayerRole).ShowHitEff(0);
