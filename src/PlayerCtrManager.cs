@@ -13,7 +13,7 @@ public class PlayerCtrManager : MonoBehaviour
     /// <summary>
     /// 冲刺的目标地址
     /// </summary>
-    Vector3 m_DashDis;
+    Vector3 m_DashTarget;
     /// <summary>
     /// 冲刺距离目标多少停止
     /// </summary>
@@ -99,7 +99,7 @@ public class PlayerCtrManager : MonoBehaviour
         m_WeakTimer= new Timer(Weak_DetermineTime, false).OnComplete(() => { m_Role.PlayAni(E_AniState.Idle); });
         m_AtkTimer = new Timer(DefToAtk_Time, false).OnComplete(()=>Atk());
     }
-    private int IsChangeDir;
+    private int m_ChangeDir;
     EnemyRole enemy;
     bool IsInvincible;
 
@@ -123,7 +123,7 @@ public class PlayerCtrManager : MonoBehaviour
             if (Input.GetKeyDown(KeyCode.A) && IsCanMove())
             {
                 m_IsDash = true;
-                m_DashDis = transform.position + new Vector3(-1, 0, 0) * DashDis;
+                m_DashTarget = transform.position + new Vector3(-1, 0, 0) * DashDis;
                 m_Role.transform.localScale = new Vector3(1, 1, -1);
                 SoundManager.instance.PlayRoundClip(m_Role.m_Dash);
                 m_Role.m_EnemyRole = null;
@@ -131,31 +131,31 @@ public class PlayerCtrManager : MonoBehaviour
             if (Input.GetKeyDown(KeyCode.D) && IsCanMove())
             {
                 m_IsDash = true;
-                m_DashDis = transform.position + new Vector3(1, 0, 0) * DashDis;
+                m_DashTarget = transform.position + new Vector3(1, 0, 0) * DashDis;
                 m_Role.transform.localScale = new Vector3(1, 1, 1);
                 SoundManager.instance.PlayRoundClip(m_Role.m_Dash);
                 m_Role.m_EnemyRole = null;
             }
             if (Input.GetKeyDown(KeyCode.A) && m_Role.GetCurAniState() == E_AniState.Dash)
             {
-                IsChangeDir = -1;
+                m_ChangeDir = -1;
             }
             if (Input.GetKeyDown(KeyCode.D) && m_Role.GetCurAniState() == E_AniState.Dash)
             {
-                IsChangeDir = 1;
+                m_ChangeDir = 1;
             }
             if (m_IsDash)
             {
-                transform.position = Vector3.Lerp(transform.position, m_DashDis, DashSpeed * Time.deltaTime);
+                transform.position = Vector3.Lerp(transform.position, m_DashTarget, DashSpeed * Time.deltaTime);
                 m_Role.PlayAni(E_AniState.Dash);
-                if (Vector3.Distance(transform.position, m_DashDis) < DashDisAsTarget)
+                if (Vector3.Distance(transform.position, m_DashTarget) < DashDisAsTarget)
                 {
                     m_IsDash = false;
                     m_Role.PlayAni(E_AniState.Idle);
-                    if (IsChangeDir != 0)
+                    if (m_ChangeDir != 0)
                     {
-                        m_Role.transform.localScale = new Vector3(1, 1, IsChangeDir);
-                        IsChangeDir = 0;
+                        m_Role.transform.localScale = new Vector3(1, 1, m_ChangeDir);
+                        m_ChangeDir = 0;
                     }
                 }
             }
@@ -213,7 +213,7 @@ public class PlayerCtrManager : MonoBehaviour
                     m_AtkTimer.Stop();
                     m_Role.m_EnemyRole.DieToPlayerFastAtk();
                     m_Role.PlayAni(E_AniState.AtkFast);
-                    m_DashDis = transform.position + new Vector3(m_Role.transform.localScale.z, 0, 0) * AtkDis;
+                    m_DashTarget = transform.position + new Vector3(m_Role.transform.localScale.z, 0, 0) * AtkDis;
                 }
             }
 
@@ -226,24 +226,24 @@ public class PlayerCtrManager : MonoBehaviour
                     m_Role.m_EnemyRole = null;
                     m_IsDefAtkDash = true;
                 }
-                if (Vector3.Distance(transform.position, m_DashDis) > AtkAsTarget)
+                if (Vector3.Distance(transform.position, m_DashTarget) > AtkAsTarget)
                 {
-                    transform.position = Vector3.Lerp(transform.position, m_DashDis, AtkSpeed * Time.deltaTime);
+                    transform.position = Vector3.Lerp(transform.position, m_DashTarget, AtkSpeed * Time.deltaTime);
                 }
                 else
                 {
                     m_Role.transform.localScale = new Vector3(1, 1,-m_Role.transform.localScale.z);
                     m_Role.PlayAni(E_AniState.DefReady);
                     m_IsDefAtk = false;
-                    m_DashDis = transform.position + new Vector3(m_Role.transform.localScale.z, 0, 0) * AtkDis;
+                    m_DashTarget = transform.position + new Vector3(m_Role.transform.localScale.z, 0, 0) * AtkDis;
                 }
             }
 
             if(m_IsDefAtkDash)
             {
-                if(Vector3.Distance(transform.position, m_DashDis) > AtkAsTarget)
+                if(Vector3.Distance(transform.position, m_DashTarget) > AtkAsTarget)
                 {
-                    transform.position = Vector3.Lerp(transform.position, m_DashDis, AtkSpeed * Time.deltaTime);
+                    transform.position = Vector3.Lerp(transform.position, m_DashTarget, AtkSpeed * Time.deltaTime);
 
                 }
                 else
@@ -274,9 +274,9 @@ public class PlayerCtrManager : MonoBehaviour
                     m_Role.PlayAni(E_AniState.Idle);
                     m_IsAtk = false;
                 }
-                if (Vector3.Distance(transform.position, m_DashDis) > AtkAsTarget)
+                if (Vector3.Distance(transform.position, m_DashTarget) > AtkAsTarget)
                 {
-                    transform.position = Vector3.Lerp(transform.position, m_DashDis, AtkSpeed * Time.deltaTime);
+                    transform.position = Vector3.Lerp(transform.position, m_DashTarget, AtkSpeed * Time.deltaTime);
                 }
             }
             #endregion
@@ -293,7 +293,7 @@ public class PlayerCtrManager : MonoBehaviour
         {
             m_DefReadyTimer.ResetStart();
             m_Role.m_EnemyRole = null;
-            m_DashDis = transform.position + new Vector3(-1, 0, 0) * AtkDis;
+            m_DashTarget = transform.position + new Vector3(-1, 0, 0) * AtkDis;
             m_IsDefAtkDash = true;
         }
     }
@@ -310,10 +310,9 @@ public class PlayerCtrManager : MonoBehaviour
     /// </summary>
     public bool IsCanMove()
     {
-        bool IsCan = false;
         if (m_Role.GetCurAniState() == E_AniState.Die) return false;
         if (m_Role.GetCurAniState() == E_AniState.Idle) return true;
-        return IsCan;
+        return false;
     }
 
     /// <summary>
@@ -321,12 +320,11 @@ public class PlayerCtrManager : MonoBehaviour
     /// </summary>
     public bool IsCanDefReadyToIdle()
     {
-        bool IsCan = false;
         if(m_Role.GetCurAniState() == E_AniState.Def)return false;
         if (m_Role.GetCurAniState() == E_AniState.AtkHeavy) return false;
         if (m_Role.GetCurAniState() == E_AniState.Die) return false;
         if (m_Role.GetCurAniState() == E_AniState.DefReady)return true;
-        return IsCan;
+        return false;
     }
     /// <summary>
     /// 是否可以进入架招状态
@@ -381,26 +379,26 @@ public class PlayerCtrManager : MonoBehaviour
     {
         m_IsAtk = true;
         m_Role.PlayAni(E_AniState.AtkHeavy);
-        m_DashDis = transform.position + new Vector3(m_Role.transform.localScale.z * AtkDis,0,0);
+        m_DashTarget = transform.position + new Vector3(m_Role.transform.localScale.z * AtkDis,0,0);
         m_Role.m_EnemyRole.Die();
         SoundManager.instance.PlayRoundClip(m_Role.m_Atk);
     }
-    private bool IsTragetDir(Transform m_Target)
+    private bool IsTragetDir(Transform target)
     {
-        var dir = transform.position - m_Target.position;
+        var dir = transform.position - target.position;
         return Vector3.Dot(m_Role.transform.forward, dir) > 0 ;//点积
     }
-    private bool IsFrontEnemy(Transform m_Target)
+    private bool IsFrontEnemy(Transform target)
     {
-        if (m_Role.transform.localScale.z == 1 && !IsTragetDir(m_Target))
+        if (m_Role.transform.localScale.z == 1 && !IsTragetDir(target))
         {
             return true;
         }
-        else if (m_Role.transform.localScale.z == -1 && IsTragetDir(m_Target))
+        else if (m_Role.transform.localScale.z == -1 && IsTragetDir(target))
         {
             return true;
         }
-        Debug.LogError(IsTragetDir(m_Target));
+        Debug.LogError(IsTragetDir(target));
         return false;
     }
 
@@ -409,7 +407,6 @@ public class PlayerCtrManager : MonoBehaviour
 
     public void PlayerFrontEnemyToFiyHit()
     {
-        int HitNum = m_HitNum;
     }
     #endregion
 }
