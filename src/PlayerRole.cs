@@ -18,7 +18,7 @@ public class PlayerRole : RoleBase
     /// Current soul pull radius used by Update; it stays 0 until RestRoleOnGameReset copies SoluDis
     /// in, and SetSoulDis then grows it.
     /// </summary>
-    private float m_SoulDisInit;
+    private float m_CurSoulDis;
 
 
     [InspectorShow("吸魂的半径")]
@@ -851,7 +851,7 @@ public class PlayerRole : RoleBase
 
         // Every collider on the Soul layer within the current radius must carry a Soul component,
         // which is told to fly to the fighter each frame it stays in range.
-        Collider[] colliders = Physics.OverlapSphere(this.transform.position, m_SoulDisInit, LayerMask.GetMask("Soul"));
+        Collider[] colliders = Physics.OverlapSphere(this.transform.position, m_CurSoulDis, LayerMask.GetMask("Soul"));
         if (colliders.Length != 0)
         {
             for (int i = 0; i < colliders.Length; i++)
@@ -1173,10 +1173,10 @@ public class PlayerRole : RoleBase
 
         // A fresh copy of the effect is loaded and placed one unit above the fighter on every
         // call.
-        Animation hp = UnityEngine.Object.Instantiate(Resources.Load<Animation>("Prefabs/Effects/cutHpHead"));
-        hp.transform.localScale = new Vector3(0.6f, 0.6f, 0.6f);
-        hp.transform.position = this.transform.position + new Vector3(0, 1f, 0);
-        hp.Play();
+        Animation cutHpEff = UnityEngine.Object.Instantiate(Resources.Load<Animation>("Prefabs/Effects/cutHpHead"));
+        cutHpEff.transform.localScale = new Vector3(0.6f, 0.6f, 0.6f);
+        cutHpEff.transform.position = this.transform.position + new Vector3(0, 1f, 0);
+        cutHpEff.Play();
     }
 
     /// <summary>
@@ -1186,10 +1186,10 @@ public class PlayerRole : RoleBase
     /// </summary>
     public void ShowAtkEff(int num)
     {
-        ParticleSystem m_AtkEff = (Singleton<CreatObjManager>.Instance.CreatEff("Prefabs/Effects/hitEff_lv" + (num + 1))).GetComponent<ParticleSystem>();
-        m_AtkEff.transform.position = transform.position + new Vector3(transform.localScale.z * 1f, .8f, -2f);
-        m_AtkEff.transform.localRotation = Quaternion.Euler(0, transform.localScale.z == -1 ? 0 : 180, 0f);
-        m_AtkEff.Play();
+        ParticleSystem atkEff = (Singleton<CreatObjManager>.Instance.CreatEff("Prefabs/Effects/hitEff_lv" + (num + 1))).GetComponent<ParticleSystem>();
+        atkEff.transform.position = transform.position + new Vector3(transform.localScale.z * 1f, .8f, -2f);
+        atkEff.transform.localRotation = Quaternion.Euler(0, transform.localScale.z == -1 ? 0 : 180, 0f);
+        atkEff.Play();
     }
 
     /// <summary>
@@ -1198,10 +1198,10 @@ public class PlayerRole : RoleBase
     /// </summary>
     public void ShowAtkEff(int num, Vector3 offest)
     {
-        ParticleSystem m_AtkEff = (Singleton<CreatObjManager>.Instance.CreatEff("Prefabs/Effects/hitEff_lv" + (num + 1))).GetComponent<ParticleSystem>();
-        m_AtkEff.transform.position = transform.position + new Vector3(transform.localScale.z * offest.x, offest.y, offest.z);
-        m_AtkEff.transform.localRotation = Quaternion.Euler(0, transform.localScale.z == -1 ? 0 : 180, 0f);
-        m_AtkEff.Play();
+        ParticleSystem atkEff = (Singleton<CreatObjManager>.Instance.CreatEff("Prefabs/Effects/hitEff_lv" + (num + 1))).GetComponent<ParticleSystem>();
+        atkEff.transform.position = transform.position + new Vector3(transform.localScale.z * offest.x, offest.y, offest.z);
+        atkEff.transform.localRotation = Quaternion.Euler(0, transform.localScale.z == -1 ? 0 : 180, 0f);
+        atkEff.Play();
     }
 
     /// <summary>
@@ -1341,7 +1341,7 @@ public class PlayerRole : RoleBase
         Instance.SetPlayerCanCtrl(true);
         m_IsShowGameTips = false;
         // The soul radius goes back to the Inspector base, dropping every SetSoulDis increase.
-        m_SoulDisInit = SoluDis;
+        m_CurSoulDis = SoluDis;
         ShowWeaponEff(0);
     }
 
@@ -1352,7 +1352,7 @@ public class PlayerRole : RoleBase
     {
         // Adds a percentage of the base radius, and repeated calls accumulate: with SoluDis 1, two
         // calls of 50 take the radius from 1 to 2.
-        m_SoulDisInit += SoluDis * (addValue / 100);
+        m_CurSoulDis += SoluDis * (addValue / 100);
     }
 
     /// <summary>
