@@ -45,8 +45,8 @@ public class PlayerSkill : RoleState
 			SkillEff = transform.Find("P_WhirlwindLeg").gameObject;
 		}
 
-		SkillEff.gameObject.SetActive(true);
-		SkillEff.gameObject.transform.position = transform.position + new Vector3(0, EffHight, 0);
+		SkillEff.SetActive(true);
+		SkillEff.transform.position = transform.position + new Vector3(0, EffHight, 0);
 		SoundManager.instance.PlaySoundAsPath("Sound/hero/skillKick");
 		if (SkillAs == null)
 		{
@@ -89,7 +89,7 @@ public class PlayerSkill : RoleState
 	{
 		m_FartRandTimer.Stop();
 		Role.ChangeState(E_AniState.Idle);
-		SkillEff.gameObject.SetActive(false);
+		SkillEff.SetActive(false);
 		PlayerRole.Instance.SetFartSkill(false);
 	}
 
