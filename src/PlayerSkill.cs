@@ -71,7 +71,7 @@ public class PlayerSkill : RoleState
 			SoundManager.instance.PlaySoundAsPath("Sound/hero/fart0" + rand);
 			//屁炸弹
 			Transform NewfartEff = Singleton<CreatObjManager>.Instance.CreatEff("Prefabs/Effects/NewfartEff");
-			var dir = (Role as PlayerRole).GetDir();
+			var dir = Role.GetDir();
 			NewfartEff.position = transform.position + new Vector3(-0.6f * dir, 0, -.68f);
 			NewfartEff.rotation = Quaternion.Euler(0, dir == 1 ? 0 : 180, 0);
 			NewfartEff.localScale = Vector3.one;
@@ -117,12 +117,12 @@ public class PlayerSkill : RoleState
 		PlayAni(E_AniState.Skill);
 		if (Input.GetKey(KeyCode.A) || UIManager.Instance.GetFightPanel().m_LastKey == KeyCode.A)
 		{
-			(Role as PlayerRole).SetRoleDir(-1);
+			Role.SetRoleDir(-1);
 			transform.Translate(Vector3.left * Time.deltaTime * MoveSpeed);
 		}
 		if (Input.GetKey(KeyCode.D) || UIManager.Instance.GetFightPanel().m_LastKey == KeyCode.D)
 		{
-			(Role as PlayerRole).SetRoleDir(1);
+			Role.SetRoleDir(1);
 			transform.Translate(Vector3.right * Time.deltaTime * MoveSpeed);
 		}
 		var enems = Physics.OverlapSphere(transform.position + new Vector3(0, 0.5f), HitVoteDis, LayerMask.GetMask("Enemy"));

@@ -19,7 +19,7 @@ public class PlayerWeak : RoleState
 		SoundManager.instance.PlaySoundAsPath("Sound/hero/fart0" + rand);
 		//屁炸弹
 		Transform NewfartEff = Singleton<CreatObjManager>.Instance.CreatEff("Prefabs/Effects/NewfartEff");
-		var dir = (Role as PlayerRole).GetDir();
+		var dir = Role.GetDir();
 		NewfartEff.position = transform.position + new Vector3(-0.6f * dir, 0, -.68f);
 		NewfartEff.rotation = Quaternion.Euler(0, dir == 1 ? 0 : 180, 0);
 		NewfartEff.localScale = Vector3.one;
