@@ -77,7 +77,7 @@ public class EnemyManager: MonoBehaviour
     // Start is called before the first frame update
     public void Start()
     {
-        m_WaitTimer = TimerUitl.OnComplete(new Timer(3,false), () =>
+        m_WaitTimer = new Timer(3,false).OnComplete(() =>
         {
             if (m_IsGameEND)
             {
@@ -98,7 +98,7 @@ public class EnemyManager: MonoBehaviour
             ProgressScore[i] = m_GameConfig[i].ProgressScore;
         }
         m_NorCreatTimer = new Timer(0,false);
-        TimerUitl.OnComplete(m_NorCreatTimer,()=> {
+        m_NorCreatTimer.OnComplete(()=> {
 
             CreatEnemyRole(m_EnemyID);
         });

@@ -119,7 +119,7 @@ public class EnemyRole : MonoBehaviour
         m_WeaponRoot = this.transform.GetComponentInChildren<WeaponRoot>();
         m_CurState = E_AniState.Idle;
         m_Id = id;
-        DefToDieTimer = TimerUitl.OnComplete(new Timer(m_DefToDie, false), delegate ()
+        DefToDieTimer = new Timer(m_DefToDie, false).OnComplete(delegate ()
         {
             PlayerCtrManager.Instance.PlayerFrontEnemyToFiyHit();
             PlayerCtrManager.Instance.m_Role.m_EnemyRole = null;

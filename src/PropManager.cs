@@ -106,7 +106,7 @@ public class PropManager : MonoBehaviour
         m_MaxPorp = GetMaxCount();
         m_Timer = new Timer(TimerCD, true);
         m_Timer.Start();
-        TimerUitl.OnComplete(m_Timer, () =>
+        m_Timer.OnComplete(() =>
         {
             if (m_CurPropCount <= m_MaxPorp - 1 && IsCanCreatDart())
             {
