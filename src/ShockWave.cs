@@ -14,13 +14,13 @@ public class ShockWave : MonoBehaviour
     public void Update()
     {
         transform.Translate(new Vector3(m_dir * moveSpeed * Time.deltaTime, 0, 0), Space.World);
-        var cols1 = Physics.OverlapSphere(transform.position, radius, LayerMask.GetMask("Dart"));
-        for (int i = 0; i < cols1.Length; i++)
+        var dartCols = Physics.OverlapSphere(transform.position, radius, LayerMask.GetMask("Dart"));
+        for (int i = 0; i < dartCols.Length; i++)
         {
             Debug.LogError("销毁！！");
-            cols1[i].GetComponent<Darts>().Destroy();
+            dartCols[i].GetComponent<Darts>().Destroy();
             var otherEff = Singleton<CreatObjManager>.Instance.CreatEff("Prefabs/Effects/Qigong_Crash");
-            otherEff.transform.position = cols1[i].transform.position;
+            otherEff.transform.position = dartCols[i].transform.position;
 
             Singleton<CreatObjManager>.Instance.DestoryEff(transform);
             return;
@@ -31,27 +31,27 @@ public class ShockWave : MonoBehaviour
         var cols = Physics.OverlapSphere(transform.position, radius, LayerMask.GetMask("Enemy"));
         for (int i = 0; i < cols.Length; i++)
         {
-            var robert = cols[i].GetComponent<EnemyRoleN>();
-            if (robert.GetCurState() != E_AniState.Die)
+            var enemy = cols[i].GetComponent<EnemyRoleN>();
+            if (enemy.GetCurState() != E_AniState.Die)
             {
-                if (PlayerRole.Instance.transform.position.x < robert.transform.position.x)
+                if (PlayerRole.Instance.transform.position.x < enemy.transform.position.x)
                 {
 
-                    if (robert.GetDir() == 1)
+                    if (enemy.GetDir() == 1)
                     {
-                        (robert.GetRoleState(E_AniState.Die) as EnemyDie).UseRealPos();
+                        (enemy.GetRoleState(E_AniState.Die) as EnemyDie).UseRealPos();
                     }
                 }
                 else
                 {
-                    if (robert.GetDir() == -1)
+                    if (enemy.GetDir() == -1)
                     {
-                        (robert.GetRoleState(E_AniState.Die) as EnemyDie).UseRealPos();
+                        (enemy.GetRoleState(E_AniState.Die) as EnemyDie).UseRealPos();
                     }
 
                 }
-                (robert.GetRoleState(E_AniState.Die) as EnemyDie).SetDieDisNor(1);
-                robert.ChangeState(E_AniState.Die);
+                (enemy.GetRoleState(E_AniState.Die) as EnemyDie).SetDieDisNor(1);
+                enemy.ChangeState(E_AniState.Die);
                 var eff = Singleton<CreatObjManager>.Instance.CreatEff("Prefabs/Effects/Qigong_Crash");
                 eff.transform.position = transform.position + new Vector3(0, 0, -5);
                 Singleton<CreatObjManager>.Instance.DestoryEff(transform);
