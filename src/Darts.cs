@@ -144,10 +144,10 @@ public class Darts : MonoBehaviour
                 float dis = Vector3.Distance(transform.position, rolePos);
 
                 //计算接飞镖距离 小于这个距离判定为接到 大于就是没接到
-                var disNojisye = 0.7f;
+                var catchDis = 0.7f;
                 // The catch point uses only the hero's x, at height 1 and z 0. Example: dart at
                 // (3.5, 1, 0), hero x 3, distance 0.5 is within 0.7.
-                if(dis <= disNojisye)
+                if(dis <= catchDis)
                 {
                     //如果飞镖在英雄左边
                     if(transform.position.x < PlayerRole.Instance.transform.position.x)
@@ -299,10 +299,10 @@ public class Darts : MonoBehaviour
         trans.GetComponentInChildren<Animation>().Play();
 
         var flash = CreatObjManager.Instance.CreatEff("Prefabs/Effects/bling1");
-        var efa = flash.GetComponentInChildren<Animation>();
+        var flashAni = flash.GetComponentInChildren<Animation>();
         // The flash takes its x offset from FlashEffPosOffest but its y from EffPosOffest, and
         // sits one unit further along -z than the hand effect.
-        efa.transform.position = PlayerRole.Instance.transform.position+new Vector3(!m_isLeft ? -FlashEffPosOffest.x : FlashEffPosOffest.x, EffPosOffest.y,-11);
+        flashAni.transform.position = PlayerRole.Instance.transform.position+new Vector3(!m_isLeft ? -FlashEffPosOffest.x : FlashEffPosOffest.x, EffPosOffest.y,-11);
 
         m_DestoryEff.Start();
         // Registers a callback that hands both effects to CreatObjManager when m_DestoryEff
@@ -313,10 +313,10 @@ public class Darts : MonoBehaviour
             CreatObjManager.Instance.DestoryEff(flash);
         });
         m_StopMoveOnHitTimer.Start();
-        // Integer Random.Range excludes the maximum, so a is 0 or 1 and picks hero_atk0 or
+        // Integer Random.Range excludes the maximum, so atkSound is 0 or 1 and picks hero_atk0 or
         // hero_atk1.
-        var a = UnityEngine.Random.Range(0, 2);
-        SoundManager.instance.PlaySoundAsPath("Sound/hero/hero_atk" + a, false);
+        var atkSound = UnityEngine.Random.Range(0, 2);
+        SoundManager.instance.PlaySoundAsPath("Sound/hero/hero_atk" + atkSound, false);
         SoundManager.instance.PlaySoundAsPath("Sound/hero/dao_defDone3",false);
         ScoreManager.Instance.DefAddHit(E_AniState.Def);
         if (PlayerRole.Instance.GetCurState() == E_AniState.DefReady || PlayerRole.Instance.GetCurState() == E_AniState.Player_Dao_DefReady)
