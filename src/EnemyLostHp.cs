@@ -117,10 +117,10 @@ public class EnemyLostHp : MonoBehaviour
     {
         DestoryTimer.ResetStart();
         //判断当前已有节点数量显示是否小于要扣除血量大小
-        int vlaue = num.ToString().Length - m_Number.Count;
-        if (vlaue > 0)
+        int addCount = num.ToString().Length - m_Number.Count;
+        if (addCount > 0)
         {
-            for (int i = 0; i < vlaue; i++)
+            for (int i = 0; i < addCount; i++)
             {
                 AddNum();
             }
