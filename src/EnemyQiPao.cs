@@ -7,11 +7,11 @@ public class EnemyQiPao : MonoBehaviour
     public List<Sprite> m_Str;
 
     private SpriteRenderer m_Sprite;
-    private Timer m_show;
+    private Timer m_ShowTimer;
     private void Awake()
     {
         m_Sprite = transform.GetComponent<SpriteRenderer>();
-        m_show = new Timer(3F, false).OnComplete(()=> {
+        m_ShowTimer = new Timer(3F, false).OnComplete(()=> {
             Singleton<CreatObjManager>.Instance.DestoryEff(transform.parent.parent);
 
         });
@@ -25,16 +25,16 @@ public class EnemyQiPao : MonoBehaviour
 
     void Update()
     {
-        m_show.Update();
+        m_ShowTimer.Update();
     }
 
 
 
     public void Show()
     {
-        m_show.Start();
-        int num = Random.Range(0, m_Str.Count);
-        m_Sprite.sprite = m_Str[num];
+        m_ShowTimer.Start();
+        int index = Random.Range(0, m_Str.Count);
+        m_Sprite.sprite = m_Str[index];
     }
 
 
