@@ -71,8 +71,8 @@ public class PropManager : MonoBehaviour
         }  
         
         int cur = ScoreManager.Instance.GetCurShowScore();
-        int ss = keys.First(x => System.Convert.ToInt64( x.Value.Split('-')[0])<=cur && !(System.Convert.ToInt64(x.Value.Split('-')[1]) < cur )).Key;
-        if (Random.Range(0, 100) < m_Config[ss].CreatProbability)
+        int id = keys.First(x => System.Convert.ToInt64( x.Value.Split('-')[0])<=cur && !(System.Convert.ToInt64(x.Value.Split('-')[1]) < cur )).Key;
+        if (Random.Range(0, 100) < m_Config[id].CreatProbability)
         {
             return true;
         }
