@@ -12,7 +12,7 @@ using UnityEngine;
 public class EnemyDartDie : RoleState
 {
     private int m_AnimatoinID;
-    private Timer OnCreatDieEff;
+    private Timer m_DestroyTimer;
 
     public override void OnEnter()
     {
@@ -22,11 +22,11 @@ public class EnemyDartDie : RoleState
         // Integer Random.Range gives 0 to 7, which is sent to the Animator's Die float.
         m_AnimatoinID = UnityEngine.Random.Range(0, 8);
         Role.GetAnimator().SetFloat("Die", m_AnimatoinID);
-        OnCreatDieEff = new Timer(UnityEngine.Random.Range(1.5f,2.3f)).OnComplete(() =>
+        m_DestroyTimer = new Timer(UnityEngine.Random.Range(1.5f,2.3f)).OnComplete(() =>
         {
             (Role as EnemyRoleN).DestroyEnemy();
         });
-        OnCreatDieEff.Start();
+        m_DestroyTimer.Start();
         //通知分数管理器增加分数
         ScoreManager.Instance.AddScore(false);
         //通知分数管理器增加格挡反击计数
@@ -40,6 +40,6 @@ public class EnemyDartDie : RoleState
     public override void OnUpdate()
     {
         PlayAni(E_AniState.Die);
-        OnCreatDieEff.Update();
+        m_DestroyTimer.Update();
     }
 }

@@ -30,7 +30,7 @@ public class EnemyDie : RoleState
     private float hitDis;
 
 
-    private Timer OnCreatDieEff;
+    private Timer m_DestroyTimer;
 
     [HideInInspector]
     public float DieDisNor = 1;
@@ -47,7 +47,7 @@ public class EnemyDie : RoleState
     {
         (Role as EnemyRoleN).CreatSoul((Role as EnemyRoleN).EnemyID);
         ShowOnce = false;
-        OnCreatDieEff = new Timer(Random.Range(0.1f, 1.5f), false)
+        m_DestroyTimer = new Timer(Random.Range(0.1f, 1.5f), false)
             .OnComplete(() => {
                 (Role as EnemyRoleN).DestroyEnemy();
             });
@@ -123,11 +123,11 @@ public class EnemyDie : RoleState
 
     public override void OnUpdate()
     {
-        OnCreatDieEff.Update();
-        if (IsPlayAniToComplete(E_AniState.Die) && !OnCreatDieEff.IsStart() && !ShowOnce)
+        m_DestroyTimer.Update();
+        if (IsPlayAniToComplete(E_AniState.Die) && !m_DestroyTimer.IsStart() && !ShowOnce)
         {
             ShowOnce = true;
-            OnCreatDieEff.Start();
+            m_DestroyTimer.Start();
         }
         m_Move?.Update();
         m_HitMove?.Update();

@@ -3,7 +3,7 @@ using DG.Tweening;
 public class EnemyFartDie :RoleState
 {
     int m_AnimatoinID;
-    private Timer OnCreatDieEff;
+    private Timer m_DestroyTimer;
 
     public override void OnEnter()
     {       
@@ -13,11 +13,11 @@ public class EnemyFartDie :RoleState
         Role.GetAnimator().SetFloat("Die", m_AnimatoinID);
 
 
-        OnCreatDieEff = new Timer(Random.Range(1.5f, 2.3f), false)
+        m_DestroyTimer = new Timer(Random.Range(1.5f, 2.3f), false)
             .OnComplete(() => {
                 (Role as EnemyRoleN).DestroyEnemy();
             });
-        OnCreatDieEff.Start();
+        m_DestroyTimer.Start();
         Role.PlaySound(E_AniState.Die);
 
         if (Random.Range(1f, 1f) >= 0.5f)
@@ -40,13 +40,13 @@ public class EnemyFartDie :RoleState
 
     public override void OnExit()
     {
-        OnCreatDieEff.Stop();
+        m_DestroyTimer.Stop();
 
     }
     
     public override void OnUpdate()
     {
-        OnCreatDieEff.Update();
+        m_DestroyTimer.Update();
         PlayAni(E_AniState.Die);
 
     }

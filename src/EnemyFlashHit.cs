@@ -4,7 +4,7 @@ using DG.Tweening;
 public class EnemyFlashHit : RoleState
 {
     int m_AnimatoinID;
-    private Timer OnCreatDieEff;
+    private Timer m_DestroyTimer;
 
 
     public override void OnEnter()
@@ -14,11 +14,11 @@ public class EnemyFlashHit : RoleState
         Role.PlaySound(E_AniState.Die);
         m_AnimatoinID = Random.Range(0, 8);
         Role.GetAnimator().SetFloat("Die", m_AnimatoinID);
-        OnCreatDieEff = new Timer(Random.Range(1.5f, 2.3f), false)
+        m_DestroyTimer = new Timer(Random.Range(1.5f, 2.3f), false)
     .OnComplete(() => {
         (Role as EnemyRoleN).DestroyEnemy();
     });
-        OnCreatDieEff.Start();
+        m_DestroyTimer.Start();
         ScoreManager.Instance.AddScore();
         (Role as EnemyRoleN).CreatLostHpEff();
         BuffManager.Instance.OnEnemySkillDie();
@@ -34,6 +34,6 @@ public class EnemyFlashHit : RoleState
     public override void OnUpdate()
     {
         PlayAni(E_AniState.Die);
-        OnCreatDieEff.Update();
+        m_DestroyTimer.Update();
     }
 }

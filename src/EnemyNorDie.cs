@@ -5,7 +5,7 @@ public class EnemyNorDie : RoleState
 {
 
     int m_AnimatoinID;
-    private Timer OnCreatDieEff;
+    private Timer m_DestroyTimer;
 
     public override void OnEnter()
     {
@@ -16,7 +16,7 @@ public class EnemyNorDie : RoleState
         Role.GetAnimator().SetFloat("Die", m_AnimatoinID);
 
 
-        OnCreatDieEff = new Timer(Random.Range(1.5f, 2.3f) , false).
+        m_DestroyTimer = new Timer(Random.Range(1.5f, 2.3f) , false).
             OnComplete(()=> {
               
                 (Role as EnemyRoleN).DestroyEnemy();
@@ -25,7 +25,7 @@ public class EnemyNorDie : RoleState
 
 
 
-        OnCreatDieEff.Start();
+        m_DestroyTimer.Start();
         ScoreManager.Instance.AddScore();
         (Role as EnemyRoleN).CreatLostHpEff();
     }
@@ -38,7 +38,7 @@ public class EnemyNorDie : RoleState
     public override void OnUpdate()
     {
         PlayAni(E_AniState.Die);
-        OnCreatDieEff.Update();
+        m_DestroyTimer.Update();
     }
 
 

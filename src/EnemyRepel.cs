@@ -13,7 +13,7 @@ public class EnemyRepel : RoleState
     int m_AnimatoinID;
     private MoveModel m_MoveDis;
 
-    private Timer OnCreatDieEff;
+    private Timer m_DestroyTimer;
 
     public override void OnEnter() 
     {
@@ -25,7 +25,7 @@ public class EnemyRepel : RoleState
         m_MoveDis = new MoveModel(transform, HitDis, -Role.GetDirV3(), HitSpeed, HitToTarget);
         m_MoveDis.Start();
         m_MoveDis.OnComplete(OnMoveStop);
-        OnCreatDieEff = new Timer(Random.Range(1.5f, 2.3f), false)
+        m_DestroyTimer = new Timer(Random.Range(1.5f, 2.3f), false)
             .OnComplete(() => {
                 (Role as EnemyRoleN).DestroyEnemy();
             });
@@ -43,7 +43,7 @@ public class EnemyRepel : RoleState
 
     private void OnMoveStop()
     {
-        OnCreatDieEff.Start();
+        m_DestroyTimer.Start();
     }
 
     public override void OnExit()
@@ -55,7 +55,7 @@ public class EnemyRepel : RoleState
     {
         PlayAni(E_AniState.Die);
         m_MoveDis.Update();
-        OnCreatDieEff.Update();
+        m_DestroyTimer.Update();
     }
 
 
