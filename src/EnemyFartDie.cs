@@ -23,14 +23,14 @@ public class EnemyFartDie :RoleState
         if (Random.Range(1f, 1f) >= 0.5f)
         {
             UIManager.Instance.QiPaoPos++;
-            Transform emiti = Singleton<CreatObjManager>.Instance.CreatEff("Prefabs/Effects/EnemyQiPao");
+            Transform qiPao = Singleton<CreatObjManager>.Instance.CreatEff("Prefabs/Effects/EnemyQiPao");
             if (UIManager.Instance.QiPaoPos % 2 == 0)
             {
-                emiti.transform.position = transform.position + new Vector3(0, 2f, 0);
+                qiPao.transform.position = transform.position + new Vector3(0, 2f, 0);
             }
             else
             {
-                emiti.transform.position = transform.position + new Vector3(0, 2.5f, 0);
+                qiPao.transform.position = transform.position + new Vector3(0, 2.5f, 0);
             }
         }
 

@@ -21,8 +21,8 @@ public class EnemyFlash : RoleState
             ShowHero(true); 
             SoundManager.instance.PlaySoundAsPath("Sound/ninjia/ninjia_bom", false);
             Role.ChangeState(E_AniState.Idle);
-            Transform emiti1 =  Singleton<CreatObjManager>.Instance.CreatEff("Prefabs/Effects/ninjia_Blink2");
-            emiti1.transform.position = transform.position + new Vector3(0, EffHight, 0);
+            Transform blink2 =  Singleton<CreatObjManager>.Instance.CreatEff("Prefabs/Effects/ninjia_Blink2");
+            blink2.transform.position = transform.position + new Vector3(0, EffHight, 0);
 
             (Role as EnemyRoleN).SetIsFlash();
 
@@ -30,9 +30,9 @@ public class EnemyFlash : RoleState
 
         });
         ShowHero(false);
-        Transform emiti = Singleton<CreatObjManager>.Instance.CreatEff("Prefabs/Effects/ninjia_Blink");
+        Transform blink = Singleton<CreatObjManager>.Instance.CreatEff("Prefabs/Effects/ninjia_Blink");
         SoundManager.instance.PlaySoundAsPath("Sound/ninjia/ninjia_bom", false);
-        emiti.position = transform.position + new Vector3(0, EffHight, 0);
+        blink.position = transform.position + new Vector3(0, EffHight, 0);
         (Role as EnemyRoleN).ShowWeapon(true);
     }
 
