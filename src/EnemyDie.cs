@@ -203,17 +203,17 @@ public class EnemyDie : RoleState
     private bool ShowDefHit(Collider[] cols)
     {
         bool needDef = false;
-        Collider tragte = null;
+        Collider target = null;
         for (int i = 0; i < cols.Length; i++)
         {
             EnemyRoleN enemyRole = cols[i].GetComponent<EnemyRoleN>();
             if (enemyRole.EnemyID == 3  && !PlayerRole.Instance.IsEnemy(enemyRole))
             {
                 needDef = true;
-                if (tragte == null || Vector3.Distance(cols[i].transform.position,PlayerRole.Instance.transform.position) < 
-                    Vector3.Distance(tragte.transform.position, PlayerRole.Instance.transform.position))
+                if (target == null || Vector3.Distance(cols[i].transform.position,PlayerRole.Instance.transform.position) < 
+                    Vector3.Distance(target.transform.position, PlayerRole.Instance.transform.position))
                 {
-                    tragte = cols[i];
+                    target = cols[i];
                 }
 
                 
@@ -223,7 +223,7 @@ public class EnemyDie : RoleState
         if (needDef)
         {
            
-            tragte.GetComponent<EnemyRoleN>().ChangeState(E_AniState.DefHit);
+            target.GetComponent<EnemyRoleN>().ChangeState(E_AniState.DefHit);
         }
            
         return needDef;
@@ -250,8 +250,8 @@ public class EnemyDie : RoleState
 
     private void ShowHitEff()
     {
-        Transform effTest = Singleton<CreatObjManager>.Instance.CreatEff("Prefabs/Effects/hitEff_lv2");
-        ParticleSystem eff = effTest.GetComponent<ParticleSystem>();
+        Transform effTrans = Singleton<CreatObjManager>.Instance.CreatEff("Prefabs/Effects/hitEff_lv2");
+        ParticleSystem eff = effTrans.GetComponent<ParticleSystem>();
         eff.transform.position = transform.position + EffOffest;
         eff.transform.rotation = Quaternion.Euler(0, transform.lossyScale.z==1? 180 : 0, 0);
         Role.PlaySound(E_AniState.Hit);

@@ -124,8 +124,8 @@ public class EnemyFlyHit : RoleState
 
     private void ShowFlyHit(Transform  transform)
     {
-        Transform effTest = Singleton<CreatObjManager>.Instance.CreatEff("Prefabs/Effects/flyhitEff");
-        ParticleSystem eff = effTest.GetComponent<ParticleSystem>();
+        Transform effTrans = Singleton<CreatObjManager>.Instance.CreatEff("Prefabs/Effects/flyhitEff");
+        ParticleSystem eff = effTrans.GetComponent<ParticleSystem>();
         eff.transform.position = transform.position+new Vector3(0,0.8f,0);
         eff.transform.localScale = new Vector3(1, 1, -1 * transform.localScale.z);
     }
