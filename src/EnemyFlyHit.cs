@@ -161,16 +161,16 @@ public class EnemyFlyHit : RoleState
             });
     }
 
-    void HitFlyPos(Vector3 startTrans, Vector3 endTrans, float height, int resolution, float offest)
+    void HitFlyPos(Vector3 startPos, Vector3 endPos, float height, int resolution, float offest)
     {
-        Vector3 center = (startTrans + endTrans) * offest + (Vector3.up * height);
+        Vector3 center = (startPos + endPos) * offest + (Vector3.up * height);
 
         m_Path = new Vector3[resolution];
 
         for (int i = 0; i < resolution; ++i)
         {
             float t = (i + 1) / (float)resolution;
-            m_Path[i]  = GetBezierPoint(t, startTrans, center, endTrans);
+            m_Path[i]  = GetBezierPoint(t, startPos, center, endPos);
         }
 
     }

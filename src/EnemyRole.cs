@@ -539,14 +539,14 @@ public class EnemyRole : MonoBehaviour
         return (1 - t) * (1 - t) * start + 2 * t * (1 - t) * center + t * t * end;
     }
 
-    private void HitFlyPos(Vector3 startTrans, Vector3 endTrans, float height, int resolution, float offest)
+    private void HitFlyPos(Vector3 startPos, Vector3 endPos, float height, int resolution, float offest)
     {
-        Vector3 center = (startTrans + endTrans) * offest + Vector3.up * height;
+        Vector3 center = (startPos + endPos) * offest + Vector3.up * height;
         m_Path = new Vector3[resolution];
         for (int i = 0; i < resolution; i++)
         {
             float t = (i + 1) / (float)resolution;
-            m_Path[i] = GetBezierPoint(t, startTrans, center, endTrans);
+            m_Path[i] = GetBezierPoint(t, startPos, center, endPos);
         }
     }
 
