@@ -23,12 +23,12 @@ public class EnemyIdle : RoleState
         {
             return;
         }
-        RaycastHit mOut;
+        RaycastHit hit;
 
 
 
 
-        if (!Physics.Raycast(new Ray(transform.position, Role.GetDirV3()), out mOut, 0.6f, LayerMask.GetMask("Enemy")))
+        if (!Physics.Raycast(new Ray(transform.position, Role.GetDirV3()), out hit, 0.6f, LayerMask.GetMask("Enemy")))
         {
             Role.ChangeState(E_AniState.Walk);
         }

@@ -33,8 +33,8 @@ public abstract class EnemyMove : RoleState
             return;
         }
         //前面有其他敌人 原地等待
-        RaycastHit mOut;
-        if (Physics.Raycast(new Ray(transform.position, Role.GetDirV3()), out mOut, 0.6f, LayerMask.GetMask("Enemy")))
+        RaycastHit hit;
+        if (Physics.Raycast(new Ray(transform.position, Role.GetDirV3()), out hit, 0.6f, LayerMask.GetMask("Enemy")))
         {
             PlayAni(E_AniState.Idle);
             return;
