@@ -79,9 +79,9 @@ public class CreatObjManager : Singleton<CreatObjManager>
         return m_EffPool.Spawn(m_EffName[effName].transform.name);
     }
 
-    public void DestoryEff(Transform effname)
+    public void DestoryEff(Transform eff)
     {
-        m_EffPool.Despawn(effname);
+        m_EffPool.Despawn(eff);
     }
 
     public void DestoryAllEff()
