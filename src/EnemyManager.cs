@@ -213,8 +213,8 @@ public class EnemyManager: MonoBehaviour
 
         //设置敌人位置，按玩家左右侧产生，50%左右
         float direction = UnityEngine.Random.Range(0, 10);
-        float value = UnityEngine.Random.Range(m_CreatPos[0], m_CreatPos[1]);
-        enemy.transform.position = new Vector3(direction < 5 ? PlayerRole.Instance.transform.position.x - value : PlayerRole.Instance.transform.position.x + value, 0, 0);
+        float dis = UnityEngine.Random.Range(m_CreatPos[0], m_CreatPos[1]);
+        enemy.transform.position = new Vector3(direction < 5 ? PlayerRole.Instance.transform.position.x - dis : PlayerRole.Instance.transform.position.x + dis, 0, 0);
         enemy.transform.localScale = new Vector3(1, 1, direction < 5 ? 1 : -1);
         enemy.transform.localRotation = Quaternion.Euler(0, 90, 0);
         enemy.ShowCreatEff();
@@ -426,7 +426,7 @@ public class EnemyManager: MonoBehaviour
     /// </summary>
     public List<EnemyRoleN> GetAFlashEnemy(float dis)
     {
-        List<EnemyRoleN> temp = new List<EnemyRoleN>();
+        List<EnemyRoleN> aheadEnemy = new List<EnemyRoleN>();
         foreach(KeyValuePair<int,EnemyRoleN> pair in m_EnemyDic)
         {
             //先除掉玩家走的及后方的敌人
@@ -434,26 +434,26 @@ public class EnemyManager: MonoBehaviour
             {
                 if (pair.Value.transform.position.x <= PlayerRole.Instance.transform.position.x + 0.2f)
                 {
-                    temp.Add(pair.Value);
+                    aheadEnemy.Add(pair.Value);
                 }
             }
             else
             {
                 if (pair.Value.transform.position.x >= PlayerRole.Instance.transform.position.x - 0.2f)
                 {
-                    temp.Add(pair.Value);
+                    aheadEnemy.Add(pair.Value);
                 }
             }
 
         }
 
         List<EnemyRoleN> myEnemy = new List<EnemyRoleN>();
-        for (int i=0;i< temp.Count; i++)
+        for (int i=0;i< aheadEnemy.Count; i++)
         {
 
-           if (Vector3.Distance(PlayerRole.Instance.transform.position,temp[i].transform.position) <= dis)
+           if (Vector3.Distance(PlayerRole.Instance.transform.position,aheadEnemy[i].transform.position) <= dis)
             {
-                myEnemy.Add(temp[i]);
+                myEnemy.Add(aheadEnemy[i]);
             }
         }
         Debug.LogError(PlayerRole.Instance.GetEnemy());
