@@ -16,8 +16,7 @@ public class EnemyFlash : RoleState
         m_Timer.Start();
         m_Timer.OnComplete(() => {
 
-            float mDir = PlayerRole.Instance.GetDir();
-            Role.transform.position = PlayerRole.Instance.transform.position + new Vector3(-1 * mDir, 0, 0);
+            Role.transform.position = PlayerRole.Instance.transform.position + new Vector3(-1 * PlayerRole.Instance.GetDir(), 0, 0);
             ShowHero(true); 
             SoundManager.instance.PlaySoundAsPath("Sound/ninjia/ninjia_bom", false);
             Role.ChangeState(E_AniState.Idle);
