@@ -4,20 +4,20 @@ using UnityEngine;
 
 public static class TimerUitl
 {
-    public static Timer OnComplete(this Timer tr, Action action)
+    public static Timer OnComplete(this Timer timer, Action action)
     {
-        tr._onTimerComplete(action);
-        return tr;
+        timer._onTimerComplete(action);
+        return timer;
     }
-    public static Timer OnStart(this Timer tr, Action action)
+    public static Timer OnStart(this Timer timer, Action action)
     {
-        tr._onTimerStart(action);
-        return tr;
+        timer._onTimerStart(action);
+        return timer;
     }
-    public static Timer OnStop(this Timer tr, Action action)
+    public static Timer OnStop(this Timer timer, Action action)
     {
-        tr._onTimerStop(action);
-        return tr;
+        timer._onTimerStop(action);
+        return timer;
     }
 }
 /// <summary>
