@@ -44,7 +44,7 @@ public class Buff19 : BuffState
     {
         m_Config = config;
         m_Timer = new Timer(config.Timer, false);
-        TimerUitl.OnComplete(m_Timer,()=>
+        m_Timer.OnComplete(()=>
         {
             Debug.LogError("创建皮！");
             // The integer range excludes 5, so the clip suffix is 1 to 4.

@@ -34,7 +34,7 @@ public class Buff3 : BuffState
         }
         Timer _timer = new Timer(timer, true);
         _timer.Start();
-        TimerUitl.OnComplete(_timer, new System.Action(() =>
+        _timer.OnComplete(() =>
         {
             var eff = Singleton<CreatObjManager>.Instance.CreatEff("Prefabs/Effects/BigfartEff");
             float dir = PlayerRole.Instance.GetDir();
@@ -43,7 +43,7 @@ public class Buff3 : BuffState
             int ran = Random.Range(1, 5);
             //音效播放
             SoundManager.instance.PlaySoundAsPath("Sound/hero/fart0" + ran);
-        }));
+        });
         m_TimerList.Add(_timer);
     }
 

@@ -51,7 +51,7 @@ public class Buff30 : BuffState
     {
         m_Config = config;
         m_Timer = new Timer(config.Timer);
-        TimerUitl.OnComplete(m_Timer, new System.Action(() =>
+        m_Timer.OnComplete(() =>
         {
             Debug.LogError("创建皮！");
             var ran = Random.Range(1, 5);
@@ -61,7 +61,7 @@ public class Buff30 : BuffState
             eff.transform.position = PlayerRole.Instance.transform.position + new Vector3(-0.6f * dir, 0f, -0.68f);
             eff.transform.rotation = Quaternion.Euler(0, dir == 1 ? 0 : 180, 0);
             eff.localScale = Vector3.one;
-        }));
+        });
     }
 
     public override void OnUpdate()

@@ -26,7 +26,7 @@ public class Buff40 : BuffState
 
         Timer _timer = new Timer(config.Timer, true);
         _timer.Start();
-        TimerUitl.OnComplete(_timer, new System.Action(() =>
+        _timer.OnComplete(() =>
         {
             var eff = Singleton<CreatObjManager>.Instance.CreatEff("Prefabs/Effects/BigfartEff");
             float dir = PlayerRole.Instance.GetDir();
@@ -35,7 +35,7 @@ public class Buff40 : BuffState
             int ran = Random.Range(1, 5);
             //音效播放
             SoundManager.instance.PlaySoundAsPath("Sound/hero/fart0" + ran);
-        }));
+        });
         m_TimerList.Add(_timer);
     }
 

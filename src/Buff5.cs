@@ -38,19 +38,19 @@ public class Buff5 : BuffState
 
         m_IsAtk = true;
 
-        TimerUitl.OnStart(m_Timer, new System.Action(() =>
+        m_Timer.OnStart(() =>
         {
 
             if (!m_IsAtk)
             {
                 UIManager.Instance.GetFightPanel().ShowBuffIcon(m_Config.ID, false);
             }
-        }));
-        TimerUitl.OnComplete(m_Timer, new System.Action(() =>
+        });
+        m_Timer.OnComplete(() =>
         {
             UIManager.Instance.GetFightPanel().ShowBuffIcon(m_Config.ID, true);
             m_IsAtk = true;
-        }));
+        });
 
         m_Timer.Start();
     }

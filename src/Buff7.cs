@@ -30,10 +30,10 @@ public class Buff7 : BuffState
         }
         Timer = new Timer(m_Config.Timer, true);
         this.Timer.Start();
-        TimerUitl.OnComplete(Timer, new System.Action(() =>
+        this.Timer.OnComplete(() =>
         {
             UIManager.Instance.AddAngerKill(anger);
-        }));
+        });
     }
 
     #region 以下手动添加, 改动、更新时可以取消注释添加的方法
