@@ -15,17 +15,16 @@ public class Buff9 : BuffState
     {
         for (int i = 0; i < m_isTriger.Count; i++)
         {
-            int t = i;
-            m_isTriger[t]++;
-            var curValue = m_isTriger[t] / TriggerConditionsNum;
+            m_isTriger[i]++;
+            var curValue = m_isTriger[i] / TriggerConditionsNum;
             if (curValue >= 1 && curValue != m_Last[i])
             {
-                m_Last[t] = 0;
+                m_Last[i] = 0;
                 float dir = PlayerRole.Instance.GetDir();
                 var eff = Singleton<CreatObjManager>.Instance.CreatEff("Prefabs/Effects/PlayerOla");
                 eff.position = PlayerRole.Instance.transform.position + new Vector3(2 * -dir, 0.1f, 0f);
                 eff.rotation = Quaternion.Euler(0, dir == -1 ? 90 : 270, 0);
-                m_isTriger[t] = 0;
+                m_isTriger[i] = 0;
             }
         }
     }
