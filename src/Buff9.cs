@@ -5,7 +5,7 @@ public class Buff9 : BuffState
     public override void OnClear()
     {
         Clear();
-        m_isTriger.Clear();
+        m_KillCount.Clear();
         m_Last.Clear();
         m_LastKillEnemyNum = 0;
         TriggerConditionsNum = 0;
@@ -13,10 +13,10 @@ public class Buff9 : BuffState
 
     public override void OnEnter(E_AniState state)
     {
-        for (int i = 0; i < m_isTriger.Count; i++)
+        for (int i = 0; i < m_KillCount.Count; i++)
         {
-            m_isTriger[i]++;
-            var curValue = m_isTriger[i] / TriggerConditionsNum;
+            m_KillCount[i]++;
+            var curValue = m_KillCount[i] / TriggerConditionsNum;
             if (curValue >= 1 && curValue != m_Last[i])
             {
                 m_Last[i] = 0;
@@ -24,7 +24,7 @@ public class Buff9 : BuffState
                 var eff = Singleton<CreatObjManager>.Instance.CreatEff("Prefabs/Effects/PlayerOla");
                 eff.position = PlayerRole.Instance.transform.position + new Vector3(2 * -dir, 0.1f, 0f);
                 eff.rotation = Quaternion.Euler(0, dir == -1 ? 90 : 270, 0);
-                m_isTriger[i] = 0;
+                m_KillCount[i] = 0;
             }
         }
     }
@@ -33,7 +33,7 @@ public class Buff9 : BuffState
     {
     }
 
-    private System.Collections.Generic.Dictionary<int, int> m_isTriger = new System.Collections.Generic.Dictionary<int, int>();
+    private System.Collections.Generic.Dictionary<int, int> m_KillCount = new System.Collections.Generic.Dictionary<int, int>();
     private System.Collections.Generic.Dictionary<int, int> m_Last = new System.Collections.Generic.Dictionary<int, int>();
     private int TriggerConditionsNum;
 
@@ -43,13 +43,13 @@ public class Buff9 : BuffState
         if (m_Config == null)
         {
             m_Config = config;
-            m_isTriger.Add(m_isTriger.Count, 0);
+            m_KillCount.Add(m_KillCount.Count, 0);
             m_Last.Add(m_Last.Count, 0);
             TriggerConditionsNum = config.TriggerConditionsNum;
         }
         else
         {
-            m_isTriger.Add(m_isTriger.Count, 0);
+            m_KillCount.Add(m_KillCount.Count, 0);
             m_Last.Add(m_Last.Count, 0);
             TriggerConditionsNum += (int)GetConfigAddValue();
         }
