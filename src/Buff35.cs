@@ -9,26 +9,26 @@ public class Buff35 : BuffState
 
     public override void OnEnter(E_AniState state)
     {
-        bool flag = false;
-        int per = m_probability;
+        bool isTrigger = false;
+        int probability = m_probability;
         if (state == E_AniState.Hit)
         {
             m_probability = 2 * m_probability;
             if (CanProbability())
             {
-                flag = true;
+                isTrigger = true;
             }
-            m_probability = per;
+            m_probability = probability;
         }
         else
         {
             if (state == E_AniState.AtkHit && CanProbability())
             {
-                flag = true;
+                isTrigger = true;
             }
         }
 
-        if (flag)
+        if (isTrigger)
         {
             Singleton<CreatObjManager>.Instance.CreatEff("Prefabs/Effects/lightShake_eff");
             Collider[] col = Physics.OverlapSphere(PlayerRole.Instance.transform.position + new Vector3(0, 2.05f, 0), 3.52f, LayerMask.GetMask("Enemy"));
