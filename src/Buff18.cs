@@ -22,8 +22,8 @@ public class Buff18 : BuffState
         m_Config = config;
         var state = PlayerRole.Instance.GetRoleState(E_AniState.Skill) as PlayerSkill;
         state.MoveSpeed *= 1 + config.SkillMoveSpeed / 100f;
-        var state1 = PlayerRole.Instance.GetRoleState(E_AniState.Run) as PlayerRun;
-        state1.ModifyMoveSpeed(config.MoveSpeed / 100f);
+        var runState = PlayerRole.Instance.GetRoleState(E_AniState.Run) as PlayerRun;
+        runState.ModifyMoveSpeed(config.MoveSpeed / 100f);
 
         (PlayerRole.Instance.GetRoleState(E_AniState.Player_Dao_Run) as PlayerDao_Run).ModifyMoveSpeed(config.MoveSpeed / 100f);
     }
