@@ -51,13 +51,13 @@ public class Buff19 : BuffState
             int index = Random.Range(1, 5);
             SoundManager.instance.PlaySoundAsPath("Sound/hero/fart0"+index, false);
 
-            Transform m_FartFartEff = Singleton<CreatObjManager>.Instance.CreatEff("Prefabs/Effects/NewfartEff");
+            Transform fartEff = Singleton<CreatObjManager>.Instance.CreatEff("Prefabs/Effects/NewfartEff");
             float dir = PlayerRole.Instance.GetDir();
             // The offset runs against the facing: with dir 1 the cloud sits 0.6 to the left, and
             // it is turned 180° when dir is -1.
-            m_FartFartEff.position = PlayerRole.Instance.transform.position + new Vector3(-0.6f * dir, 0f, -0.68f);
-            m_FartFartEff.rotation = Quaternion.Euler(0, dir == 1 ? 0: 180, 0);
-            m_FartFartEff.localScale = Vector3.one;
+            fartEff.position = PlayerRole.Instance.transform.position + new Vector3(-0.6f * dir, 0f, -0.68f);
+            fartEff.rotation = Quaternion.Euler(0, dir == 1 ? 0: 180, 0);
+            fartEff.localScale = Vector3.one;
         });
 
     }
