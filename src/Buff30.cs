@@ -54,8 +54,8 @@ public class Buff30 : BuffState
         m_Timer.OnComplete(() =>
         {
             Debug.LogError("创建皮！");
-            var ran = Random.Range(1, 5);
-            SoundManager.instance.PlaySoundAsPath("Sound/hero/fart0"+ran);
+            var index = Random.Range(1, 5);
+            SoundManager.instance.PlaySoundAsPath("Sound/hero/fart0"+index);
             var eff = Singleton<CreatObjManager>.Instance.CreatEff("Prefabs/Effects/NewfartEff");
             float dir = PlayerRole.Instance.GetDir();
             eff.transform.position = PlayerRole.Instance.transform.position + new Vector3(-0.6f * dir, 0f, -0.68f);

@@ -32,9 +32,9 @@ public class Buff40 : BuffState
             float dir = PlayerRole.Instance.GetDir();
             eff.position = PlayerRole.Instance.transform.position + new Vector3(-0.6f * dir, -0.16f, -0.68f);
             eff.rotation = Quaternion.Euler(0, dir == 1 ? 0 : 180, 0);
-            int ran = Random.Range(1, 5);
+            int index = Random.Range(1, 5);
             //音效播放
-            SoundManager.instance.PlaySoundAsPath("Sound/hero/fart0" + ran);
+            SoundManager.instance.PlaySoundAsPath("Sound/hero/fart0" + index);
         });
         m_TimerList.Add(_timer);
     }
