@@ -13,8 +13,7 @@ public class Buff30 : BuffState
         if (state == E_AniState.Hit)
         {
 
-            float ran = Random.Range(0f, 100f);
-            if (ran <= 50f)
+            if (Random.Range(0f, 100f) <= 50f)
             {
                 Singleton<CreatObjManager>.Instance.CreatEff("Prefabs/Effects/lightShake_eff");
                 Collider[] col = Physics.OverlapSphere(PlayerRole.Instance.transform.position + new Vector3(0, 2.05f, 0), 3.52f, LayerMask.GetMask("Enemy"));
