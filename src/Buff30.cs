@@ -57,8 +57,8 @@ public class Buff30 : BuffState
             SoundManager.instance.PlaySoundAsPath("Sound/hero/fart0"+index);
             var eff = Singleton<CreatObjManager>.Instance.CreatEff("Prefabs/Effects/NewfartEff");
             float dir = PlayerRole.Instance.GetDir();
-            eff.transform.position = PlayerRole.Instance.transform.position + new Vector3(-0.6f * dir, 0f, -0.68f);
-            eff.transform.rotation = Quaternion.Euler(0, dir == 1 ? 0 : 180, 0);
+            eff.position = PlayerRole.Instance.transform.position + new Vector3(-0.6f * dir, 0f, -0.68f);
+            eff.rotation = Quaternion.Euler(0, dir == 1 ? 0 : 180, 0);
             eff.localScale = Vector3.one;
         });
     }
