@@ -449,14 +449,14 @@ public class BuffManager : MonoBehaviour
             level = GetBuffMaxLevel(id) - 1;
         }
 
-        var m_Config = m_AllBuffConfig[id][level];
+        var config = m_AllBuffConfig[id][level];
 
         // 已经包含该技能
         if (m_PlayerBuffState.ContainsKey(id))
         {
             if (GetBuffSelectCount(id) < m_CardConfig[id].MaxLevel)
             {
-                m_PlayerBuffState[id].OnInit(m_Config);
+                m_PlayerBuffState[id].OnInit(config);
                 AddBuffSelectCount(id);
                 Debug.Log("重复添加");
             }
@@ -466,45 +466,45 @@ public class BuffManager : MonoBehaviour
 
         AddBuffSelectCount(id);
         Debug.Log("添加" + id);
-        m_PlayerBuffState.Add(m_Config.GetID(), Buff[m_Config.GetID()] as BuffState);
-        m_PlayerBuffState[m_Config.GetID()].OnInit(m_Config);
-        m_PlayerBuffState[m_Config.GetID()].m_Config = m_Config; 
-        if (m_Config.Type == 2)
+        m_PlayerBuffState.Add(config.GetID(), Buff[config.GetID()] as BuffState);
+        m_PlayerBuffState[config.GetID()].OnInit(config);
+        m_PlayerBuffState[config.GetID()].m_Config = config; 
+        if (config.Type == 2)
         {
-            m_PlayerBuffState[m_Config.GetID()].isSkinBuff = true;
+            m_PlayerBuffState[config.GetID()].isSkinBuff = true;
         }
         else
         {
             m_AddCount++;
         }
 
-        switch (m_Config.TriggerConditions)
+        switch (config.TriggerConditions)
         {
             case 1:
-                OnEnemyNormalDieDic.Add(m_Config.GetID(), m_PlayerBuffState[m_Config.GetID()]);
-                OnEnemySkillDieDic.Add(m_Config.GetID(), m_PlayerBuffState[m_Config.GetID()]);
-                OnEnemyFartDieDic.Add(m_Config.GetID(), m_PlayerBuffState[m_Config.GetID()]);
+                OnEnemyNormalDieDic.Add(config.GetID(), m_PlayerBuffState[config.GetID()]);
+                OnEnemySkillDieDic.Add(config.GetID(), m_PlayerBuffState[config.GetID()]);
+                OnEnemyFartDieDic.Add(config.GetID(), m_PlayerBuffState[config.GetID()]);
                 break;
             case 2:
-                OnPlayerAtkEndDic.Add(m_Config.GetID(), m_PlayerBuffState[m_Config.GetID()]);
+                OnPlayerAtkEndDic.Add(config.GetID(), m_PlayerBuffState[config.GetID()]);
                 break;
             case 3:
-                OnPlayerDefHitDic.Add(m_Config.GetID(), m_PlayerBuffState[m_Config.GetID()]);
+                OnPlayerDefHitDic.Add(config.GetID(), m_PlayerBuffState[config.GetID()]);
                 break;
             case 6:
-                OnKillEnemyCountDic.Add(m_Config.GetID(), m_PlayerBuffState[m_Config.GetID()]);
+                OnKillEnemyCountDic.Add(config.GetID(), m_PlayerBuffState[config.GetID()]);
                 break;
             case 7:
-                OnFartStateDic.Add(m_Config.GetID(), m_PlayerBuffState[m_Config.GetID()]);
+                OnFartStateDic.Add(config.GetID(), m_PlayerBuffState[config.GetID()]);
                 break;
             case 8:
-                OnCdefStateDic.Add(m_Config.GetID(), m_PlayerBuffState[m_Config.GetID()]);
+                OnCdefStateDic.Add(config.GetID(), m_PlayerBuffState[config.GetID()]);
                 break;
             case 9:
-                OnPlayerKnifeChargingDic.Add(m_Config.GetID(), m_PlayerBuffState[m_Config.GetID()]);
+                OnPlayerKnifeChargingDic.Add(config.GetID(), m_PlayerBuffState[config.GetID()]);
                 break;
             case 10:
-                OnPlayerHitDic.Add(m_Config.GetID(), m_PlayerBuffState[m_Config.GetID()]);
+                OnPlayerHitDic.Add(config.GetID(), m_PlayerBuffState[config.GetID()]);
                 break;
         }
 
