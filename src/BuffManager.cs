@@ -539,10 +539,10 @@ public class BuffManager : MonoBehaviour
 
     public void Clear()
     {
-        foreach (var VARIABLE in m_PlayerBuffState)
+        foreach (var buffstate in m_PlayerBuffState)
         {
-            VARIABLE.Value.m_Config = null;
-            VARIABLE.Value.OnClear();
+            buffstate.Value.m_Config = null;
+            buffstate.Value.OnClear();
         }
 
         m_PlayerBuffState.Clear();
@@ -567,25 +567,25 @@ public class BuffManager : MonoBehaviour
 
     public void OnEnemyNormalDie()
     {
-        foreach (var v in OnEnemyNormalDieDic)
+        foreach (var buffstate in OnEnemyNormalDieDic)
         {
-            v.Value.OnEnter(E_AniState.Die);
+            buffstate.Value.OnEnter(E_AniState.Die);
         }
     }
 
     public void OnEnemySkillDie()
     {
-        foreach (var v in OnEnemySkillDieDic)
+        foreach (var buffstate in OnEnemySkillDieDic)
         {
-            v.Value.OnEnter(E_AniState.Repel);
+            buffstate.Value.OnEnter(E_AniState.Repel);
         }
     }
 
     public void OnEnemyFartDie()
     {
-        foreach (var v in OnEnemyFartDieDic)
+        foreach (var buffstate in OnEnemyFartDieDic)
         {
-            v.Value.OnEnter(E_AniState.FartDie);
+            buffstate.Value.OnEnter(E_AniState.FartDie);
         }
     }
 
@@ -638,9 +638,9 @@ public class BuffManager : MonoBehaviour
 
     public void OnKillEneymAsTarget()
     {
-        foreach (var VARIABLE in OnKillEnemyCountDic)
+        foreach (var buffstate in OnKillEnemyCountDic)
         {
-            VARIABLE.Value.OnEnter(E_AniState.None);
+            buffstate.Value.OnEnter(E_AniState.None);
         }
     }
 
@@ -650,9 +650,9 @@ public class BuffManager : MonoBehaviour
 
     public void OnPlayCDef()
     {
-        foreach (var VARIABLE in OnCdefStateDic)
+        foreach (var buffstate in OnCdefStateDic)
         {
-            VARIABLE.Value.OnEnter(E_AniState.Def);
+            buffstate.Value.OnEnter(E_AniState.Def);
         }
     }
 
@@ -677,9 +677,9 @@ public class BuffManager : MonoBehaviour
 
     public void OnPlayerAtkEnd()
     {
-        foreach (var v in OnPlayerAtkEndDic)
+        foreach (var buffstate in OnPlayerAtkEndDic)
         {
-            v.Value.OnEnter(E_AniState.None);
+            buffstate.Value.OnEnter(E_AniState.None);
         }
     }
 
@@ -743,25 +743,25 @@ public class BuffManager : MonoBehaviour
     
     public void OnPlayerDefHit()
     {
-        foreach (var VARIABLE in OnPlayerDefHitDic)
+        foreach (var buffstate in OnPlayerDefHitDic)
         {
-            VARIABLE.Value.OnEnter(E_AniState.None);
+            buffstate.Value.OnEnter(E_AniState.None);
         }
     }
 
     public void OnPlayerKnifeCharging()
     {
-        foreach (var VARIABLE in OnPlayerKnifeChargingDic)
+        foreach (var buffstate in OnPlayerKnifeChargingDic)
         {
-            VARIABLE.Value.OnEnter(E_AniState.None);
+            buffstate.Value.OnEnter(E_AniState.None);
         }
     }
 
     public void OnPlayerHit()
     {
-        foreach (var VARIABLE in OnPlayerHitDic)
+        foreach (var buffstate in OnPlayerHitDic)
         {
-            VARIABLE.Value.OnEnter(E_AniState.Hit);
+            buffstate.Value.OnEnter(E_AniState.Hit);
         }
         
         if (m_PlayerBuffState.ContainsKey(30))
@@ -772,9 +772,9 @@ public class BuffManager : MonoBehaviour
 
     public void OnPlayerWeak()
     {
-        foreach (var VARIABLE in OnFartStateDic)
+        foreach (var buffstate in OnFartStateDic)
         {
-            VARIABLE.Value.OnEnter(E_AniState.Weak);
+            buffstate.Value.OnEnter(E_AniState.Weak);
         }
     }
 
