@@ -24,10 +24,10 @@ public class SkillPanel : MonoBehaviour
 
     public void Refresh()
     {
-        List<int> id = BuffManager.Instance.GetAllBuffID();
-        for (int i = 0; i < id.Count; i++)
+        List<int> ids = BuffManager.Instance.GetAllBuffID();
+        for (int i = 0; i < ids.Count; i++)
         {
-            m_BgList[i].Show(id[i]);
+            m_BgList[i].Show(ids[i]);
         }
     }
 
@@ -44,17 +44,17 @@ public class SkillPanel : MonoBehaviour
                 int count = BuffManager.Instance.GetBuffCount();
                 for (int i = 0; i < count; i++)
                 {
-                    SkillBG go = Instantiate(Resources.Load<SkillBG>("Prefabs/UI/SkIllPanel/SkillBg"));
-                    go.transform.SetParent(m_Content);
-                    go.transform.localScale = Vector3.one;
-                    m_BgList.Add(go);
-                    go.Init(m_LevelUpPanel);
+                    SkillBG skillBg = Instantiate(Resources.Load<SkillBG>("Prefabs/UI/SkIllPanel/SkillBg"));
+                    skillBg.transform.SetParent(m_Content);
+                    skillBg.transform.localScale = Vector3.one;
+                    m_BgList.Add(skillBg);
+                    skillBg.Init(m_LevelUpPanel);
                 }
             }
-            List<int> id = BuffManager.Instance.GetAllBuffID();
-            for (int i = 0; i < id.Count; i++)
+            List<int> ids = BuffManager.Instance.GetAllBuffID();
+            for (int i = 0; i < ids.Count; i++)
             {
-                m_BgList[i].Show(id[i]);
+                m_BgList[i].Show(ids[i]);
             }
         }
     }
