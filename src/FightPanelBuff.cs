@@ -4,7 +4,7 @@ using UnityEngine;
 public class FightPanelBuff : MonoBehaviour
 {
     SmallBuffIcon[] m_IconArr;
-    Dictionary<int, SmallBuffIcon> m_Dic = new Dictionary<int, SmallBuffIcon>();
+    Dictionary<int, SmallBuffIcon> m_BuffIconDic = new Dictionary<int, SmallBuffIcon>();
     public void Init()
     {
         m_IconArr = transform.GetComponentsInChildren<SmallBuffIcon>();
@@ -17,9 +17,9 @@ public class FightPanelBuff : MonoBehaviour
 
     public void ShowBuff(int buffId,bool show)
     {
-        if (m_Dic.ContainsKey(buffId))
+        if (m_BuffIconDic.ContainsKey(buffId))
         {
-            m_Dic[buffId].Show(show);
+            m_BuffIconDic[buffId].Show(show);
             return;
         }
 
@@ -28,14 +28,14 @@ public class FightPanelBuff : MonoBehaviour
             if (m_IconArr[i].m_BuffId == -1)
             {
                 m_IconArr[i].SetIcon(buffId);
-                m_Dic.Add(buffId,m_IconArr[i]);
+                m_BuffIconDic.Add(buffId,m_IconArr[i]);
                 break;
             }
         }
 
-        if (m_Dic.ContainsKey(buffId))
+        if (m_BuffIconDic.ContainsKey(buffId))
         {
-            m_Dic[buffId].Show(show);
+            m_BuffIconDic[buffId].Show(show);
         }
     }
 
@@ -49,6 +49,6 @@ public class FightPanelBuff : MonoBehaviour
             m_IconArr[i].Show(false);
             m_IconArr[i].ResetId();
         }
-        m_Dic.Clear();
+        m_BuffIconDic.Clear();
     }
 }
