@@ -131,14 +131,14 @@ public class NoobTips : MonoBehaviour
     {
         m_SkillBtn.transform.SetAsFirstSibling();
         CanBtnOnClick(false);
-        ShowText(true, "俺是来入白刃的，得先找人，找人，找人出刀你知道不！快带我去<Color=#F95D24><Size=55>找人砍我！</size></Color>", new System.Action(()=> 
+        ShowText(true, "俺是来入白刃的，得先找人，找人，找人出刀你知道不！快带我去<Color=#F95D24><Size=55>找人砍我！</size></Color>", ()=> 
         {
             UIManager.Instance.GetFightPanel().GetNoobTips().CanBtnOnClick(true);
             PlayMoveBtnAni(true);
             m_LeftBtn.transform.SetAsLastSibling();
             m_RightBtn.transform.SetAsLastSibling();
             m_IsMove = true;
-        }), true);
+        }, true);
     }
 
     public void OnReset()
