@@ -31,7 +31,7 @@ public class AdPanel : MonoBehaviour
         m_Num=transform.Find("Btns/SliderBG/Num").GetComponent<Image>();
 
         m_CountDown = new Timer(m_CountNumCd, false);
-        TimerUitl.OnComplete(m_CountDown, null);
+        m_CountDown.OnComplete(null);
 
         m_AdBtnAni = m_AdBtn.GetComponent<Animator>();
 

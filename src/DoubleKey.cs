@@ -23,7 +23,7 @@ public class DoubleKey
 
         m_CD = new Timer(0.05f,false);
 
-        TimerUitl.OnComplete(m_CD, () =>
+        m_CD.OnComplete(() =>
         {
             m_IsKeyDown = true;
             ClearTouchCount();

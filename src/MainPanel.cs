@@ -121,7 +121,7 @@ public class MainPanel : MonoBehaviour
 
         m_GameTips.gameObject.SetActive(false);
 
-        TimerUitl.OnComplete(m_StartTimer, () =>
+        m_StartTimer.OnComplete(() =>
         {
             GameManager.Instance.GameStart();
             UIManager.Instance.ShowFight();

@@ -245,11 +245,11 @@ public class MasterPanel : MonoBehaviour
                     m_ShowModel.Show(false);
                     m_BGDes.gameObject.SetActive(false);
                     m_BuffLight.gameObject.SetActive(true);
-                    m_AbilityDes.text = BuffManager.Instance.GetBuffDesAsBuffId(StringUtil.ToInt(skinEnName), 0);
-                    m_PanelTitle.text = BuffManager.Instance.GetBuffNameAsBuffId(StringUtil.ToInt(skinEnName));
-                    m_BuffIcon.sprite = BuffManager.Instance.GetBuffIconAsBuffId(StringUtil.ToInt(skinEnName));
-                    m_BuffIcon.color = BuffManager.Instance.GetRareColorAsBuffID(StringUtil.ToInt(skinEnName));
-                    m_BuffLight.color = BuffManager.Instance.GetLightColorAsBuffID(StringUtil.ToInt(skinEnName));
+                    m_AbilityDes.text = BuffManager.Instance.GetBuffDesAsBuffId(skinEnName.ToInt(), 0);
+                    m_PanelTitle.text = BuffManager.Instance.GetBuffNameAsBuffId(skinEnName.ToInt());
+                    m_BuffIcon.sprite = BuffManager.Instance.GetBuffIconAsBuffId(skinEnName.ToInt());
+                    m_BuffIcon.color = BuffManager.Instance.GetRareColorAsBuffID(skinEnName.ToInt());
+                    m_BuffLight.color = BuffManager.Instance.GetLightColorAsBuffID(skinEnName.ToInt());
                 }
   
                 m_PlayerHaveSoul.transform.parent.gameObject.SetActive(false);

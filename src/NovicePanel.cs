@@ -157,7 +157,7 @@ public class NovicePanel : MonoBehaviour {
         m_Tips.text = m_Tips.text.Replace(@"\r", "\r\n");
         m_Title.text = config.NameCN;
         m_ShowImg.sprite = Resources.Load<Sprite>("Texture/" + config.ImgName);
-        ImageUtil.SetSize(m_ShowImg, 1f);
+        m_ShowImg.SetSize(1f);
         m_ShowBtn.enabled = config.ID == 0;
         if (config.Size == 0) {
             m_ShowBg.rectTransform.anchoredPosition = new Vector2(0, 89);

@@ -51,7 +51,7 @@ public class RankItem : EnhancedScrollerCellView {
             else {
                 m_Rank.text = "排名：差一巅";   //排名
             }
-            ImageUtil.SetColor(m_RankTitle, 72, 3, 3);//排名框颜色
+            m_RankTitle.SetColor(72, 3, 3);//排名框颜色
             m_Score.GetComponent<HorizontalLayoutGroup>().spacing = -88;
             m_Score.ShowNumBer((int)info.Score, false, new byte[] { 252, 255, 25, 255 });
             m_Score.SetSize(0.42f);
@@ -79,7 +79,7 @@ public class RankItem : EnhancedScrollerCellView {
             m_Score.GetComponent<HorizontalLayoutGroup>().spacing = -98;
             m_Score.ShowNumBer((int)info.Score, false, new byte[] { 255, 70, 20, 255 });
             m_Score.SetSize(0.35f);
-            ImageUtil.SetColor(m_RankTitle, 253, 52, 20);
+            m_RankTitle.SetColor(253, 52, 20);
             m_Rank.color = new Color32(252, 255, 26, 255);
             RankBg.color = new Color32(166, 23, 23, 255);
             m_PlayerName.gameObject.SetActive(true);

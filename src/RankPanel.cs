@@ -148,7 +148,7 @@ public class RankPanel : MonoBehaviour, IEnhancedScrollerDelegate {
             if ((int)ts.TotalSeconds < 60) {
                 Debug.LogError("定时器！"+ (60 - (int)ts.TotalSeconds));
                 m_Timer = new Timer(60, false);
-                TimerUitl.OnComplete(m_Timer, () => {
+                m_Timer.OnComplete(() => {
                     HttpControlCenter.Instance().RequestScoreInfo(Singleton<RankManager>.Instance.GetUID());
                 });
                 m_Timer.SetProgress((int)ts.TotalSeconds);

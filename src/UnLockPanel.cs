@@ -88,11 +88,11 @@ public class UnLockPanel : MonoBehaviour
                 this.m_ShowModel.Show(false);
                 m_BGDes.gameObject.SetActive(false);
                 m_BuffLight.gameObject.SetActive(true);
-                m_UnlockConditionText.text = BuffManager.Instance.GetBuffNameAsBuffId(StringUtil.ToInt(name));
-                m_AbilityDes.text = BuffManager.Instance.GetBuffDesAsBuffId(StringUtil.ToInt(name),0);
-                m_BuffIcon.sprite = BuffManager.Instance.GetBuffIconAsBuffId(StringUtil.ToInt(name));
-                m_BuffIcon.color= BuffManager.Instance.GetRareColorAsBuffID(StringUtil.ToInt(name));
-                m_BuffLight.color = BuffManager.Instance.GetLightColorAsBuffID(StringUtil.ToInt(name));
+                m_UnlockConditionText.text = BuffManager.Instance.GetBuffNameAsBuffId(name.ToInt());
+                m_AbilityDes.text = BuffManager.Instance.GetBuffDesAsBuffId(name.ToInt(),0);
+                m_BuffIcon.sprite = BuffManager.Instance.GetBuffIconAsBuffId(name.ToInt());
+                m_BuffIcon.color= BuffManager.Instance.GetRareColorAsBuffID(name.ToInt());
+                m_BuffLight.color = BuffManager.Instance.GetLightColorAsBuffID(name.ToInt());
             }
 
         }
