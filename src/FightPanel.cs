@@ -17,7 +17,7 @@ public class FightPanel : MonoBehaviour
     private Transform m_NoobTip;
     public MoveBtn m_MoveBtn;
     MyButton m_SkillNewBtn;
-    private Tweener tr;
+    private Tweener m_AngerTween;
     UIAllScore m_KillNum;
     Image m_AngerMaxPowerBar;
     Animation m_AngerAni;
@@ -189,9 +189,9 @@ public class FightPanel : MonoBehaviour
         m_SkillBtn.transform.gameObject.SetActive(!m_MoveBtn.gameObject.activeSelf);
     }
 
-    private void OnMoveBtn(MoveBtn.E_MoveType obj)
+    private void OnMoveBtn(MoveBtn.E_MoveType moveType)
     {
-        switch (obj)
+        switch (moveType)
         {
             case MoveBtn.E_MoveType.None:
                 PlayerRole.Instance.RunToIdle();
@@ -204,13 +204,13 @@ public class FightPanel : MonoBehaviour
                 break;
             case MoveBtn.E_MoveType.Left:
                 Debug.Log("左绿");
-                PlayerRole.Instance.Run(obj);
+                PlayerRole.Instance.Run(moveType);
                 m_MoveBtn.ShowImg(true, false);
                 m_LastKey = KeyCode.A;
                 break;
             case MoveBtn.E_MoveType.Right:
                 Debug.Log("右绿");
-                PlayerRole.Instance.Run(obj);
+                PlayerRole.Instance.Run(moveType);
                 m_MoveBtn.ShowImg(false, false);
                 m_LastKey = KeyCode.D;
                 break;
@@ -327,7 +327,7 @@ public class FightPanel : MonoBehaviour
             m_IsSkill = true;
             float value = ((PlayerSkill)PlayerRole.Instance.GetRoleState(E_AniState.Skill)).SkillTimer;
 
-            tr = DOTween.To(() => UIManager.Instance.m_AngerKill, (x) =>
+            m_AngerTween = DOTween.To(() => UIManager.Instance.m_AngerKill, (x) =>
             {
                 UIManager.Instance.m_AngerKill = x;
             }, 0, value + 0.5f)
@@ -443,14 +443,14 @@ public class FightPanel : MonoBehaviour
     public void ShowTitle(bool show)
     {
         var day = Singleton<SaveManager>.Instance.GetPlayDay();
-        var vt = Singleton<SaveManager>.Instance.GetPerfectLanding();
-        m_TitleText.text = $"入场第<size=70><color=#FFFFFF>{day}</color></size>天，完美落地<size=70><color=#FFFFFF>{vt}</color></size>次！";
+        var perfectLanding = Singleton<SaveManager>.Instance.GetPerfectLanding();
+        m_TitleText.text = $"入场第<size=70><color=#FFFFFF>{day}</color></size>天，完美落地<size=70><color=#FFFFFF>{perfectLanding}</color></size>次！";
         m_TitleAni.Play(show ? "titleIn" : "titleOut");
     }
 
     public void ResetUI()
     {
-        tr?.Complete();
+        m_AngerTween?.Complete();
         m_AngerAni.Stop();
         m_AngerAni.gameObject.SetActive(false);
         m_PowerImg.transform.parent.GetComponent<Image>().color = new Color(0, 0, 0, 0);
@@ -527,11 +527,11 @@ public class FightPanel : MonoBehaviour
         waitTimer.Start();
         waitTimer.OnComplete(() =>
         {
-            Camera ca = GameObject.FindGameObjectWithTag("UICamera").GetComponent<Camera>();
+            Camera uiCamera = GameObject.FindGameObjectWithTag("UICamera").GetComponent<Camera>();
 
-            float y = UIUtil.WorldToUGUIPosition(transform.parent as RectTransform, ca, trans.position).y;
+            float y = UIUtil.WorldToUGUIPosition(transform.parent as RectTransform, uiCamera, trans.position).y;
             float x =
-                UIUtil.ScreenToUGUIPosition(transform.parent  as RectTransform, ca, ca.ViewportToScreenPoint(new Vector3(isLeft ? 0.05f : 0.95f, 0, 0))).x;
+                UIUtil.ScreenToUGUIPosition(transform.parent  as RectTransform, uiCamera, uiCamera.ViewportToScreenPoint(new Vector3(isLeft ? 0.05f : 0.95f, 0, 0))).x;
 
             m_DartTip.GetComponent<RectTransform>().anchoredPosition = new Vector2(x, y);
             m_DartTip.gameObject.SetActive(true);
