@@ -194,15 +194,15 @@ public class KeySet : MonoBehaviour
 
     public void Save()
     {
-        string l = Json.GetJson(new MyV2(m_LeftBtn.GetComponent<RectTransform>().anchoredPosition), true);
-        string r = Json.GetJson(new MyV2(m_RightBtn.GetComponent<RectTransform>().anchoredPosition), true);
-        string s = Json.GetJson(new MyV2(m_SkillBtn.GetComponent<RectTransform>().anchoredPosition), true);
-        string d = Json.GetJson(new MyV2(m_DefBtn.GetComponent<RectTransform>().anchoredPosition), true);
-        Debug.LogError(l);
-        PlayerPrefs.SetString("LeftPos", l);
-        PlayerPrefs.SetString("RightPos", r);
-        PlayerPrefs.SetString("SkillPos", s);
-        PlayerPrefs.SetString("DefPos", d);
+        string leftPos = Json.GetJson(new MyV2(m_LeftBtn.GetComponent<RectTransform>().anchoredPosition), true);
+        string rightPos = Json.GetJson(new MyV2(m_RightBtn.GetComponent<RectTransform>().anchoredPosition), true);
+        string skillPos = Json.GetJson(new MyV2(m_SkillBtn.GetComponent<RectTransform>().anchoredPosition), true);
+        string defPos = Json.GetJson(new MyV2(m_DefBtn.GetComponent<RectTransform>().anchoredPosition), true);
+        Debug.LogError(leftPos);
+        PlayerPrefs.SetString("LeftPos", leftPos);
+        PlayerPrefs.SetString("RightPos", rightPos);
+        PlayerPrefs.SetString("SkillPos", skillPos);
+        PlayerPrefs.SetString("DefPos", defPos);
     }
     public void Load()
     {
