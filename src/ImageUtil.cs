@@ -18,7 +18,7 @@ public static class ImageUtil
     public static void SetSize(this UnityEngine.UI.Image image, float value)
     {
         image.SetNativeSize();
-        var img = image.GetComponent<RectTransform>();
-        img.sizeDelta = new Vector2(img.sizeDelta.x * value, img.sizeDelta.y * value);
+        var rect = image.GetComponent<RectTransform>();
+        rect.sizeDelta = new Vector2(rect.sizeDelta.x * value, rect.sizeDelta.y * value);
     }
 }
