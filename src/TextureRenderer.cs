@@ -8,12 +8,12 @@ public class TextureRenderer : MonoBehaviour
 {
     public bool stereoFirstPass = true;
 
-    Camera c;
+    Camera m_Camera;
     void Awake()
     {
-        c = gameObject.GetComponent<Camera>();
+        m_Camera = gameObject.GetComponent<Camera>();
 
-        if (c == null)
+        if (m_Camera == null)
         {
             Debug.LogError("TextureRenderer init fail! (no Camera)");
             // Disabling the component also stops Unity calling OnRenderImage, so nothing is
