@@ -312,8 +312,8 @@ public class MainPanel : MonoBehaviour
         m_GameType.onClick.AddListener(() =>
         {
             SoundManager.instance.PlayBtnClick();
-            var num = Singleton<SaveManager>.Instance.LoadKilotonNum();
-            if (num >= 3)
+            var kilotonNum = Singleton<SaveManager>.Instance.LoadKilotonNum();
+            if (kilotonNum >= 3)
             {
                 GameManager.Instance.SetGameType();
                 SetGameTypeBtn();
@@ -376,12 +376,12 @@ public class MainPanel : MonoBehaviour
             m_PlayerType.GetComponentInChildren<Text>().text = "新手/<Color=#00FFC6>大师</Color>";
     }
 
-    public void ShowPanel(bool isShwo)
+    public void ShowPanel(bool hide)
     {
-        GetComponent<CanvasGroup>().alpha = isShwo ? 0 : 1;
-        GetComponent<CanvasGroup>().interactable = !isShwo;
-        GetComponent<CanvasGroup>().blocksRaycasts = !isShwo;
-        m_HeroAni.gameObject.SetActive(!isShwo);
+        GetComponent<CanvasGroup>().alpha = hide ? 0 : 1;
+        GetComponent<CanvasGroup>().interactable = !hide;
+        GetComponent<CanvasGroup>().blocksRaycasts = !hide;
+        m_HeroAni.gameObject.SetActive(!hide);
     }
 
     void OnStartBtn()
@@ -442,17 +442,17 @@ public class MainPanel : MonoBehaviour
         if (Singleton<SaveManager>.Instance.LoadMusicBg())
         {
             m_BGMusic.image.sprite = Singleton<SpriteManager>.Instance.GetIcon("music1");
-            SpriteState temp = new SpriteState();
-            temp.pressedSprite = Singleton<SpriteManager>.Instance.GetIcon("music2");
-            m_BGMusic.spriteState = temp;
+            SpriteState spriteState = new SpriteState();
+            spriteState.pressedSprite = Singleton<SpriteManager>.Instance.GetIcon("music2");
+            m_BGMusic.spriteState = spriteState;
 
         }
         else
         {
             m_BGMusic.image.sprite = Singleton<SpriteManager>.Instance.GetIcon("close1");
-            SpriteState temp = new SpriteState();
-            temp.pressedSprite = Singleton<SpriteManager>.Instance.GetIcon("close2");
-            m_BGMusic.spriteState = temp;
+            SpriteState spriteState = new SpriteState();
+            spriteState.pressedSprite = Singleton<SpriteManager>.Instance.GetIcon("close2");
+            m_BGMusic.spriteState = spriteState;
         }
     }
 
@@ -461,17 +461,17 @@ public class MainPanel : MonoBehaviour
         if (Singleton<SaveManager>.Instance.LoadMusicEff())
         {
             m_EffMusic.image.sprite = Singleton<SpriteManager>.Instance.GetIcon("effmusic1");
-            SpriteState temp = new SpriteState();
-            temp.pressedSprite = Singleton<SpriteManager>.Instance.GetIcon("effmusic2");
-            m_EffMusic.spriteState = temp;
+            SpriteState spriteState = new SpriteState();
+            spriteState.pressedSprite = Singleton<SpriteManager>.Instance.GetIcon("effmusic2");
+            m_EffMusic.spriteState = spriteState;
 
         }
         else
         {
             m_EffMusic.image.sprite = Singleton<SpriteManager>.Instance.GetIcon("closeeffmusic1");
-            SpriteState temp = new SpriteState();
-            temp.pressedSprite = Singleton<SpriteManager>.Instance.GetIcon("closeeffmusic2");
-            m_EffMusic.spriteState = temp;
+            SpriteState spriteState = new SpriteState();
+            spriteState.pressedSprite = Singleton<SpriteManager>.Instance.GetIcon("closeeffmusic2");
+            m_EffMusic.spriteState = spriteState;
         }
     }
 
