@@ -76,9 +76,9 @@ public class AdPanel : MonoBehaviour
     private void Update()
     {
         m_CountDown.Update();
-        int num = (int)(m_CountNumCd - m_CountDown.GetCurTime());
-        m_Num.sprite=SpriteManager.Instance.GetIcon("number" + num);
-        m_Slider.fillAmount = MathfUtil.Normalized(num, m_CountNumCd, 0);
+        int secondsLeft = (int)(m_CountNumCd - m_CountDown.GetCurTime());
+        m_Num.sprite=SpriteManager.Instance.GetIcon("number" + secondsLeft);
+        m_Slider.fillAmount = MathfUtil.Normalized(secondsLeft, m_CountNumCd, 0);
 
         if (m_IsCountDown)
         {
