@@ -4,7 +4,7 @@ public class DoubleKey
 {
     private KeyCode m_KeyCode;
 
-    private int m_KeyDown;
+    private int m_KeyDownCount;
 
     private bool m_IsDouble;
 
@@ -53,7 +53,7 @@ public class DoubleKey
     public void ClearTouchCount()
     {
         m_CD.Stop();
-        m_KeyDown = 0;
+        m_KeyDownCount = 0;
     }
 
     public void UpDate()
@@ -66,26 +66,26 @@ public class DoubleKey
 
         if (Input.GetKeyDown(m_KeyCode))
         {
-            m_KeyDown++;
+            m_KeyDownCount++;
 
             //如果不在计时中,说明是第一次按键
             if (m_CD.IsStart())
             {
                 //如果在计时中，说明是第二次按键了，将按键次数上调为2，检测出双击
-                m_KeyDown = 2;
+                m_KeyDownCount = 2;
             }
-            if (m_KeyDown == 1)
+            if (m_KeyDownCount == 1)
             {
                 //开始计时，判断一定时间内有第二次按键
                 m_CD.ResetStart();
             }
         }
 
-        if (m_KeyDown == 2)
+        if (m_KeyDownCount == 2)
         {
             //双击检测到时，重置为0，并关掉计时
             m_IsDouble = true;
-            m_KeyDown = 0;
+            m_KeyDownCount = 0;
             m_CD.Stop();
         }
         
