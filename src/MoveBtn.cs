@@ -82,17 +82,17 @@ public class MoveBtn : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, ID
         float prePos = 0;
         while (HandleValues.Count > 0)
         {
-            var value = HandleValues.Pop();
+            var sample = HandleValues.Pop();
             //当连续拖动方向改变时，当移动距离
             if(prePos == 0)
-                prePos = value[2];
+                prePos = sample[2];
             // A sample whose sign differs from the newest one restarts the distance from that
             // sample's own size; the time sum is never reset.
-            if (prePos != value[2])
+            if (prePos != sample[2])
                 curValue = 0;
 
-            curValue += Mathf.Abs(value[0]);
-            dt += value[1];
+            curValue += Mathf.Abs(sample[0]);
+            dt += sample[1];
 
             // e.g. threshold 80, newest samples +30, +30, +30 at 0.016 each: after the third the
             // distance is 90 at 0.048 time, so a dash.
@@ -205,11 +205,11 @@ public class MoveBtn : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, ID
 
     public void OnDrag(PointerEventData eventData)
     {
-        float dragDir = eventData.position.x - m_LastDragPos.x;
+        float dragDeltaX = eventData.position.x - m_LastDragPos.x;
         //HandleValues入栈  value，dt，正负值
-        HandleValues.Push(new float[] {dragDir,Time.deltaTime,dragDir <= -1 ? -1 : 1});
-        float localPosX = Mathf.Clamp(HandleRect.anchoredPosition.x + dragDir, -HandleRectWidth / 2, HandleRectWidth / 2);
-        HandleRect.anchoredPosition = new Vector2(localPosX + dragDir, 0);
+        HandleValues.Push(new float[] {dragDeltaX,Time.deltaTime,dragDeltaX <= -1 ? -1 : 1});
+        float localPosX = Mathf.Clamp(HandleRect.anchoredPosition.x + dragDeltaX, -HandleRectWidth / 2, HandleRectWidth / 2);
+        HandleRect.anchoredPosition = new Vector2(localPosX + dragDeltaX, 0);
         // SetHandleBar sets the handle's final position from the total drag since pointer down,
         // clamped to half the bar width either side.
         SetHandleBar(eventData);
