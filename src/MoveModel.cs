@@ -28,14 +28,14 @@ public class MoveModel
     /// <summary>
     /// 位移
     /// </summary>
-    /// <param name="t">移动的对象</param>
+    /// <param name="trans">移动的对象</param>
     /// <param name="dis">移动距离</param>
     /// <param name="dir">移动方向</param>
     /// <param name="speed">移动速度</param>
     /// <param name="toTarget">距离目标点多少停止</param>
-    public MoveModel(Transform t, float dis, Vector3 dir, float speed, float toTarget)
+    public MoveModel(Transform trans, float dis, Vector3 dir, float speed, float toTarget)
     {
-        m_Trans = t;
+        m_Trans = trans;
         m_Dis = dis;
         m_Dir = dir;
         m_Speed = speed;
