@@ -43,11 +43,11 @@ public class NovicePanel : MonoBehaviour {
             }
         }
         for (int i = 0; i < m_NoviceDic.Count; i++) {
-            NoviceBtnBG temp = Instantiate(Resources.Load<NoviceBtnBG>("Prefabs/UI/Novice/NoviceBg"));
-            temp.Init(i);
-            temp.transform.SetParent(m_Root.content.transform);
-            temp.transform.localScale = Vector3.one;
-            m_NoviceList.Add(temp);
+            NoviceBtnBG btnBg = Instantiate(Resources.Load<NoviceBtnBG>("Prefabs/UI/Novice/NoviceBg"));
+            btnBg.Init(i);
+            btnBg.transform.SetParent(m_Root.content.transform);
+            btnBg.transform.localScale = Vector3.one;
+            m_NoviceList.Add(btnBg);
         }
         m_Close.onClick.AddListener(() => {
             gameObject.SetActive(false);
@@ -62,11 +62,11 @@ public class NovicePanel : MonoBehaviour {
         gameObject.SetActive(show);
         if (show) {
             m_UnLockID = new Dictionary<int, int>();
-            int temp = 0;
+            int unlockedCount = 0;
             for (int i = 0; i < m_NoviceDic.Count; i++) {
                 if (PlayerPrefs.GetInt("NoviceUnlock" + i, 0) == 1) {
-                    m_UnLockID.Add(temp, i);
-                    temp++;
+                    m_UnLockID.Add(unlockedCount, i);
+                    unlockedCount++;
                 }
             }
             for (int i = 0; i < m_Dots.Length; i++) {
