@@ -142,16 +142,16 @@ public class RankPanel : MonoBehaviour, IEnhancedScrollerDelegate {
     public void SetUpdateBtn() {
         long lastTime = long.Parse(PlayerPrefs.GetString("SendRankDate1", "0"));
         if (lastTime != 0) {
-            TimeSpan ts1 = new TimeSpan(lastTime);
-            TimeSpan ts2 = new TimeSpan(DateTime.Now.Ticks);
-            TimeSpan ts = ts2.Subtract(ts1).Duration();
-            if ((int)ts.TotalSeconds < 60) {
-                Debug.LogError("定时器！"+ (60 - (int)ts.TotalSeconds));
+            TimeSpan lastSend = new TimeSpan(lastTime);
+            TimeSpan now = new TimeSpan(DateTime.Now.Ticks);
+            TimeSpan elapsed = now.Subtract(lastSend).Duration();
+            if ((int)elapsed.TotalSeconds < 60) {
+                Debug.LogError("定时器！"+ (60 - (int)elapsed.TotalSeconds));
                 m_Timer = new Timer(60, false);
                 m_Timer.OnComplete(() => {
                     HttpControlCenter.Instance().RequestScoreInfo(Singleton<RankManager>.Instance.GetUID());
                 });
-                m_Timer.SetProgress((int)ts.TotalSeconds);
+                m_Timer.SetProgress((int)elapsed.TotalSeconds);
                 m_Timer.ProgressStart();
             }
             else {
