@@ -63,10 +63,10 @@ public class RankPanelUpdate : MonoBehaviour
             UIManager.Instance.GetCommonPanel().ShowTips(true, "没有信息需要变更");
             return false;
         }
-        string str = m_PlayerName.text.Trim();
-        string stringText = "";
-        Debug.LogError(str);
-        if (Singleton<RankManager>.Instance.IsContainSensitiveWords(ref str, out stringText) || IsIllegalCharacter(str))
+        string playerName = m_PlayerName.text.Trim();
+        string sensitiveWords = "";
+        Debug.LogError(playerName);
+        if (Singleton<RankManager>.Instance.IsContainSensitiveWords(ref playerName, out sensitiveWords) || IsIllegalCharacter(playerName))
         {
             UIManager.Instance.GetCommonPanel().ShowTips(true, "名字中存在非法字符，无法上传");
             return false;
@@ -77,9 +77,9 @@ public class RankPanelUpdate : MonoBehaviour
     private bool IsIllegalCharacter(string text)
     {
         string pattern = @"^[\u4E00-\u9FA5A-Za-z0-9]+$";
-        Regex r = new Regex(pattern);
-        Match m = r.Match(text);
-        return !m.Success;
+        Regex regex = new Regex(pattern);
+        Match match = regex.Match(text);
+        return !match.Success;
 
     }
     private Button m_Close;
