@@ -19,14 +19,14 @@ public class UIAllScore : MonoBehaviour {
     protected virtual void AddNum() {
         // New digits come from the Num effect prefab; rows with IsLeft set insert each one as the
         // first child and mirror it on X.
-        Image go = Instantiate(Resources.Load<Image>("Prefabs/Effects/Num"));
-        go.transform.SetParent(transform);
+        Image image = Instantiate(Resources.Load<Image>("Prefabs/Effects/Num"));
+        image.transform.SetParent(transform);
         if (IsLeft) {
-            go.transform.SetAsFirstSibling();
+            image.transform.SetAsFirstSibling();
         }
-        go.transform.localScale = new Vector3(IsLeft == true ? -1 : 1, 1, 1);
-        ((RectTransform)go.transform).localRotation = Quaternion.identity;
-        Number.Add(go);
+        image.transform.localScale = new Vector3(IsLeft == true ? -1 : 1, 1, 1);
+        ((RectTransform)image.transform).localRotation = Quaternion.identity;
+        Number.Add(image);
     }
     public void ShowAni() {
     }
@@ -65,7 +65,7 @@ public class UIAllScore : MonoBehaviour {
     }
 
 
-    public void ShowNumBer(int num, bool useColor = true, byte[] arr = null) {
+    public void ShowNumBer(int num, bool useColor = true, byte[] rgba = null) {
         int count = (num.ToString()).Length - Number.Count;
         if (count > 0) {
             for (int i = 0; i < count; i++) {
@@ -74,10 +74,10 @@ public class UIAllScore : MonoBehaviour {
         }
         ShowNumber(num.ToString());
         if (useColor == false) {
-            // With colouring off, arr supplies RGBA from its first four bytes; without arr the
+            // With colouring off, rgba supplies the colour from its first four bytes; without rgba the
             // previous colour stays.
-            if (arr != null) {
-                SetColor(new Color32(arr[0], arr[1], arr[2], arr[3]));
+            if (rgba != null) {
+                SetColor(new Color32(rgba[0], rgba[1], rgba[2], rgba[3]));
             }
             return;
         }
@@ -101,15 +101,15 @@ public class UIAllScore : MonoBehaviour {
         }
     }
 
-    protected virtual void ShowNumber(string num) {
+    protected virtual void ShowNumber(string digits) {
         for (int i = 0; i < Number.Count; i++) {
             Number[i].gameObject.SetActive(false);
         }
         // Expects digits only: each character is parsed and used as an index into m_Sprite, which
         // must hold entries 0 through 9 in order; for example 250 uses m_Sprite[2], [5] and [0].
-        for (int i = 0; i < num.Length; i++) {
+        for (int i = 0; i < digits.Length; i++) {
             //这里是找位置的关键代码,查找m_Sprite里的图片,
-            Number[i].sprite = m_Sprite[int.Parse(num.ToString()[i].ToString())];
+            Number[i].sprite = m_Sprite[int.Parse(digits[i].ToString())];
             Number[i].gameObject.SetActive(true);
         }
     }
