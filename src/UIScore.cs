@@ -22,12 +22,12 @@ public class UIScore : MonoBehaviour {
         m_Ani = transform.GetComponent<Animator>();
     }
     void AddNum() {
-        Image go = Instantiate(Resources.Load<Image>("Prefabs/Effects/Num"));
-        go.transform.SetParent(transform);
+        Image image = Instantiate(Resources.Load<Image>("Prefabs/Effects/Num"));
+        image.transform.SetParent(transform);
 
-        go.transform.localScale = Vector3.one;
-        go.rectTransform.anchoredPosition3D = Vector3.zero;
-        Number.Add(go);
+        image.transform.localScale = Vector3.one;
+        image.rectTransform.anchoredPosition3D = Vector3.zero;
+        Number.Add(image);
     }
 
     private void Update() {
