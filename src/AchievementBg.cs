@@ -132,12 +132,12 @@ public class AchievementBg : MonoBehaviour
 
     private void CreatSoulMove()
     {
-        var Soul = CreatObjManager.Instance.CreatEff("Prefabs/Effects/SoulImg");
-        Soul.SetParent(AchievementPanel.Instance.transform);
-        Soul.GetComponent<RectTransform>().anchoredPosition = UIUtil.CalPositionAt(m_Soul.rectTransform,AchievementPanel.Instance.transform as RectTransform);
+        var soulImg = CreatObjManager.Instance.CreatEff("Prefabs/Effects/SoulImg");
+        soulImg.SetParent(AchievementPanel.Instance.transform);
+        soulImg.GetComponent<RectTransform>().anchoredPosition = UIUtil.CalPositionAt(m_Soul.rectTransform,AchievementPanel.Instance.transform as RectTransform);
 
-        Soul.localScale = Vector3.one;
-        Soul.GetComponent<SoulImg>().Move(AchievementPanel.Instance.SoulPos());
+        soulImg.localScale = Vector3.one;
+        soulImg.GetComponent<SoulImg>().Move(AchievementPanel.Instance.SoulPos());
     }
 
     public void Show(int  TypeID)
