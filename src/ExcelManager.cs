@@ -25,8 +25,7 @@ public static class ExcelManager
         using (FileStream stream = File.Open(path, FileMode.Open, FileAccess.Read, FileShare.Read))
         using (IExcelDataReader reader = ExcelReaderFactory.CreateOpenXmlReader(stream))
         {
-            DataSet dataSet = reader.AsDataSet();
-            return dataSet;
+            return reader.AsDataSet();
         }
     }
 
@@ -96,9 +95,9 @@ public static class ExcelManager
 
 
         ///数据类型数组 字段名称数组
-        string[] filetype = new string[cloumns];
+        string[] fieldType = new string[cloumns];
         string[] remark = new string[cloumns];
-        string[] filename = new string[cloumns];
+        string[] fieldName = new string[cloumns];
         string[,] content = new string[rows - 3, cloumns];
         for (i = 0; i < rows; i++)
         {
@@ -109,7 +108,7 @@ public static class ExcelManager
                 t_str = t_str.Trim();
                 if (i == 0)
                 {
-                    filetype[j] = t_str.ToLower();
+                    fieldType[j] = t_str.ToLower();
                 }
                 else if (i == 1)
                 {
@@ -117,7 +116,7 @@ public static class ExcelManager
                 }
                 else if (i == 2)
                 {
-                    filename[j] = t_str;
+                    fieldName[j] = t_str;
                 }
                 else
                 {
@@ -126,25 +125,25 @@ public static class ExcelManager
             }
 
         }
-        List<T> temp = new List<T>();
+        List<T> list = new List<T>();
         for (i = 0; i < rows - 3; i++)
         {
-            T file = Activator.CreateInstance<T>();
+            T data = Activator.CreateInstance<T>();
             FieldInfo[] fields = typeof(T).GetFields();//反射出属性
             foreach (var item in fields)//遍历属性，看看与配置表是否匹配
             {
-                for (int l = 0; l < filename.Length; l++)
+                for (int l = 0; l < fieldName.Length; l++)
                 {
-                    if (item.Name == filename[l])
+                    if (item.Name == fieldName[l])
                     {
-                        SetValue(file, filetype[l], item, content[i, l],Path.GetFileNameWithoutExtension(fullPath));
+                        SetValue(data, fieldType[l], item, content[i, l],Path.GetFileNameWithoutExtension(fullPath));
                         break;
                     }
                 }
             }
-            temp.Add(file);
+            list.Add(data);
         }
-        return temp;
+        return list;
     }
     /// <summary>
     /// 读取EXcel配表
@@ -168,9 +167,9 @@ public static class ExcelManager
     
 
         ///数据类型数组 字段名称数组
-        string[] filetype = new string[cloumns];
+        string[] fieldType = new string[cloumns];
         string[] remark = new string[cloumns];
-        string[] filename = new string[cloumns];
+        string[] fieldName = new string[cloumns];
         string[,] content = new string[rows - 3, cloumns];
         for (i = 0; i < rows; i++)
         {
@@ -181,7 +180,7 @@ public static class ExcelManager
                 t_str = t_str.Trim();
                 if (i == 0)
                 {
-                    filetype[j] = t_str.ToLower();
+                    fieldType[j] = t_str.ToLower();
                 }
                 else if (i == 1)
                 {
@@ -189,7 +188,7 @@ public static class ExcelManager
                 }
                 else if (i == 2)
                 {
-                    filename[j] = t_str;
+                    fieldName[j] = t_str;
                 }
                 else
                 {
@@ -198,25 +197,25 @@ public static class ExcelManager
             }
 
         }
-        List<T> temp = new List<T>();
+        List<T> list = new List<T>();
         for (i = 0; i < rows - 3; i++)
         {
-            T file = Activator.CreateInstance<T>();
+            T data = Activator.CreateInstance<T>();
             FieldInfo[] fields = typeof(T).GetFields();//反射出属性
             foreach (var item in fields)//遍历属性，看看与配置表是否匹配
             {
-                for (int l = 0; l < filename.Length; l++)
+                for (int l = 0; l < fieldName.Length; l++)
                 {
-                    if (item.Name == filename[l])
+                    if (item.Name == fieldName[l])
                     {
-                        SetValue(file, filetype[l], item, content[i, l], excelName);
+                        SetValue(data, fieldType[l], item, content[i, l], excelName);
                         break;
                     }
                 }
             }
-            temp.Add(file);
+            list.Add(data);
         }
-        return temp;
+        return list;
     }
 
     public static List<string>[] GetExcelStr(string excelName, int sheet = 0)
@@ -236,9 +235,9 @@ public static class ExcelManager
         List<string>[] contents = new List<string>[rows - 3];
 
         ///数据类型数组 字段名称数组
-        string[] filetype = new string[cloumns];
+        string[] fieldType = new string[cloumns];
         string[] remark = new string[cloumns];
-        string[] filename = new string[cloumns];
+        string[] fieldName = new string[cloumns];
 
         for (int k = 0; k < contents.Length; k++)
         {
@@ -253,7 +252,7 @@ public static class ExcelManager
                 t_str = t_str.Trim();
                 if (i == 0)
                 {
-                    filetype[j] = t_str.ToLower();
+                    fieldType[j] = t_str.ToLower();
                 }
                 else if (i == 1)
                 {
@@ -261,7 +260,7 @@ public static class ExcelManager
                 }
                 else if (i == 2)
                 {
-                    filename[j] = t_str;
+                    fieldName[j] = t_str;
                 }
                 else
                 {
@@ -394,7 +393,7 @@ public static class ExcelManager
                 }
                 catch (Exception)
                 {
-                    Debug.LogError("表"+ fileName + "中字段" + ((MemberInfo)f).Name + "类型与实例类型不符");
+                    Debug.LogError("表"+ fileName + "中字段" + f.Name + "类型与实例类型不符");
                     throw;
                 }
                 break;
@@ -569,7 +568,7 @@ public static class ExcelManager
                 for (int j = 0; j < arrays.Length; j++)
                 {
                     string[] element = arrays[j].Split('|');
-                    var real_str = new Vector2[element.Length];
+                    var real_vec2 = new Vector2[element.Length];
                     float temp_x1 = 0;
                     float temp_y1 = 0;
                     for (int l = 0; l < element.Length; l++)
@@ -593,14 +592,14 @@ public static class ExcelManager
                             {
                                 temp_y1 = 0;
                             }
-                            real_str[l] = new Vector2(temp_x1, temp_y1);
+                            real_vec2[l] = new Vector2(temp_x1, temp_y1);
                         }
                         else
                         {
-                            real_str[l] = Vector2.zero;
+                            real_vec2[l] = Vector2.zero;
                         }
                     }
-                    v_lsit_vec2.Add(real_str);
+                    v_lsit_vec2.Add(real_vec2);
                 }
                 f.SetValue(t, v_lsit_vec2);
                 break;
@@ -668,8 +667,7 @@ public static class ExcelManager
 
             default:
                 if(type.StartsWith("e_")) {
-                    Type enumType;
-                    enumType = Type.GetType(type, true, true);
+                    Type enumType = Type.GetType(type, true, true);
                     f.SetValue(t, Enum.Parse(enumType, value, true));
                 }
                 else
@@ -1122,9 +1120,7 @@ public static class ExcelManager
     /// </summary>
     private static string SetFiledTypeLower(string name)
     {
-        string temp = name.ToLower();
-
-        switch (temp)
+        switch (name.ToLower())
         {
             case "vector2":
                 return "Vector2";
