@@ -75,7 +75,7 @@ public class SaveManager : Singleton<SaveManager>
     public BigInteger LoadBestKill()
     {
         if (!PlayerPrefs.HasKey("HandMaster_BestKill"))
-            return (BigInteger)0;
+            return 0;
         var s = PlayerPrefs.GetString("HandMaster_BestKill");
         return BigInteger.Parse(string.IsNullOrEmpty(s) ? "0" : s);
     }
@@ -187,8 +187,6 @@ public class SaveManager : Singleton<SaveManager>
     }
     public void SetPlayDay()
     {
-        DateTime d = DateTime.Now;
-
         string month = DateTime.Now.ToString("yyyyMM");
         string day = DateTime.Now.ToString("dd");
         int curDay = PlayerPrefs.GetInt("HandMaster_PlayDay");
@@ -209,10 +207,10 @@ public class SaveManager : Singleton<SaveManager>
         int curNum = GetPerfectLanding();
         PlayerPrefs.SetInt("HandMaster_PerfectLanding", curNum + 1);
     }
-    public void SavePerfectLanding(int num)
+    public void SavePerfectLanding(int newNum)
     {
         int curNum = GetPerfectLanding();
-        PlayerPrefs.SetInt("HandMaster_PerfectLanding", curNum + num);
+        PlayerPrefs.SetInt("HandMaster_PerfectLanding", curNum + newNum);
     }
     public int GetPerfectLanding()
     {
@@ -225,8 +223,8 @@ public class SaveManager : Singleton<SaveManager>
     /// <param name="newNum"></param>
     public void SaveAddDefEnemyAs2(int newNum)
     {
-        int num = LoadAddDefEnemyAs2();
-        PlayerPrefs.SetInt("HandMaster_AddDefEnemyAs2", num + newNum);
+        int curNum = LoadAddDefEnemyAs2();
+        PlayerPrefs.SetInt("HandMaster_AddDefEnemyAs2", curNum + newNum);
     }
 
     public int LoadAddDefEnemyAs2()
@@ -240,8 +238,8 @@ public class SaveManager : Singleton<SaveManager>
     /// <param name="newNum"></param>
     public void SaveAddFartToKillEnemy(int newNum)
     {
-        int num = LoadAddFartToKillEnemy();
-        PlayerPrefs.SetInt("HandMaster_AddFartToKillEnemy", num + newNum);
+        int curNum = LoadAddFartToKillEnemy();
+        PlayerPrefs.SetInt("HandMaster_AddFartToKillEnemy", curNum + newNum);
     }
 
     public int LoadAddFartToKillEnemy()
@@ -255,8 +253,8 @@ public class SaveManager : Singleton<SaveManager>
     /// <param name="newNum"></param>
     public void SaveBsetFartToKillEnemy(int newNum)
     {
-        int num = LoadBsetFartToKillEnemy();
-        if (newNum > num)
+        int curNum = LoadBsetFartToKillEnemy();
+        if (newNum > curNum)
         {
             PlayerPrefs.SetInt("HandMaster_BsetFartToKillEnemy", newNum);
         }
@@ -272,8 +270,8 @@ public class SaveManager : Singleton<SaveManager>
     /// <param name="newNum"></param>
     public void SaveAddCDefCount(int newNum)
     {
-        int num = LoadAddCDefCount();
-        PlayerPrefs.SetInt("HandMaster_AddCDefCount", num + newNum);
+        int curNum = LoadAddCDefCount();
+        PlayerPrefs.SetInt("HandMaster_AddCDefCount", curNum + newNum);
     }
 
     public int LoadAddCDefCount()
@@ -286,8 +284,8 @@ public class SaveManager : Singleton<SaveManager>
     /// <param name="newNum"></param>
     public void SaveBestUseSkillCount(int newNum)
     {
-        int num = LoadBestUseSkillCount();
-        if (newNum > num)
+        int curNum = LoadBestUseSkillCount();
+        if (newNum > curNum)
         {
             PlayerPrefs.SetInt("HandMaster_BestUseSkillCount", newNum);
         }
@@ -306,8 +304,8 @@ public class SaveManager : Singleton<SaveManager>
     /// <param name="newNum"></param>
     public void SaveAddSkillKillEnemy(int newNum)
     {
-        int num = LoadAddSkillKillEnemy();
-        PlayerPrefs.SetInt("HandMaster_AddSkillKillEnemy", num + newNum);
+        int curNum = LoadAddSkillKillEnemy();
+        PlayerPrefs.SetInt("HandMaster_AddSkillKillEnemy", curNum + newNum);
     }
 
     public int LoadAddSkillKillEnemy()
@@ -320,8 +318,8 @@ public class SaveManager : Singleton<SaveManager>
     /// <param name="newNum"></param>
     public void SaveAddKnifeCount(int newNum)
     {
-        int num = LoadAddKnifeCount();
-        PlayerPrefs.SetInt("HandMaster_AddKnifeCount", num + newNum);
+        int curNum = LoadAddKnifeCount();
+        PlayerPrefs.SetInt("HandMaster_AddKnifeCount", curNum + newNum);
     }
 
     public int LoadAddKnifeCount()
@@ -335,8 +333,8 @@ public class SaveManager : Singleton<SaveManager>
     /// <param name="newNum"></param>
     public void SaveAddKniefKillEnemyCount(int newNum)
     {
-        int num = LoadAddKniefKillEnemyCount();
-        PlayerPrefs.SetInt("HandMaster_AddKniefKillEnemyCount", num + newNum);
+        int curNum = LoadAddKniefKillEnemyCount();
+        PlayerPrefs.SetInt("HandMaster_AddKniefKillEnemyCount", curNum + newNum);
     }
 
     public int LoadAddKniefKillEnemyCount()
@@ -352,8 +350,8 @@ public class SaveManager : Singleton<SaveManager>
     /// <param name="newNum"></param>
     public void SaveBsetLostHpAsKillEnemy(int newNum)
     {
-        int num = LoadBsetLostHpAsKillEnemy();
-        if (newNum > num)
+        int curNum = LoadBsetLostHpAsKillEnemy();
+        if (newNum > curNum)
         {
             PlayerPrefs.SetInt("HandMaster_BsetLostHpAsKillEnemy", newNum);
         }
