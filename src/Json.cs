@@ -43,10 +43,10 @@ public static class Json
     /// <summary>
     /// 是否忽略默认值，发给玩家数据
     /// </summary>
-    public static string GetJson(object o, int menber)
+    public static string GetJson(object o, int ignoreDefault)
     {
         string str;
-        if (menber == 0)
+        if (ignoreDefault == 0)
         {
             str = JsonConvert.SerializeObject(o, Formatting.Indented, jsetting_NoIgnore);
         }

@@ -3,7 +3,7 @@ using UnityEngine;
 
 public abstract class Singleton<T> where T : new ()
 {
-    private static readonly object obj = new object();
+    private static readonly object locker = new object();
     private static T instance;
     protected Singleton()
     {
@@ -15,7 +15,7 @@ public abstract class Singleton<T> where T : new ()
         {
             if (instance == null)
             {
-                lock (obj)
+                lock (locker)
                 {
                     if (instance == null)
                         instance = new T();

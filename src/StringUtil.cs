@@ -53,9 +53,9 @@ public static class StringUtil
     /// <summary>
     /// 用于填表的坐标值,用”,"分隔，""包裹 index类型
     /// </summary>
-    public static string ToReplaceExcelV2(this Vector2 v3)
+    public static string ToReplaceExcelV2(this Vector2 v2)
     {
-        return (v3.x + "," + v3.y).Replace("(", "").Replace(")", "");
+        return (v2.x + "," + v2.y).Replace("(", "").Replace(")", "");
     }
 
     #endregion
@@ -111,9 +111,9 @@ public static class StringUtil
     {
         return Array.ConvertAll(Str.Split('|'), s =>
         {
-            int index = 0;
-            int.TryParse(s, out index);
-            return index;
+            int value = 0;
+            int.TryParse(s, out value);
+            return value;
         });
     }
     #endregion 
