@@ -86,16 +86,16 @@ public class SoundManager : MonoBehaviour
                 return;
             }
         }
-        AudioSource tempClose = gameObject.AddComponent<AudioSource>();
-        tempClose.playOnAwake = false;
-        tempClose.loop = isLoop;
-        tempClose.clip = Resources.Load<AudioClip>(path);
-        VfxSound.Add(tempClose);
-        tempClose.Play();
+        AudioSource sound = gameObject.AddComponent<AudioSource>();
+        sound.playOnAwake = false;
+        sound.loop = isLoop;
+        sound.clip = Resources.Load<AudioClip>(path);
+        VfxSound.Add(sound);
+        sound.Play();
 
     }
 
-    public void PlaySoundAsPath(AudioClip path, bool loop = false)
+    public void PlaySoundAsPath(AudioClip clip, bool loop = false)
     {
         if (!m_IsCanPlayEffSound)
         {
@@ -105,19 +105,19 @@ public class SoundManager : MonoBehaviour
         {
             if (!VfxSound[i].isPlaying)
             {
-                VfxSound[i].clip = path;
+                VfxSound[i].clip = clip;
                 VfxSound[i].loop = loop;
                 VfxSound[i].volume = 1;
                 VfxSound[i].Play();
                 return;
             }
         }
-        AudioSource tempClose = gameObject.AddComponent<AudioSource>();
-        tempClose.playOnAwake = false;
-        tempClose.loop = loop;
-        tempClose.clip = path;
-        VfxSound.Add(tempClose);
-        tempClose.Play();
+        AudioSource sound = gameObject.AddComponent<AudioSource>();
+        sound.playOnAwake = false;
+        sound.loop = loop;
+        sound.clip = clip;
+        VfxSound.Add(sound);
+        sound.Play();
 
     }
     //音效库中可能返回 多个音效 随机播放 例如攻击音效
