@@ -150,15 +150,15 @@ public class AchievementManager : Singleton<AchievementManager>
     }
     private int GetLevelCountAsTypeID(int type)
     {
-        int index = 0;
+        int count = 0;
         foreach(var item in m_AchievementConfig)
         {
             if(item.Key/1000==type)
             {
-                index++;
+                count++;
             }
         }
-        return index;
+        return count;
     }
     public void GetSaveDate(int type, AchievementData data)
     {
@@ -300,17 +300,17 @@ public class AchievementManager : Singleton<AchievementManager>
     }
     public int GetCount()
     {
-        int index = 0;
+        int count = 0;
         int curId = -1;
         foreach(var item in m_AchievementConfig)
         {
             if(item.Value.ID / 1000 != curId)
             {
-                index++;
+                count++;
                 curId = item.Value.ID / 1000;
             }
         }
-        return index;
+        return count;
     }
     public List<int> GetAllID()
     {
