@@ -26,13 +26,13 @@ public static class MathfUtil
     /// </summary>
     public static T[] GetRandomChilds<T>(T[] arr, int count)
     {
-        T[] temp = (T[])arr.Clone();
-        T[] childs = new T[Mathf.Min(count, temp.Length)];
+        T[] copy = (T[])arr.Clone();
+        T[] childs = new T[Mathf.Min(count, copy.Length)];
         for (int i = 0; i < childs.Length; i++)
         {
-            int index = Random.Range(i, temp.Length);
-            childs[i] = temp[index];
-            temp[index] = temp[i];
+            int index = Random.Range(i, copy.Length);
+            childs[i] = copy[index];
+            copy[index] = copy[i];
         }
         return childs;
     }
