@@ -55,8 +55,7 @@ using UnityEngine;
             yield return www;
             if (www.isDone)
             {
-                var request = www.bytes;
-            HttpResponse response = Json.Get<HttpResponse>(System.Text.Encoding.UTF8.GetString(request));
+            HttpResponse response = Json.Get<HttpResponse>(System.Text.Encoding.UTF8.GetString(www.bytes));
             switch (response.code)
             {
                 case "GetRank":
@@ -83,9 +82,8 @@ using UnityEngine;
         {
             MemoryStream ms = new MemoryStream();
             GZipOutputStream gzip = new GZipOutputStream(ms);
-            byte[] data = bytes;
-            Debug.LogError(data.Length);
-            gzip.Write(data, 0, data.Length);
+            Debug.LogError(bytes.Length);
+            gzip.Write(bytes, 0, bytes.Length);
             gzip.Close();
             return ms.ToArray();
         }
